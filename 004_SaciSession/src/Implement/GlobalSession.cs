@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using SaciEntities.Sessions;
+
+namespace SaciSession.Implement
+{
+    public class GlobalSession
+    {
+        /// <summary>
+        /// Diccionario interno para manejar las sesiones por su <c>guid</c>
+        /// </summary>
+        private static Dictionary<string, Session> sessions = new Dictionary<string, Session>();
+
+        /// <summary>
+        /// Metodo para establecer una session en Memoria
+        /// </summary>
+        /// <param name="session"></param>
+        /// <returns></returns>
+        public void setSession(ref SaciEntities.Sessions.Session session)
+        {
+            if (exists(session))
+            {
+                session.timeStamp = DateTime.Now;
+                return;
+            }
+            if (session.guid == null)
+                session.guid = Guid.NewGuid().ToString();
+            else if (session.guid.Length == 0)
+                session.guid = Guid.NewGuid().ToString();
+
+            session.timeStamp = DateTime.Now;
+            sessions[session.guid] = session;
+            sessions[session.guid]=session;
+        }
+
+
+        #region "exists"
+        /// <summary>
+        /// Metodo para checar si existe la llave
+        /// </summary>
+        /// <param name="session"></param>
+        /// <returns></returns>
+        internal bool exists(SaciEntities.Sessions.Session session) 
+        {
+            bool exists = false;
+            try
+            {
+                if (sessions[session.guid] != null)
+                {
+                    exists = true;
+                }
+            }
+            catch (Exception e)
+            {
+            }
+            return exists;
+        }
+        #endregion
+
+        #region "getSession"
+        /// <summary>
+        /// Metodo para obtener una session basada en su guid
+        /// </summary>
+        /// <param name="session"></param>
+        /// <returns></returns>
+        public static void getSession(ref SaciEntities.Sessions.Session session)
+        {
+            try
+            {
+                session = sessions[session.guid];
+                session.timeStamp = DateTime.Now;
+                sessions[session.guid] = session;
+            }
+            catch (KeyNotFoundException kne) {
+                session = null;
+                throw kne;
+                
+            }
+            catch (Exception e)
+            {
+            }
+        }
+        #endregion
+
+        #region getSessions
+        /// <summary>
+        /// Metodo que obtiene todas las sessiones existentes
+        /// </summary>
+        /// <returns></returns>
+        public static List<Session> getSessions()
+        {
+            List<Session> sessionsReturn = new List<Session>();
+            try
+            {
+                foreach (KeyValuePair<string,Session> sessionBase in sessions) {
+                
+                    string key = sessionBase.Key;
+                    Session session = sessionBase.Value;
+                    Session session2 = new Session();
+                    session2.guid = session.guid;
+                    session2.aplication = session.aplication;
+                    session2.timeStamp = session.timeStamp;
+                    session2.ExtensionData = session.ExtensionData;
+                    session2.user = session.user;
+                    sessionsReturn.Add(session2);
+                }
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+            return sessionsReturn;
+        }
+        #endregion
+
+        #region "release"
+        /// <summary>
+        /// Metodo para la destruccion de una session
+        /// </summary>
+        /// <param name="session"></param>
+        /// <returns></returns>
+        public static bool release(Session session)
+        {
+            bool reStatus = false;
+            try
+            {
+
+                sessions.Remove(session.guid);
+                reStatus = true;
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+            return reStatus;
+
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Configuration;
+using System.Collections.Generic;
+using SellaRix.Entities;
+using SellaRix.Implement;
+using SellaRix.Managers;
+using UtilsCryptography;
+using ConfigurationManagement.Configuration.KeyValueSections;
+
+namespace ConfigurationManagement.Configuration.KeyValueManagers
+{
+    public class AddViewerManager : SectionKeyValueManager
+    {
+        public AddViewerManager()
+        {
+            name = "AddViewer";
+            this._sectionSettings = new AddViewer();
+        }
+        public override void LoadSectionFromFile(string fileName)
+        {
+            this._sectionSettings.ValueList = new Dictionary<string, object>();
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            this._sectionSettings.Name = typeof(AddViewer).Name;
+            try
+            {
+                ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+                map.ExeConfigFilename = fileName;
+                System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+                var hola = ((AddViewerSection)config.GetSection(this.name)).ConfigurationSection;
+                foreach (ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item in hola)
+                {
+                    if (item.Key.EndsWith(POSFIJO_CRYPTO))
+                    {
+                        string keyRealValue = item.Key.Replace(POSFIJO_CRYPTO, "");
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = (KeyValueElement.KeyValueEntryElement)values[keyRealValue];
+                        if (item1.Value != "")
+                        {
+                            item1.Value = CryptoProvider.Decrypt(item1.Value);
+                            values[keyRealValue] = item1;
+                        }
+                    }
+                    values.Add(item.Key, item);
+                }
+            }
+            catch (Exception er)
+            {
+                throw;
+            }
+            this._sectionSettings.ValueList = values;
+        }
+
+        public override void WriteSectionToFile(string fileName)
+        {
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap() { ExeConfigFilename = fileName };
+            System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(
+            map, ConfigurationUserLevel.None);
+
+
+            var config1 = ((AddViewerSection)config.GetSection(this.name)).ConfigurationSection;
+            foreach (var pair in this._sectionSettings.ValueList)
+            {
+                if (config1[pair.Key] == null)
+                {
+                    if (pair.Key.EndsWith(POSFIJO_CRYPTO))
+                    {
+                        string keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = config1[keyRealValue];
+                        if (item1.Value != "")
+                        {
+                            item1.Value = CryptoProvider.Encrypt(item1.Value);
+                            config1[keyRealValue] = item1;
+                        }
+                    }
+                    config1.Add((KeyValueElement.KeyValueEntryElement)pair.Value);
+
+                }
+                else
+                {
+
+                    if (pair.Key.EndsWith(POSFIJO_CRYPTO))
+                    {
+                        string keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = config1[keyRealValue];
+                        if (item1.Value != "")
+                        {
+                            item1.Value = CryptoProvider.Encrypt(item1.Value);
+                            config1[keyRealValue] = item1;
+                        }
+                    }
+                    config1[pair.Key].Value = ((KeyValueElement.KeyValueEntryElement)pair.Value).Value;
+                    config1[pair.Key].Enabled = ((KeyValueElement.KeyValueEntryElement)pair.Value).Enabled;
+                    if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Type.Equals(""))
+                    {
+                        config1[pair.Key].Type = ((KeyValueElement.KeyValueEntryElement)pair.Value).Type;
+                    }
+                    if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Description.Equals(""))
+                    {
+                        config1[pair.Key].Description = ((KeyValueElement.KeyValueEntryElement)pair.Value).Description;
+                    }
+                    if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Options.Equals(""))
+                    {
+                        config1[pair.Key].Options = ((KeyValueElement.KeyValueEntryElement)pair.Value).Options;
+                    }
+                    if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Mask.Equals(""))
+                    {
+                        config1[pair.Key].Mask = ((KeyValueElement.KeyValueEntryElement)pair.Value).Mask;
+                    }
+                    if (!((KeyValueElement.KeyValueEntryElement)pair.Value).ShowOn.Equals(""))
+                    {
+                        config1[pair.Key].ShowOn = ((KeyValueElement.KeyValueEntryElement)pair.Value).ShowOn;
+                    }
+                    if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Tooltip.Equals(""))
+                    {
+                        config1[pair.Key].Tooltip = ((KeyValueElement.KeyValueEntryElement)pair.Value).Tooltip;
+                    }
+
+                }
+
+            }
+
+
+
+            config.Save();
+
+
+        }
+
+    }
+}

@@ -1,0 +1,139 @@
+using ConfigurationManagement.Configuration.Utils;
+using ConfigurationManagement.Configuration.KeyValueSections;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using ConfigurationManagement.Configuration.Collections;
+using SellaRix;
+using SellaRix.Implement;
+using ConfigurationManagement.Configuration.KeyValueElement;
+using UtilsCryptography;
+
+namespace ConfigurationManagement.Configuration.KeyValueManagers
+{
+    public class ManagementConfigurationManager : SectionKeyValueManager
+    {
+        public ManagementConfigurationManager()
+        {
+            this.name = "ManagementConfiguration";
+            this._sectionSettings = new ManagementConfiguration();
+        }
+
+        public override void LoadSectionFromFile(string fileName)
+        {
+            // Limpiar las configuraciones
+            _sectionSettings.ValueList = new Dictionary<string, object>();
+
+            // Tabla maestra de configuraciones y cifrados en caso de que existan
+            Dictionary<string, object> ConfList = new Dictionary<string, object>();
+
+            _sectionSettings.Name = typeof(ManagementConfiguration).Name;
+            ExeConfigurationFileMap configFile = new ExeConfigurationFileMap();
+            configFile.ExeConfigFilename = fileName;
+
+            try
+            {
+                // Cargar la seccion del archivo a objeto
+                ManagementConfigurationSection sectionConfiguration = (ManagementConfigurationSection)ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None).GetSection(this.name);
+                SectionKeyValueCollection configurationSection = sectionConfiguration.ConfigurationSection;
+
+                foreach (KeyValueEntryElement entry in configurationSection)
+                {
+                    if (entry.Key.EndsWith(POSFIJO_CRYPTO))
+                    {
+                        string keyName = entry.Key.Replace(POSFIJO_CRYPTO,"");
+                        KeyValueEntryElement KeyEntry = (KeyValueEntryElement)ConfList[keyName];
+                        if (KeyEntry.Value != "")
+                        {
+                            KeyEntry.Value =  CryptoProvider.Decrypt(KeyEntry.Value);
+                            ConfList[keyName] = KeyEntry;
+                        }
+                    }
+                    ConfList.Add(entry.Key, entry); 
+                }
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+
+            _sectionSettings.ValueList = ConfList;
+        }
+
+        public override void WriteSectionToFile(string fileName)
+        {
+            ExeConfigurationFileMap configFile = new ExeConfigurationFileMap();
+            configFile.ExeConfigFilename = fileName;
+
+            // Abrir el archivo de configuracion
+            System.Configuration.Configuration fileConfiguration = ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
+
+            // Tomar la seccion a modificar
+            SectionKeyValueCollection confSectionKeyValueCollection = ((ManagementConfigurationSection)fileConfiguration.GetSection(this.name)).ConfigurationSection;
+
+            // Actualizamos los keyvaluepare entries
+            foreach (KeyValuePair<string, Object> entry in _sectionSettings.ValueList)
+            {
+                // Si no existe la clave, agregarla
+                if (confSectionKeyValueCollection[entry.Key] == null)
+                {
+                    if (entry.Key.EndsWith(POSFIJO_CRYPTO))
+                    {
+                        string keyName = entry.Key.Replace(POSFIJO_CRYPTO, "");
+                        KeyValueEntryElement KeyEntry = confSectionKeyValueCollection[keyName];
+                        if (KeyEntry.Value != "")
+                        {
+                            KeyEntry.Value = CryptoProvider.Encrypt(KeyEntry.Value);
+                            confSectionKeyValueCollection[keyName] = KeyEntry;
+                        }
+                    }
+                    
+                    confSectionKeyValueCollection.Add((KeyValueEntryElement)entry.Value);
+                }
+                else // Actualizar
+                {
+                    if (entry.Key.EndsWith(POSFIJO_CRYPTO))
+                    {
+                        string keyName = entry.Key.Replace(POSFIJO_CRYPTO, "");
+                        KeyValueEntryElement KeyEntry = confSectionKeyValueCollection[keyName];
+                        if (KeyEntry.Value != "")
+                        {
+                            KeyEntry.Value = CryptoProvider.Encrypt(KeyEntry.Value);
+                            confSectionKeyValueCollection[keyName] = KeyEntry;
+                        }
+                    }
+
+                    confSectionKeyValueCollection[entry.Key].Value = ((KeyValueEntryElement)entry.Value).Value;
+                    confSectionKeyValueCollection[entry.Key].Enabled = ((KeyValueEntryElement)entry.Value).Enabled;
+                    
+                    if (!((KeyValueEntryElement)entry.Value).Type.Equals(""))
+                    {
+                        confSectionKeyValueCollection[entry.Key].Type = ((KeyValueEntryElement)entry.Value).Type;
+                    }
+                    if (!((KeyValueEntryElement)entry.Value).Description.Equals(""))
+                    {
+                        confSectionKeyValueCollection[entry.Key].Description = ((KeyValueEntryElement)entry.Value).Description;
+                    }
+                    if (!((KeyValueEntryElement)entry.Value).Options.Equals(""))
+                    {
+                        confSectionKeyValueCollection[entry.Key].Options = ((KeyValueEntryElement)entry.Value).Options;
+                    }
+                    if (!((KeyValueEntryElement)entry.Value).Mask.Equals(""))
+                    {
+                        confSectionKeyValueCollection[entry.Key].Mask = ((KeyValueEntryElement)entry.Value).Mask;
+                    }
+                    if (!((KeyValueEntryElement)entry.Value).ShowOn.Equals(""))
+                    {
+                        confSectionKeyValueCollection[entry.Key].ShowOn = ((KeyValueEntryElement)entry.Value).ShowOn;
+                    }
+                    if (!((KeyValueEntryElement)entry.Value).Tooltip.Equals(""))
+                    {
+                        confSectionKeyValueCollection[entry.Key].Tooltip = ((KeyValueEntryElement)entry.Value).Tooltip;
+                    }
+                }
+            }
+
+            fileConfiguration.Save(ConfigurationSaveMode.Modified);
+        }
+    }
+}

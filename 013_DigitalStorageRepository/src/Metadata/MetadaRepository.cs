@@ -1,0 +1,18 @@
+using DigitalStorageRepository.Interface;
+using System.Collections.Generic;
+
+namespace DigitalStorageRepository.Metadata
+{
+    public abstract class MetadaRepository : IRepository<string>
+    {
+
+
+        #region IRepository<string> Members
+
+        public abstract string GetResult<TParameter>(TParameter parametros);
+
+        public abstract IEnumerable<string> GetResults<TParameter>(TParameter parametros);
+
+        #endregion
+    }
+}

@@ -1,0 +1,6 @@
+namespace DigitalStorageRepository.Parameters.Index
+{
+    public class EmptyParameter
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace DigitalStorageRepository.Parameters.Index
+{
+    public class SearchDocumentSortParameter : SearchDocumentMultiReturnParameter
+    {
+    }
+}

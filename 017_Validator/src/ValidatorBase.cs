@@ -1,0 +1,13 @@
+namespace Validator
+{
+    public abstract class ValidatorBase
+    {
+        public ValidatorBase()
+        {
+        }
+
+        public virtual void ValidateDocument()
+        {
+        }
+    }
+}

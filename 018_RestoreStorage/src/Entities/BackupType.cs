@@ -1,0 +1,8 @@
+namespace RestoreStorage.Entities
+{
+    public enum BackupType
+    {
+        Database,
+        FileSystem
+    }
+}
