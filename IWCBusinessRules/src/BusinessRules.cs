@@ -1,0 +1,8 @@
+using IWCBusinessRules;
+
+namespace IBusinessRulesRestService
+{
+    public class BusinessRules : IWebApiConfig
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace IWCBusinessRules
+{
+    public interface IWebApiConfig
+    {
+    }
+}
