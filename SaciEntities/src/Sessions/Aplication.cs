@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace SaciEntities.Sessions
+{
+    [DataContract]
+    public class Aplication
+    {
+        [DataMember]
+        public Type type { get; set; }
+    }
+}
