@@ -286,8 +286,8 @@ namespace ReportFromViewer
             }
             else if (!string.IsNullOrEmpty(txtDocumentoModelo.Text))  // Referente al modelo, serie, folio 
             {
-                args = "Documento Modelo=" + txtDocumentoModelo.Text + ","
-                          + "Serie del documento=" + txtSerieDocumento.Text + ","
+                args = "Documento Modelo=" + txtDocumentoModelo.Text + "~"
+                          + "Serie del documento=" + txtSerieDocumento.Text + "~"
                           + "Folio del documento=" + txtFolioDocumento.Text;
             }
             else   //Referente a nominas ejercicio, tipo de periodo , periodo , empleado, fecha inicial, fecha final
