@@ -38,7 +38,7 @@ namespace NormeFen
         }
 
 
-        public LogEntry(Object message, string category, int priority, int eventId, TraceEventType severity, string title, IDictionary<string, Object> properties)
+        public LogEntry(Object message, string category, int priority, int eventId, TraceEventType severity, string title, IDictionary<string, Object> properties = null)
         {
             this.Message = message;
             this.Priority = priority;
