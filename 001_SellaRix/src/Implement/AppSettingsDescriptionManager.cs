@@ -126,6 +126,16 @@ namespace SellaRix.Implement
             }
         }
 
+        void ISectionManager.SetValue(string keyName, string value)
+        {
+            ((ISectionManager)this).SetValues(new Dictionary<string, object> { { keyName, new entry { Key = keyName, Value = value } } });
+        }
+
+        void ISectionManager.ReloadFile(string fileName)
+        {
+            ((ISectionManager)this).LoadSectionFromFile(fileName);
+        }
+
         public Dictionary<string, object> GetValues()
         {
             var res = new Dictionary<string, object>();

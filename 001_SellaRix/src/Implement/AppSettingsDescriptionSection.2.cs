@@ -14,5 +14,11 @@ namespace SellaRix.Implement
         {
             return false;
         }
+
+        // The section is saved as the XML given by SetRawXml, which Mono's Save would otherwise leave out
+        protected override string SerializeSection(ConfigurationElement parentElement, string name, ConfigurationSaveMode saveMode)
+        {
+            return SectionInformation.GetRawXml() ?? base.SerializeSection(parentElement, name, saveMode);
+        }
     }
 }

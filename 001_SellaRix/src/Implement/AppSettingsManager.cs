@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
+using System.Xml.Linq;
 
 using UtilsCryptography;
 #endregion
@@ -88,6 +89,16 @@ namespace SellaRix.Implement
           _appSettings.ValueList.Add(keyValuePair.Key, element);
         }
       }
+    }
+
+    void ISectionManager.SetValue(string keyName, string value)
+    {
+      ((ISectionManager)this).SetValues(new Dictionary<string, object> { { keyName, new entry { Key = keyName, Value = value } } });
+    }
+
+    void ISectionManager.ReloadFile(string fileName)
+    {
+      ((ISectionManager)this).LoadSectionFromFile(fileName);
     }
 
     public Dictionary<string, object> GetValues()
@@ -184,6 +195,19 @@ namespace SellaRix.Implement
         }
       }
       config.Save();
+      // Mono's Save leaves out lockItem and lockAttributes: they are put back on the saved entries
+      var saved = XDocument.Load(fileName);
+      foreach (var add in saved.Root.Elements("appSettings").Elements("add"))
+      {
+        object element;
+        if (!_appSettings.ValueList.TryGetValue((string)add.Attribute("key"), out element))
+          continue;
+        if (((ConfigurationElement)element).LockItem)
+          add.SetAttributeValue("lockItem", "true");
+        if (((ConfigurationElement)element).LockAttributes.Count > 0)
+          add.SetAttributeValue("lockAttributes", ((ConfigurationElement)element).LockAttributes.AttributeList);
+      }
+      saved.Save(fileName);
     }
 
     string ISectionManager.GetValueToString(string key)

@@ -293,7 +293,7 @@ namespace SellaRix.Implement
 
             ExeConfigurationFileMap map = new ExeConfigurationFileMap();
             map.ExeConfigFilename = fileName;
-            Configuration conf;
+            System.Configuration.Configuration conf;
             lock (map)
             {
                 conf = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);

@@ -20,7 +20,7 @@ namespace SellaRix.Implement
             try
             {
                 var configFile = new ExeConfigurationFileMap {ExeConfigFilename = exeConfigName};
-                Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
+                System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
                 
                 var section = config.GetSection(sectionName);
                 if (!justProtect && section.SectionInformation.IsProtected)
