@@ -33,6 +33,7 @@ namespace BackEnd.Tests
                 assembly.SetEntryPoint(main);
                 assembly.Save("EntryHost.exe");
                 AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(dir, "EntryHost.exe"));
+                AppDomain.CurrentDomain.DomainUnload += (sender, e) => Directory.Delete(dir, true);
             }
             return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
         }
