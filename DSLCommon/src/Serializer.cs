@@ -1,0 +1,34 @@
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace DSLCommon
+{
+    /// <summary>
+    /// Serializacion XML de los objetos del almacen documental
+    /// </summary>
+    public static class Serializer
+    {
+        public static string SerializeObject(object obj)
+        {
+            using (var writer = new StringWriter())
+            {
+                new XmlSerializer(obj.GetType()).Serialize(writer, obj);
+                return writer.ToString();
+            }
+        }
+
+        public static T DeserializeObject<T>(string xml)
+        {
+            using (var reader = new StringReader(xml))
+                return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+        }
+
+        public static XmlElement GetXMLElement(object obj)
+        {
+            var document = new XmlDocument();
+            document.LoadXml(SerializeObject(obj));
+            return document.DocumentElement;
+        }
+    }
+}
