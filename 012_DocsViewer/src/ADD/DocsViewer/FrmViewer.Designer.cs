@@ -36,6 +36,7 @@ namespace ADD.DocsViewer
             this.dockPanel.Name = "dockPanel";
             this.dockPanel.Size = new System.Drawing.Size(866, 507);
             this.dockPanel.TabIndex = 11;
+            this.dockPanel.Theme = new ADD.DocsViewer.DocsViewerTheme();
             // 
             // lvDocumentos
             // 

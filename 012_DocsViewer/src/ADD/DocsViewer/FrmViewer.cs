@@ -257,6 +257,7 @@ namespace ADD.DocsViewer
         private void ListDocuments()
         {
             DocViewerElement doument = DocumentManager.GetDocument(_currentDoc);
+            documentos = new DocumentosCargadosTool();
 
             foreach (DocViewerElement doc in DocumentManager.GetDocuments())
             {
@@ -268,12 +269,14 @@ namespace ADD.DocsViewer
 
                 };
                 lvDocumentos.Items.Add(item);
+                documentos.listDocumentos.Items.Add((ListViewItem)item.Clone());
 
 
             }
             // Every item points at image index 0. The icon is added after the items, and they show
             // it once the image list holds it.
             imgIcon.Images.Add(System.Drawing.Image.FromFile(CatalogDataManager.GetDataPath + "icondocuments.png"));
+            documentos.Show(dockPanel);
         }
 
 
@@ -311,7 +314,7 @@ namespace ADD.DocsViewer
             DataMapManager dataMap = DataMapManagerList.GetDataMap(element.FileName);
             if (element.TypeSchema.TipoDocumento.Equals("CFDI") && element.TypeSchema.Version.Equals("3.3"))
             {
-                List<SchemaGridConceptos33> conceptos = FileToTreeDataMap.LConceptos;
+                XmlData.Factura33.Conceptos conceptos = FileToTreeDataMap.LConceptos;
             }
 
             VContainers.ForEach(c =>
