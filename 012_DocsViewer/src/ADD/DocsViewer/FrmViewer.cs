@@ -242,7 +242,8 @@ namespace ADD.DocsViewer
         {
             DocViewerElement document = DocumentManager.GetDocument(_currentDoc);
             var proceso = new Process();
-            proceso.StartInfo.FileName = document.FileFullPath;
+            // Mono on Linux opens no document by its type itself; xdg-open does.
+            proceso.StartInfo = Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", "\"" + document.FileFullPath + "\"") : new ProcessStartInfo(document.FileFullPath);
             proceso.Start();
         }
 
@@ -393,9 +394,9 @@ namespace ADD.DocsViewer
             if (!string.IsNullOrEmpty(e.Node.Name))
             {
 
-                // Searches all nested controls by name. When several panes hold a control with
-                // that name, only the first match is used.
-                var ucDatos = this.Controls.Find(e.Node.Name, true);
+                // Searches the active document's pane by name; other documents hold controls of
+                // the same names.
+                var ucDatos = document.DocumentViewer.Controls.Find(e.Node.Name, true);
 
                 if (ucDatos.Count() > 0)
                 {
@@ -455,7 +456,7 @@ namespace ADD.DocsViewer
                     if (!string.IsNullOrEmpty(e.Node.Tag.ToString()))
                     {
                         gridControl.GridName = e.Node.Tag.ToString();
-                        ucDatos = this.Controls.Find(e.Node.Tag.ToString(), true);
+                        ucDatos = document.DocumentViewer.Controls.Find(e.Node.Tag.ToString(), true);
                         if (ucDatos.Count() > 0)
                         {
                             DataGridView gridDatos = ucDatos[0] as DataGridView;
@@ -510,16 +511,18 @@ namespace ADD.DocsViewer
         /// containing "Contenedor" sets the found control and all its siblings visible or hidden,
         /// and a UCDatos control gets MostrarEnPantalla. Entries with a grid name set the
         /// visibility of the column with the entry's name. Names that are not found are skipped.
+        /// Applies to the active document's pane, each time a document is shown.
         /// </summary>
         private void ShowCfgAttribute()
         {
+            Control raiz = (Control)DocumentManager.GetDocument(_currentDoc)?.DocumentViewer ?? this;
             List<AttributeControl> listAttr = AttributeControlStatus.GetAttributeList();
             foreach (var item in listAttr)
             {
                 if (string.IsNullOrEmpty(item.GridControl.GridName))
                 {
 
-                    var foundControls = this.Controls.Find(item.Name, true);
+                    var foundControls = raiz.Controls.Find(item.Name, true);
                     if (foundControls.Count() > 0)
                     {
                         if (item.Name.Contains("Contenedor"))
@@ -542,7 +545,7 @@ namespace ADD.DocsViewer
                 else
                 {
 
-                    var foundControls = this.Controls.Find(item.GridControl.GridName, true);
+                    var foundControls = raiz.Controls.Find(item.GridControl.GridName, true);
                     if (foundControls.Count() > 0)
                     {
                         DataGridView gridDatos = foundControls[0] as DataGridView;
@@ -829,6 +832,7 @@ namespace ADD.DocsViewer
             doc.DocumentViewer.Text = doc.FileName;
             doc.DocumentViewer.Show(dockPanel);
             doc.TreeViewer.Show(dockPanel);
+            ShowCfgAttribute();
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace ADD.DocsViewer.Report
                         grid.Rows.Add(datos.Select(d => (object)renglon.Where(g => Coincide(g.Key, d.Campo)).Select(g => g.Value).FirstOrDefault()).ToArray());
                     }
                 }
-                grid.Height = grid.ColumnHeadersHeight + (grid.Rows.Count + 1) * grid.RowTemplate.Height;
+                grid.Height = grid.ColumnHeadersHeight + grid.Rows.Cast<DataGridViewRow>().Sum(r => r.Height) + 3;
                 caja.Controls.Add(grid);
             }
             else
