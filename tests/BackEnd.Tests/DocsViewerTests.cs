@@ -1,0 +1,120 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ADD.DocsViewer;
+using ADD.DocsViewer.Report;
+using ADD.DocsViewer.ViewerManager;
+using ADD.DocsViewer.XmlData;
+using ManagePdf;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    public class DocsViewerTests : IDisposable
+    {
+        private const string Cfdi = "<cfdi:Comprobante xmlns:cfdi='http://www.sat.gob.mx/cfd/3' Version='3.3' Folio='{0}' TipoDeComprobante='I' Total='116.00'>" +
+            "<cfdi:Emisor Rfc='EKU9003173C9' Nombre='Emisor'/><cfdi:Conceptos>" +
+            "<cfdi:Concepto ClaveProdServ='01010101' Cantidad='1' Importe='60.00'><cfdi:Impuestos><cfdi:Traslados><cfdi:Traslado Base='60.00' Importe='9.60'/></cfdi:Traslados></cfdi:Impuestos></cfdi:Concepto>" +
+            "<cfdi:Concepto ClaveProdServ='01010102' Cantidad='2' Importe='40.00'/></cfdi:Conceptos></cfdi:Comprobante>";
+        private const string Balanza = "<BCE:Balanza xmlns:BCE='http://www.sat.gob.mx/esquemas/ContabilidadE/1_3/BalanzaComprobacion' Version='1.3'><BCE:Ctas NumCta='1020' Debe='10'/></BCE:Balanza>";
+
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "docsviewer-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+
+        public DocsViewerTests()
+        {
+            Directory.CreateDirectory(_dir);
+            AttributeControlStatus.SetFilePath(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        private string Archivo(string contenido)
+        {
+            string path = _dir + Guid.NewGuid().ToString("N") + ".xml";
+            File.WriteAllText(path, contenido);
+            return path;
+        }
+
+        [Fact]
+        public void ReadsKindAndRegistersOneDataMapPerFile()
+        {
+            string primero = Archivo(string.Format(Cfdi, "1")), segundo = Archivo(string.Format(Cfdi, "2"));
+            SchemaType tipo = ADD.DocsViewer.XmlData.XmlDocument.GetXmlData(primero);
+            Assert.Equal(new[] { "CFDI", "3.3", "I" }, new[] { tipo.TipoDocumento, tipo.Version, tipo.TipoComprobante });
+            Assert.Equal("Balanza", ADD.DocsViewer.XmlData.XmlDocument.GetXmlData(Archivo(Balanza)).TipoDocumento);
+
+            Program.CargarDocumento(primero);
+            Program.CargarDocumento(segundo);
+            DataMapManager mapa = DataMapManagerList.GetDataMap(Path.GetFileName(primero));
+            Assert.Equal("1", mapa.MapResult.Single(m => m.Key.EndsWith(".Comprobante.Folio")).Value);
+            Assert.Equal("EKU9003173C9", mapa.MapResult.Single(m => m.Key == "Comprobante.Emisor.Rfc").Value);
+            Assert.Equal(new[] { 1, 2 }, mapa.MapGrids.Single(g => g.Key == "Conceptos.Concepto").Value.Select(v => v.Row).Distinct());
+            Assert.Equal(2, mapa.LConceptos.LConceptos.Count);
+            Assert.Equal("9.60", mapa.LConceptos.LConceptos[0].LTranslados.Single().Importe);
+            Assert.Equal("2", DataMapManagerList.GetDataMap(Path.GetFileName(segundo)).MapResult.Single(m => m.Key.EndsWith(".Comprobante.Folio")).Value);
+        }
+
+        [Fact]
+        public void KeepsChoicesPerSchemaInAttributesFile()
+        {
+            Assert.True(File.Exists(_dir + "attributes.cfg"));
+            Assert.Empty(AttributeControlStatus.GetAttributeList());
+            var cfdi33 = new SchemaType { TipoDocumento = "CFDI", Version = "3.3", TipoComprobante = "I" };
+            AttributeControlStatus.StatusAttribute("Ctrl_10_Folio", cfdi33, false, new AttributeGridControl());
+            AttributeControlStatus.StatusAttribute("Ctrl_10_Folio", cfdi33, true, new AttributeGridControl());
+            AttributeControlStatus.StatusAttribute("Ctrl_30_Cantidad", cfdi33, false, new AttributeGridControl { GridName = "GridControl30" });
+
+            var guardados = AttributeControlStatus.GetAttributeList();
+            Assert.Equal(2, guardados.Count);
+            Assert.Equal("GridControl30", guardados.Single(a => a.Name == "Ctrl_30_Cantidad").GridControl.GridName);
+            Assert.True(AttributeControlStatus.FindAttribute("Ctrl_10_Folio", cfdi33, false));
+            Assert.False(AttributeControlStatus.FindAttribute("Ctrl_30_Cantidad", cfdi33, true));
+            Assert.True(AttributeControlStatus.FindAttribute("Ctrl_30_Cantidad", new SchemaType { TipoDocumento = "CFDI", Version = "4.0", TipoComprobante = "I" }, true));
+        }
+
+        [Fact]
+        public void SavesImageAsPdf()
+        {
+            string jpg = _dir + "pane.jpg", pdf = _dir + "pane.pdf";
+            using (var bitmap = new Bitmap(40, 20))
+            {
+                bitmap.Save(jpg, ImageFormat.Jpeg);
+            }
+            new SaveDocument().SavePdfFromImg(pdf, jpg);
+            string texto = File.ReadAllText(pdf);
+            Assert.StartsWith("%PDF-", texto);
+            Assert.Contains("/DCTDecode", texto);
+            Assert.Contains("/MediaBox[0 0 40 20]", texto);
+        }
+
+        [Fact]
+        public void FormShowsTwoFilesWithStoredChoices()
+        {
+            var cfdi33 = new SchemaType { TipoDocumento = "CFDI", Version = "3.3", TipoComprobante = "I" };
+            AttributeControlStatus.StatusAttribute("ContenedorPanel_1", cfdi33, false, new AttributeGridControl());
+            string factura = Archivo(string.Format(Cfdi, "7")), balanza = Archivo(Balanza);
+            Program.CargarDocumento(factura);
+            Program.CargarDocumento(balanza);
+
+            using (var form = new FrmViewer())
+            {
+                form.Show();
+                Application.DoEvents();
+                DocViewerElement doc = DocumentManager.GetDocument(Path.GetFileName(factura));
+                UCDatos folio = (UCDatos)doc.DocumentViewer.Controls.Find("Ctrl_10_Folio", true).Single();
+                Assert.Contains(folio.Controls.Cast<Control>(), c => c.Text == "7");
+                Assert.Equal(2, ((DataGridView)doc.DocumentViewer.Controls.Find("GridControl30", true).Single()).Rows.Count);
+                Assert.NotNull(DocumentManager.GetDocument(Path.GetFileName(balanza)).BalanzaComp);
+                Control seccion = DocumentManager.GetDocumentFirstDocument().DocumentViewer.Controls.Find("ContenedorPanel_1", true).Single();
+                Assert.False(seccion.Visible);
+                form.Close();
+            }
+        }
+    }
+}
