@@ -158,7 +158,7 @@ namespace ADD.DocsViewer
             }
 
             // Stored visibility choices are applied last. ShowCfgAttribute finds controls by name
-            // through Controls.Find, which reaches only panes already placed under this form.
+            // in the first document's pane, and again for each document shown later.
             ShowCfgAttribute();
 
             dockPanel.DockLeftPortion = 200;
@@ -382,7 +382,7 @@ namespace ADD.DocsViewer
         /// <summary>
         /// Runs before a checkbox changes, so e.Node.Checked still holds the old state and the new
         /// visibility is always !e.Node.Checked. The node's Name, and for repeatable fields its
-        /// Tag, leads to the matching control or grid column anywhere under this form. Each change
+        /// Tag, leads to the matching control or grid column in the active document's pane. Each change
         /// is recorded with AttributeControlStatus.StatusAttribute so that ShowCfgAttribute can
         /// reapply it.
         /// </summary>
