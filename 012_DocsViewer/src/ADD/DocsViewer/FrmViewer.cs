@@ -158,7 +158,7 @@ namespace ADD.DocsViewer
             }
 
             // Stored visibility choices are applied last. ShowCfgAttribute finds controls by name
-            // through Controls.Find, which reaches only panes already placed under this form.
+            // in the first document's pane, and again for each document shown later.
             ShowCfgAttribute();
 
             dockPanel.DockLeftPortion = 200;
@@ -242,7 +242,8 @@ namespace ADD.DocsViewer
         {
             DocViewerElement document = DocumentManager.GetDocument(_currentDoc);
             var proceso = new Process();
-            proceso.StartInfo.FileName = document.FileFullPath;
+            // Mono on Linux opens no document by its type itself; xdg-open does.
+            proceso.StartInfo = Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", "\"" + document.FileFullPath + "\"") : new ProcessStartInfo(document.FileFullPath);
             proceso.Start();
         }
 
@@ -257,6 +258,7 @@ namespace ADD.DocsViewer
         private void ListDocuments()
         {
             DocViewerElement doument = DocumentManager.GetDocument(_currentDoc);
+            documentos = new DocumentosCargadosTool();
 
             foreach (DocViewerElement doc in DocumentManager.GetDocuments())
             {
@@ -268,12 +270,14 @@ namespace ADD.DocsViewer
 
                 };
                 lvDocumentos.Items.Add(item);
+                documentos.listDocumentos.Items.Add((ListViewItem)item.Clone());
 
 
             }
             // Every item points at image index 0. The icon is added after the items, and they show
             // it once the image list holds it.
             imgIcon.Images.Add(System.Drawing.Image.FromFile(CatalogDataManager.GetDataPath + "icondocuments.png"));
+            documentos.Show(dockPanel);
         }
 
 
@@ -311,7 +315,7 @@ namespace ADD.DocsViewer
             DataMapManager dataMap = DataMapManagerList.GetDataMap(element.FileName);
             if (element.TypeSchema.TipoDocumento.Equals("CFDI") && element.TypeSchema.Version.Equals("3.3"))
             {
-                List<SchemaGridConceptos33> conceptos = FileToTreeDataMap.LConceptos;
+                XmlData.Factura33.Conceptos conceptos = FileToTreeDataMap.LConceptos;
             }
 
             VContainers.ForEach(c =>
@@ -378,7 +382,7 @@ namespace ADD.DocsViewer
         /// <summary>
         /// Runs before a checkbox changes, so e.Node.Checked still holds the old state and the new
         /// visibility is always !e.Node.Checked. The node's Name, and for repeatable fields its
-        /// Tag, leads to the matching control or grid column anywhere under this form. Each change
+        /// Tag, leads to the matching control or grid column in the active document's pane. Each change
         /// is recorded with AttributeControlStatus.StatusAttribute so that ShowCfgAttribute can
         /// reapply it.
         /// </summary>
@@ -390,9 +394,9 @@ namespace ADD.DocsViewer
             if (!string.IsNullOrEmpty(e.Node.Name))
             {
 
-                // Searches all nested controls by name. When several panes hold a control with
-                // that name, only the first match is used.
-                var ucDatos = this.Controls.Find(e.Node.Name, true);
+                // Searches the active document's pane by name; other documents hold controls of
+                // the same names.
+                var ucDatos = document.DocumentViewer.Controls.Find(e.Node.Name, true);
 
                 if (ucDatos.Count() > 0)
                 {
@@ -452,7 +456,7 @@ namespace ADD.DocsViewer
                     if (!string.IsNullOrEmpty(e.Node.Tag.ToString()))
                     {
                         gridControl.GridName = e.Node.Tag.ToString();
-                        ucDatos = this.Controls.Find(e.Node.Tag.ToString(), true);
+                        ucDatos = document.DocumentViewer.Controls.Find(e.Node.Tag.ToString(), true);
                         if (ucDatos.Count() > 0)
                         {
                             DataGridView gridDatos = ucDatos[0] as DataGridView;
@@ -507,16 +511,18 @@ namespace ADD.DocsViewer
         /// containing "Contenedor" sets the found control and all its siblings visible or hidden,
         /// and a UCDatos control gets MostrarEnPantalla. Entries with a grid name set the
         /// visibility of the column with the entry's name. Names that are not found are skipped.
+        /// Applies to the active document's pane, each time a document is shown.
         /// </summary>
         private void ShowCfgAttribute()
         {
+            Control raiz = (Control)DocumentManager.GetDocument(_currentDoc)?.DocumentViewer ?? this;
             List<AttributeControl> listAttr = AttributeControlStatus.GetAttributeList();
             foreach (var item in listAttr)
             {
                 if (string.IsNullOrEmpty(item.GridControl.GridName))
                 {
 
-                    var foundControls = this.Controls.Find(item.Name, true);
+                    var foundControls = raiz.Controls.Find(item.Name, true);
                     if (foundControls.Count() > 0)
                     {
                         if (item.Name.Contains("Contenedor"))
@@ -539,7 +545,7 @@ namespace ADD.DocsViewer
                 else
                 {
 
-                    var foundControls = this.Controls.Find(item.GridControl.GridName, true);
+                    var foundControls = raiz.Controls.Find(item.GridControl.GridName, true);
                     if (foundControls.Count() > 0)
                     {
                         DataGridView gridDatos = foundControls[0] as DataGridView;
@@ -826,6 +832,7 @@ namespace ADD.DocsViewer
             doc.DocumentViewer.Text = doc.FileName;
             doc.DocumentViewer.Show(dockPanel);
             doc.TreeViewer.Show(dockPanel);
+            ShowCfgAttribute();
         }
 
         /// <summary>
