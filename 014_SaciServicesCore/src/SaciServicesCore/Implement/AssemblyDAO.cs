@@ -16,7 +16,7 @@ namespace SaciServicesCore.Implement
         public string GetVersionInfo()
         {
             // Read the version information of the file of the executing assembly.
-            FileVersionInfo info = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", ""));
+            FileVersionInfo info = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
             return info.ProductVersion;
         }
     }

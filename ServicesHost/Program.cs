@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using ConfigurationManagement;
+using ConfigurationManagement.AddConfigManager;
+using SaciEntities.Saci;
+using SaciEntities.Sessions;
+using SaciServices.Implement;
+using SaciSession;
+using SaciSession.Implement;
+
+namespace ServicesHost
+{
+    /// <summary>
+    /// The start of the back end: creates or upgrades ConfigurationClient.config, opens one ServiceHost per
+    /// service on the addresses of App.config, and runs until Enter or end of input.
+    /// </summary>
+    public static class Program
+    {
+        public static readonly Type[] Services =
+        {
+            typeof(SellaRix.Configuration),
+            typeof(SessionServices),
+            typeof(SaciSecurity.SecurityServices),
+            typeof(SaciServicesCore.SaciServices),
+            typeof(SaciServicesCore.SaciServices).Assembly.GetType("SaciServices.SaciServicesStream"),
+            typeof(CFDStamp.StampServiceDocStyle)
+        };
+
+        public static void Main()
+        {
+            new ConfigFileManager(AppDomain.CurrentDomain.BaseDirectory, new Config(false)).ApplyConfiguration();
+
+            var hosts = new List<ServiceHost>();
+            var loader = new ServiceLoader();
+            foreach (Type service in Services)
+            {
+                var host = new ServiceHost(service);
+                host.Open();
+                hosts.Add(host);
+                foreach (ServiceEndpoint endpoint in host.Description.Endpoints)
+                {
+                    Console.WriteLine(endpoint.Address);
+                    loader.Services.Add(new Service { name = service.Name, url = endpoint.Address.ToString() });
+                }
+            }
+
+            // the service loader's session, whose "serviceLoader" value the core service's GetProducts reads
+            var session = new Session { guid = "ServiceLoader", isInternal = true };
+            new GlobalSession().setSession(ref session);
+            new SessionDAO().SetValue(session, "serviceLoader", loader.Serialize(), false);
+            // the session clean-up thread starts when its attribute is made
+            typeof(ISessionServices).GetCustomAttributes(typeof(SessionGarbage), false);
+
+            Console.ReadLine();
+            foreach (ServiceHost host in hosts)
+                host.Close();
+            // the clean-up threads never end by themselves
+            Environment.Exit(0);
+        }
+    }
+}
