@@ -4,7 +4,6 @@ using RestoreStorage.Database;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;
-using System.Windows.Forms;
 
 namespace RestoreStorage
 {

@@ -12,8 +12,6 @@ using DSLCommon.ErrorHandling;
 using RestoreStorage.Entities;
 using RestoreStorage.Database;
 using DSLCommon.SQLStorage;
-using DSLCommon.SQLWrapper;
-using DSLCommon.Configuration.Provider;
 using DSLCommon.semaphore;
 using NormeFen;
 

@@ -4,25 +4,10 @@ using System.Data.SqlClient;
 using System.Reflection;
 
 using DSLCommon.ErrorHandling;
-using DSLCommon.FileCompressor.Enum;
-using DSLCommon.FileCompressor.Interface;
-using DSLCommon.FileCompressor.Compressor;
-using DSLCommon.Saci.WebService;
 using DSLCommon.SQLStorage;
-using DSLCommon.SQLStorage.Interface;
-using DSLCommon.SQLStorage.Connection.Interface;
 
 using Newtonsoft.Json.Linq;
 
-using ScriptApplier.Script;
-using ScriptApplier.ReplaceContent.Abstract;
-using ScriptApplier.ReplaceContent.Concrete.Databases;
-using ScriptApplier.Sql;
-using ScriptApplier.Sql.Concrete;
-using ScriptApplier.LoadXml.Concrete;
-using ScriptApplier.Script.Concrete;
-
-using RestoreStorage.Configuration;
 using RestoreStorage.Entities;
 
 namespace RestoreStorage

@@ -15,7 +15,6 @@ using RestoreStorage.Database;
 using RestoreStorage.Entities;
 
 using DSLCommon;
-using DSLCommon.Constants;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

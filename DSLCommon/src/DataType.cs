@@ -1,0 +1,8 @@
+namespace DSLCommon.SQLStorage
+{
+    public enum DataType
+    {
+        Documentos,
+        Otros
+    }
+}

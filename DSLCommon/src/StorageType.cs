@@ -1,0 +1,10 @@
+namespace DSLCommon.SQLStorage
+{
+    public enum StorageType
+    {
+        Default,
+        postgresql,
+        Metadata,
+        Content
+    }
+}
