@@ -1,5 +1,4 @@
 using ConfigurationManagement.Configuration.KeyValueSections;
-using ConfigurationManagement.Configuration.KeyValueSections.ConfigurationManagementSection;
 using Microsoft.Win32;
 using SellaRix.Implement;
 using System;
@@ -10,11 +9,9 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using ConfigurationManagement.Configuration.KeyValueSections.SaciClientSections;
-using ConfigurationManagement.Configuration.KeyValueSections.AddViewerSection;
 using Utils;
 using System.Reflection;
-using ConfigurationManagement.Configuration.KeyValueSections.ServidorBDDComercialSection;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 
 namespace ConfigurationManagement.AddConfigManager {
     public class ConfigFileManager {
@@ -37,9 +34,9 @@ namespace ConfigurationManagement.AddConfigManager {
         };
         protected Dictionary<string, string> sectionDescription;
         protected Dictionary<string, Dictionary<string, templateSectionEntry>> templateValues;
-        protected ConfigurationManagement configurator;
+        protected Config configurator;
 
-        public ConfigFileManager(string AssemblyPath, ConfigurationManagement config) {
+        public ConfigFileManager(string AssemblyPath, Config config) {
             ASSEMBLY_PATH = AssemblyPath;
             this.configurator = config;
             this.templateValues = new Dictionary<string, Dictionary<string, templateSectionEntry>>();
@@ -147,6 +144,7 @@ namespace ConfigurationManagement.AddConfigManager {
                 mySection.KeyObject[0].mask = key.mask == null?"":key.mask;
                 mySection.KeyObject[0].tooltip = key.tooltip == null?"":key.tooltip;
             }
+            mySection.KeyObject[0].show_on = key.show_on == null?"":key.show_on;
 
             mySerializer.Serialize(writer, mySection);
 
@@ -164,7 +162,7 @@ namespace ConfigurationManagement.AddConfigManager {
             Section resultSection = null;
             Dictionary<string, SectionKeyObject> result = new Dictionary<string, SectionKeyObject>();
             try {
-                resultSection = ConfigurationManagement.ConvertXMLStringToSection(this.configurator.GetValues(CONFIGURATION_FILE_WE, sectionName));
+                resultSection = Config.ConvertXMLStringToSection(this.configurator.GetValues(CONFIGURATION_FILE_WE, sectionName));
             }catch(InvalidOperationException e) {
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Error al obtener los datos de la sección "+ sectionName +" del archivo de configuración\n" + e.Message);
                 throw;
@@ -251,14 +249,14 @@ namespace ConfigurationManagement.AddConfigManager {
         private void ManagementPostConfiguration() {
             if(this.configurator != null) {
                 string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "InstallationType");
-                Section section = ConfigurationManagement.ConvertXMLStringToSection(serversAttr);
+                Section section = Config.ConvertXMLStringToSection(serversAttr);
                 try {
                     section.KeyObject[0].enabled = false;
                 } catch(Exception e) {
                     LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Error al cambiar el atributo enabled de InstallationType " + e.Message);
                     return;
                 }
-                this.configurator.SetValues(CONFIGURATION_FILE_WE, "ManagementConfiguration", ConfigurationManagement.ConvertSectionToXMLString(section));
+                this.configurator.SetValues(CONFIGURATION_FILE_WE, "ManagementConfiguration", Config.ConvertSectionToXMLString(section));
 
                 this.configurator.Write(CONFIGURATION_FILE_WE);
                 this.configurator.Load(CONFIGURATION_FILE_WE);
@@ -269,7 +267,7 @@ namespace ConfigurationManagement.AddConfigManager {
         private void SetVersionConfiguration() {
             if(this.configurator != null) {
                 string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
-                Section section = ConfigurationManagement.ConvertXMLStringToSection(serversAttr);
+                Section section = Config.ConvertXMLStringToSection(serversAttr);
                 try {
                     section.KeyObject[0].value = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 }catch(Exception e) {
@@ -279,7 +277,7 @@ namespace ConfigurationManagement.AddConfigManager {
                 section.KeyObject[0].enabled = false;
                 section.KeyObject[0].description = "";
                 section.KeyObject[0].type = "";
-                this.configurator.SetValues(CONFIGURATION_FILE_WE, "ManagementConfiguration", ConfigurationManagement.ConvertSectionToXMLString(section));
+                this.configurator.SetValues(CONFIGURATION_FILE_WE, "ManagementConfiguration", Config.ConvertSectionToXMLString(section));
 
                 this.configurator.Write(CONFIGURATION_FILE_WE);
                 this.configurator.Load(CONFIGURATION_FILE_WE);
@@ -293,9 +291,9 @@ namespace ConfigurationManagement.AddConfigManager {
                 this.configurator.SetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "ReadConfiguration", "true");
                 this.ReadBDDComercialFromCacIni();
                 string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "encriptado");
-                Section section = ConfigurationManagement.ConvertXMLStringToSection(serversAttr);
+                Section section = Config.ConvertXMLStringToSection(serversAttr);
                 section.KeyObject[0].enabled = false;
-                this.configurator.SetValues(CONFIGURATION_FILE_WE, "ServidorBDDComercial", ConfigurationManagement.ConvertSectionToXMLString(section));
+                this.configurator.SetValues(CONFIGURATION_FILE_WE, "ServidorBDDComercial", Config.ConvertSectionToXMLString(section));
                 this.configurator.Write(CONFIGURATION_FILE_WE);
                 this.configurator.Load(CONFIGURATION_FILE_WE);
             }
@@ -411,7 +409,7 @@ namespace ConfigurationManagement.AddConfigManager {
         private void UpdateEntry(string sectionName, templateSectionEntry entry) {
             try {
                 string entryString = this.configurator.GetValue(CONFIGURATION_FILE_WE, sectionName, entry.name);
-                var resultYML = ConfigurationManagement.ConvertXMLStringToSection(entryString);
+                var resultYML = Config.ConvertXMLStringToSection(entryString);
                 resultYML.KeyObject[0].enabled = entry.enabled;
                 resultYML.KeyObject[0].type = entry.type == null?"":entry.type;
                 resultYML.KeyObject[0].description = entry.description == null?"":entry.description;
@@ -419,7 +417,7 @@ namespace ConfigurationManagement.AddConfigManager {
                 resultYML.KeyObject[0].mask = entry.mask == null?"":entry.mask;
                 resultYML.KeyObject[0].tooltip = entry.tooltip == null?"":entry.tooltip;
                 resultYML.KeyObject[0].show_on = entry.show_on == null?"":entry.show_on;
-                this.configurator.SetValues(CONFIGURATION_FILE_WE, sectionName, ConfigurationManagement.ConvertSectionToXMLString(resultYML));
+                this.configurator.SetValues(CONFIGURATION_FILE_WE, sectionName, Config.ConvertSectionToXMLString(resultYML));
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Se actualiza la entrada " + entry.name);
             }catch(Exception) {
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Error al actualizar la llave " + entry.name);

@@ -20,6 +20,7 @@ namespace ConfigurationManagement.AddConfigManager {
 
         public static void closeLogFile() {
             if (logStreamWriter != null) logStreamWriter.Close();
+            logStreamWriter = null;
         }
     }
 }

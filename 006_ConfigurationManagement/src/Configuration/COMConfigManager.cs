@@ -4,7 +4,8 @@ using System.Configuration;
 using System.Linq;
 using SellaRix.Entities;
 using SellaRix.Implement;
-using SellaRix.Managers;
+using LockFiles = SellaRix.Implement.LockConfig;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 using Microsoft.Practices.EnterpriseLibrary.Caching;
 using Microsoft.Practices.EnterpriseLibrary.Caching.Expirations;
 using System.Threading;
@@ -365,6 +366,7 @@ namespace ConfigurationManagement.Configuration
                 try
                 {
                     ((ConfigurationManagement.Configuration.KeyValueSections.KeyValueConfigurationSection)config.GetSection(sectionName)).Description = description;
+                    config.Save(ConfigurationSaveMode.Full);
                 }
                 catch (Exception ex)
                 {

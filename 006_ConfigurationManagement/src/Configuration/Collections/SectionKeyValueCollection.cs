@@ -40,9 +40,10 @@ namespace ConfigurationManagement.Configuration.Collections
             }
             set
             {
+                int position = BaseGet(index) != null ? BaseIndexOf(BaseGet(index)) : Count;
                 if (BaseGet(index) != null)
                     BaseRemove(index);
-                this.BaseAdd(value);
+                this.BaseAdd(position, value);
             }
         }
 

@@ -3,7 +3,7 @@ using System.Configuration;
 using System.Collections.Generic;
 using SellaRix.Entities;
 using SellaRix.Implement;
-using SellaRix.Managers;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 using UtilsCryptography;
 using ConfigurationManagement.Configuration.KeyValueSections;
 

@@ -1,4 +1,4 @@
-using ConfigurationManagement.Configuration.Utils;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 using ConfigurationManagement.Configuration.KeyValueSections;
 using System;
 using System.Collections.Generic;
