@@ -59,7 +59,7 @@ namespace Validator
                                     settings.Schemas.Add("http://www.sat.gob.mx/TimbreFiscalDigital", pathXSD + "TimbreFiscalDigital.xsd");
                                 break;
                             case "donat:donatarias":
-                                if (comprobante.version == "3.0")
+                                if (comprobante.version == "2.0")
                                 {
                                     if (!settings.Schemas.Contains("http://www.sat.gob.mx/donat"))
                                         settings.Schemas.Add("http://www.sat.gob.mx/donat", pathXSD + "donat.xsd");
@@ -71,15 +71,15 @@ namespace Validator
                                 }
                                 break;
                             case "leyendasfisc:leyendasfiscales":
-                                if (comprobante.version == "3.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/leyendasFiscales"))
+                                if (comprobante.version == "2.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/leyendasFiscales"))
                                     settings.Schemas.Add("http://www.sat.gob.mx/leyendasFiscales", pathXSD + "leyendasFisc.xsd");
                                 break;
                             case "pfic:pfintegrantecoordinado":
-                                if (comprobante.version == "3.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/pfic"))
+                                if (comprobante.version == "2.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/pfic"))
                                     settings.Schemas.Add("http://www.sat.gob.mx/pfic", pathXSD + "pfic.xsd");
                                 break;
                             case "tpe:turistapasajeroextranjero":
-                                if (comprobante.version == "3.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/TuristaPasajeroExtranjero"))
+                                if (comprobante.version == "2.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/TuristaPasajeroExtranjero"))
                                     settings.Schemas.Add("http://www.sat.gob.mx/TuristaPasajeroExtranjero", pathXSD + "TuristaPasajeroExtranjero.xsd");
                                 break;
                         }
@@ -101,11 +101,11 @@ namespace Validator
                                             settings.Schemas.Add("http://www.sat.gob.mx/iedu", pathXSD + "iedu.xsd");
                                         break;
                                     case "terceros:porcuentadeterceros":
-                                        if (comprobante.version == "3.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/terceros"))
+                                        if (comprobante.version == "2.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/terceros"))
                                             settings.Schemas.Add("http://www.sat.gob.mx/terceros", pathXSD + "terceros11.xsd");
                                         break;
                                     case "ventavehiculos:ventavehiculos":
-                                        if (comprobante.version == "3.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/ventavehiculos"))
+                                        if (comprobante.version == "2.2" && !settings.Schemas.Contains("http://www.sat.gob.mx/ventavehiculos"))
                                             settings.Schemas.Add("http://www.sat.gob.mx/ventavehiculos", pathXSD + "ventavehiculos.xsd");
                                         break;
                                 }

@@ -21,7 +21,7 @@ namespace Validator.Base
                 res.AddWarning(e.Message);
         }
 
-        public static XmlReaderSettings settings = new XmlReaderSettings();
+        public XmlReaderSettings settings = new XmlReaderSettings();
 
     }
 }

@@ -1,0 +1,9 @@
+namespace Validator.Interface
+{
+    /// <summary>
+    /// Marca de los validadores de documentos
+    /// </summary>
+    public interface IValidatorDocument
+    {
+    }
+}

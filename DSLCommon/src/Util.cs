@@ -1,0 +1,23 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace DSLCommon
+{
+    /// <summary>
+    /// Utilerias del almacen documental
+    /// </summary>
+    public static class Util
+    {
+        /// <summary>
+        /// Hash SHA-256 (hexadecimal) del texto en UTF-8
+        /// </summary>
+        public static string GetHashCodeFromString(string value)
+        {
+            using (var sha = SHA256.Create())
+            {
+                return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(value))).Replace("-", "");
+            }
+        }
+    }
+}
