@@ -5,7 +5,7 @@ using System.ServiceModel.Description;
 using ConfigurationManagement;
 using ConfigurationManagement.AddConfigManager;
 using SaciEntities.Saci;
-using SaciEntities.Sessions;
+using Session = SaciEntities.Sessions.Session;
 using SaciServices.Implement;
 using SaciSession;
 using SaciSession.Implement;

@@ -257,7 +257,7 @@ namespace SaciSession.Implement
 
                     try
                     {
-                        guid = (string)session.GetValue("ITGuid");
+                        guid = (string)session.GetValue("ITGuid") ?? "";
                     }
                     catch (Exception e)
                     {
