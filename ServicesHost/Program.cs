@@ -25,7 +25,8 @@ namespace ServicesHost
             typeof(SaciSecurity.SecurityServices),
             typeof(SaciServicesCore.SaciServices),
             typeof(SaciServicesCore.SaciServices).Assembly.GetType("SaciServices.SaciServicesStream"),
-            typeof(CFDStamp.StampServiceDocStyle)
+            typeof(CFDStamp.StampServiceDocStyle),
+            typeof(DigitalStorage.DigitalStorage)
         };
 
         public static void Main()

@@ -1,7 +1,7 @@
 namespace DSLCommon
 {
     /// <summary>
-    /// Tipo de documento de unos metadatos
+    /// Tipo de documento de unos metadatos (Other: un acuse u otro documento que hace referencia a uno del almacen)
     /// </summary>
     public enum MetadataType
     {
@@ -9,6 +9,7 @@ namespace DSLCommon
         Imagen,
         Base,
         RootV2,
-        RootV3
+        RootV3,
+        Other
     }
 }

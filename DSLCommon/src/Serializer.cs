@@ -24,10 +24,13 @@ namespace DSLCommon
                 return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
         }
 
-        public static XmlElement GetXMLElement(object obj)
+        /// <summary>
+        /// El elemento de un texto XML (un metadato de aplicacion guardado como texto)
+        /// </summary>
+        public static XmlElement GetXMLElement(string xml)
         {
             var document = new XmlDocument();
-            document.LoadXml(SerializeObject(obj));
+            document.LoadXml(xml);
             return document.DocumentElement;
         }
     }

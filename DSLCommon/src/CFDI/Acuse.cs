@@ -1,0 +1,6 @@
+namespace DSLCommon.CFDI
+{
+    public class Acuse
+    {
+    }
+}

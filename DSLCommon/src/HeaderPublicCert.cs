@@ -1,0 +1,6 @@
+namespace DSLCommon
+{
+    public class HeaderPublicCert
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace StorageBaseEntities
+{
+    public class IndexTag
+    {
+    }
+}

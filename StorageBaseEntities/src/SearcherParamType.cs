@@ -1,0 +1,10 @@
+namespace StorageBaseEntities
+{
+    /// <summary>
+    /// Union de los terminos de una busqueda
+    /// </summary>
+    public enum SearcherParamType
+    {
+        AND
+    }
+}
