@@ -31,8 +31,8 @@ namespace Nominas {
             if (printvaluecero == "0") { imprimirConceptosTotalCero = false; } else { imprimirConceptosTotalCero = true; }
 
             if (modo == 2) {
-                campos += campos.IndexOf("NOM10004.PNumeroConcepto")==-1? "NOM10004.PNumeroConcepto," : "";
-                campos += campos.IndexOf("NOM10004.DNumeroConcepto")==-1? "NOM10004.DNumeroConcepto," : "";
+                campos += campos.IndexOf("NOM10004.PNumeroConcepto")==-1? ",NOM10004.PNumeroConcepto" : "";
+                campos += campos.IndexOf("NOM10004.DNumeroConcepto")==-1? ",NOM10004.DNumeroConcepto" : "";
             }
             
             llaves = llave.Split(',', '=');
