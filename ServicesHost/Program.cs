@@ -26,7 +26,10 @@ namespace ServicesHost
             typeof(SaciServicesCore.SaciServices),
             typeof(SaciServicesCore.SaciServices).Assembly.GetType("SaciServices.SaciServicesStream"),
             typeof(CFDStamp.StampServiceDocStyle),
-            typeof(DigitalStorage.DigitalStorage)
+            typeof(DigitalStorage.DigitalStorage),
+            typeof(Delivery.Delivery),
+            typeof(Delivery.DeliveryDocStyle),
+            typeof(Reporting.ReportingServices)
         };
 
         public static void Main()
@@ -53,6 +56,9 @@ namespace ServicesHost
             new SessionDAO().SetValue(session, "serviceLoader", loader.Serialize(), false);
             // the session clean-up thread starts when its attribute is made
             typeof(ISessionServices).GetCustomAttributes(typeof(SessionGarbage), false);
+            // and so does the one of Delivery's temporary folder, whose files are served over HTTP
+            typeof(Delivery.IDelivery).GetCustomAttributes(typeof(Delivery.Implement.FileGarbage), false);
+            TemporallyServer.Start();
 
             Console.ReadLine();
             foreach (ServiceHost host in hosts)

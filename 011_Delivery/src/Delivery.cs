@@ -9,14 +9,13 @@ using DigitalStorage;
 using DigitalStorage.Documents;
 using DSLCommon;
 using DSLCommon.Utilities;
-using SaciEntities.Indexer;
-using SaciEntities.Security;
 using SaciEntities.Sessions;
 using SaciEntities.Sessions.Etc;
 using SaciReferences.ConfigurationServices;
 using SaciReferences.SecurityService;
 using SaciReferences.SessionsServices;
 using ConfigurationManagement;
+using StorageBaseEntities;
 
 namespace Delivery
 {
@@ -394,7 +393,7 @@ namespace Delivery
                     {
                         string fileName = guidDocument + "." + document.Type.ToString().ToLower();
                         Byte[] file = null;
-                        if (metaDocument.Type == MetadataType.Imagen)
+                        if (metaDocument.Type == MetadataType.Imagen || document.Type == DocumentType.PDF)
                         {
                             file = System.Convert.FromBase64String(Serializer.DeserializeObject<string>(Serializer.SerializeObject(document.Body)));
                         }
@@ -512,7 +511,7 @@ namespace Delivery
                         template.IsCopy = false;
                         template.IsPreview = false;
                         template.Serie = "";
-                        template.TipoDocumento = DocumentTypeCFD.Ingreso;
+                        template.TipoDocumento = (int)DocumentTypeCFD.Ingreso;
                         template.TipoDocumentoFDD = TipoDocumentoFDD.Comprobante;
                         template.OutputFileName = "";
                         template.TemplateFileName = "";
@@ -731,7 +730,7 @@ namespace Delivery
             }
             if (idsToSearch.Count > 0)
             {
-                fileDataList.AddRange(getListToDeliver(guidDSL, idsToSearch, 0));
+                fileDataList.AddRange(getListToDeliver(guidDSL, idsToSearch.Distinct().ToList(), 0));
             }
             return fileDataList;
         }
@@ -789,7 +788,7 @@ namespace Delivery
                     }
                 }
                 Byte[] file = null;
-                if (metaDocument.Type == MetadataType.Imagen)
+                if (metaDocument.Type == MetadataType.Imagen || document.Type == DocumentType.PDF)
                 {
                     file = System.Convert.FromBase64String(Serializer.DeserializeObject<string>(Serializer.SerializeObject(document.Body)));
                 }

@@ -35,7 +35,7 @@ namespace Delivery
         {
             _guidDocument = guidDocument;
             _guidDSL = guidDSL;
-            _diccPath = new ConfigurationClient().GetValue("Delivery", "AppSettings", "pathDictionaryFix");
+            _diccPath = (string)new ConfigurationClient().GetValue("Delivery", "AppSettings", "pathDictionaryFix");
             _types = types;
         }
 
@@ -121,7 +121,7 @@ namespace Delivery
 
                 if (!string.IsNullOrWhiteSpace(client))
                 {
-                    var initUrl = oSSrsReports.Url.Contains("https") ? "https:\\\\" : "http:\\\\";
+                    var initUrl = oSSrsReports.Url.Contains("https") ? "https://" : "http://";
                     var url = initUrl + client + ":" + port + "/saci/reporting";
                     oSSrsReports.Url = url;
                 }
@@ -134,7 +134,7 @@ namespace Delivery
                     tipoDocumentoFDD = TipoDocumentoFDD.OtrosDocumentos;
 
                 SaciReferences.DigitalStorageServices.DigitalStorageClient DigitalStorage = new DigitalStorageClient();
-                string indexLocationPath = new ConfigurationClient().GetValue("DigitalStorage", "AppSettings", "indexLocationPath");
+                string indexLocationPath = (string)new ConfigurationClient().GetValue("DigitalStorage", "AppSettings", "indexLocationPath");
 
                 int contador = DigitalStorage.SearchDocument(_guidDSL, "\"guid:" + _guidDocument.ToString() + "\"").rows.Count();
                 if (contador > 0)

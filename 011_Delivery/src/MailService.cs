@@ -9,7 +9,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using System.Web.Mail;
 using DSLCommon;
-using DSLCommon.ConfigSettings;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using SellaRix;
 using Delivery.Utilities;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -9,9 +10,12 @@ namespace DSLCommon
     /// </summary>
     public static class Serializer
     {
+        /// <summary>
+        /// El XML del objeto, declarado en UTF-8: la codificacion con la que se entregan y guardan los archivos
+        /// </summary>
         public static string SerializeObject(object obj)
         {
-            using (var writer = new StringWriter())
+            using (var writer = new Utf8StringWriter())
             {
                 new XmlSerializer(obj.GetType()).Serialize(writer, obj);
                 return writer.ToString();
@@ -32,6 +36,14 @@ namespace DSLCommon
             var document = new XmlDocument();
             document.LoadXml(xml);
             return document.DocumentElement;
+        }
+
+        private class Utf8StringWriter : StringWriter
+        {
+            public override Encoding Encoding
+            {
+                get { return Encoding.UTF8; }
+            }
         }
     }
 }

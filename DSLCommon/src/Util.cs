@@ -1,6 +1,10 @@
 using System;
+using System.Linq;
+using System.Security;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml;
 
 namespace DSLCommon
 {
@@ -27,6 +31,38 @@ namespace DSLCommon
         public static string DecodeValue(string value)
         {
             return value;
+        }
+
+        /// <summary>
+        /// El texto como valor de un atributo XML (cadena original en la addenda): sus caracteres especiales escapados
+        /// </summary>
+        public static string ParseString2(string value)
+        {
+            return SecurityElement.Escape(value ?? string.Empty);
+        }
+
+        /// <summary>
+        /// Quita del texto los caracteres que XML no admite
+        /// </summary>
+        public static string removeInvalidCharacters(string xml)
+        {
+            return new string(xml.Where(c => XmlConvert.IsXmlChar(c) || char.IsSurrogate(c)).ToArray());
+        }
+
+        /// <summary>
+        /// Cambia los tabuladores y saltos de linea por espacios y deja un solo espacio donde hay varios
+        /// </summary>
+        public static string replaceCharacterAndEmptySpaces(string xml)
+        {
+            return Regex.Replace(xml, @"\s{2,}|[\t\r\n]", " ");
+        }
+
+        /// <summary>
+        /// Corrige las entidades escapadas dos veces en los atributos (&amp;amp;lt; queda &amp;lt;) tras reemplazar valores ya escapados
+        /// </summary>
+        public static string fixAttributesAddenda(string xml)
+        {
+            return Regex.Replace(xml, "&amp;(amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);", "&$1;");
         }
     }
 }

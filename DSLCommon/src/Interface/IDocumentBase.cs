@@ -1,0 +1,9 @@
+namespace DSLCommon.Interface
+{
+    /// <summary>
+    /// Un comprobante del almacen
+    /// </summary>
+    public interface IDocumentBase
+    {
+    }
+}
