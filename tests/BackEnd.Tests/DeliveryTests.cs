@@ -23,7 +23,7 @@ namespace BackEnd.Tests
     /// 011 Delivery through the services of ServicesHost, on a store the test writes: a stamped CFDI 3.3 whose addenda
     /// holds the dictionary's keywords, its PDF acknowledgement (which refers to it) and its XML acknowledgement.
     /// </summary>
-    public class DeliveryTests
+    public partial class DeliveryTests
     {
         private static readonly string Root = Setup();
         private readonly string _company = Guid.NewGuid().ToString();
@@ -59,7 +59,7 @@ namespace BackEnd.Tests
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             Component("DigitalStorage", "indexLocationPath", root, "storageName", "Lucene", "XSLTRootV3", Path.Combine(dir, "xslt", "cadenaoriginal_3_3.xslt"));
             Component("Saci", "temporally", Path.Combine(root, "temporally"), "temporallyUri", "http://localhost:[port]/saci/temporally/");
-            Component("Delivery", "pathDictionaryFix", Path.Combine(dir, "DictionaryFixes"));
+            Component("Delivery", "pathDictionaryFix", Path.Combine(dir, "DictionaryFixes"), "EmailProvidersConfiguration", "EmailProviders.xml");
         }
 
         private static void Component(string name, params string[] keys)
