@@ -141,7 +141,7 @@ namespace BackEnd.Tests
             int tlsPort = Server("-c \"" + TlsSmtp + "\" {0} " + cert + " " + Path.Combine(dir, "smtp.key") + " " + tls + " cuenta@local secreto");
             Providers("servername=\"Local\" port=\"" + plainPort + "\" enableSSL=\"false\"",
                 "servername=\"Seguro\" port=\"" + tlsPort + "\" enableSSL=\"true\" username=\"cuenta@local\" password=\"secreto\"");
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             var both = new[] { DocumentType.PDF, DocumentType.Xml };
 
             delivery.DeliverMail(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes, Letter("uno", "Local", "usuario@local", "clave"));
@@ -163,7 +163,7 @@ namespace BackEnd.Tests
         public void Mail_ToAProviderNotInTheList_OrWithoutPassword_IsRefused()
         {
             Providers("servername=\"Local\" port=\"25\" enableSSL=\"false\" username=\"\" password=\"\"");
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             Assert.Equal(Refusal("12309"), Assert.ThrowsAny<FaultException>(() =>
                 delivery.DeliverMail(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes, Letter("x", "Otro", "usuario@local", "clave"))).Message);
             Assert.Equal(Refusal("12310"), Assert.ThrowsAny<FaultException>(() => delivery.DeliverMailBase(_session, Letter("x", "Local", "yo", ""))).Message);
@@ -175,7 +175,7 @@ namespace BackEnd.Tests
             string root = Temp();
             int port = Server("-m pyftpdlib -i 127.0.0.1 -p {0} -w -d " + root + " -u entrega -P clave");
             var ftp = new ConnectionSettings { Server = "localhost:" + port, FolderName = "facturas", User = "entrega", Password = "clave" };
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             delivery.DeliverFTP(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes, ftp);
             AssertFixedXml(File.ReadAllText(Path.Combine(root, "facturas", "factura.xml")));
             delivery.DeliverFTP(_session, _invoice, new[] { DocumentType.PDF }, _template, _fixes, ftp);
@@ -189,7 +189,7 @@ namespace BackEnd.Tests
         public void ProviderList_IsListed_AndProvidersAddedChangedOrDeleted_OnDisk()
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EmailProviders.xml"), ProvidersFile, true);
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             Assert.Equal(new[] { "Gmail", "Hotmail", "Yahoo" }, delivery.GetMailConfig(_session).Select(p => p.servername));
 
             var local = new MailConfigsMailConfig { servername = "Local", smtp = "localhost", port = 2525, mailService = MailConfigsMailConfigMailService.Config };

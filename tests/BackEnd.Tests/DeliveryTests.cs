@@ -75,38 +75,22 @@ namespace BackEnd.Tests
         public DeliveryTests()
         {
             Settings(Root);
-            Place(_invoice, MetadataType.RootV3, DocumentType.Xml,
+            DigitalStorageTests.Place(Root, _company, _invoice, MetadataType.RootV3, DocumentType.Xml,
                 "<cfdi:Comprobante xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\" Version=\"3.3\" Folio=\"7\" Sello=\"SELLO1\" Certificado=\"CER\"><cfdi:Emisor Rfc=\"AAA010101AAA\" />" +
                 "<cfdi:Complemento><tfd:TimbreFiscalDigital xmlns:tfd=\"http://www.sat.gob.mx/TimbreFiscalDigital\" UUID=\"UUID-1\" /></cfdi:Complemento>" +
                 "<cfdi:Addenda><Extra sello=\"%DIGITAL_SIGNATURE%\" uuid=\"%OBTENER_UUID%\" cadena=\"%ORIGINAL_STRING%\" /></cfdi:Addenda></cfdi:Comprobante>",
                 "<AdditionalDoctoDigital FileName=\"f.xml\" XmlAcknowledgmentGuid=\"" + _xml + "\" PdfAcknowledgmentGuid=\"" + _pdf + "\" />");
-            Place(_pdf, MetadataType.Other, DocumentType.PDF, "<string>" + Convert.ToBase64String(Encoding.ASCII.GetBytes("%PDF-acuse")) + "</string>",
+            DigitalStorageTests.Place(Root, _company, _pdf, MetadataType.Other, DocumentType.PDF, "<string>" + Convert.ToBase64String(Encoding.ASCII.GetBytes("%PDF-acuse")) + "</string>",
                 "<DocumentRef><Guid>" + _invoice + "</Guid><Comment>Declaracion PDF</Comment></DocumentRef>");
-            Place(_xml, MetadataType.Other, DocumentType.Xml, "<Acuse Estatus=\"Aceptado\" />", "<status>Recibido</status>");
+            DigitalStorageTests.Place(Root, _company, _xml, MetadataType.Other, DocumentType.Xml, "<Acuse Estatus=\"Aceptado\" />", "<status>Recibido</status>");
 
-            var sessions = Channel<ISessionServices>("SessionServices");
+            var sessions = Hosts.Channel<ISessionServices>("SessionServices");
             Session session = sessions.SetSession(new Session { aplication = new Aplication { type = SaciEntities.Sessions.Type.viewer } });
             sessions.SetValueObSession(session, "ObSession", new ObSession { Guid = session.guid, Company = "Empresa", ControlTagSaci = new ControlTagSaci { GuidDSL = _company } });
             _session = session.guid;
         }
 
-        private void Place(string guid, MetadataType type, DocumentType documentType, string body, string app)
-        {
-            var metadata = new Metadata
-            {
-                GuidDocument = guid,
-                Type = type,
-                Document = new Document { Type = documentType, Body = Serializer.GetXMLElement(body) },
-                MetadataApp = new MetadataMetadataApp { Any = Serializer.GetXMLElement("<app>" + app + "</app>").ChildNodes.Cast<XmlElement>().ToArray() }
-            };
-            Directory.CreateDirectory(Path.Combine(Root, _company));
-            File.WriteAllText(Path.Combine(Root, _company, guid + ".xml"), Serializer.SerializeObject(metadata));
-        }
 
-        private static T Channel<T>(string service)
-        {
-            return new ChannelFactory<T>(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, "http://localhost:8733/saci/" + service).CreateChannel();
-        }
 
         private static string Text(FileData file)
         {
@@ -141,7 +125,7 @@ namespace BackEnd.Tests
         [Fact]
         public void DeliverFile_XmlWithTheDictionaryFixes_Pdf_AndBothZipped()
         {
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             AssertFixedXml(Text(delivery.DeliverFile(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes)));
             string pdf = Text(delivery.DeliverFile(_session, _invoice, new[] { DocumentType.PDF }, _template, _fixes));
             Assert.StartsWith("%PDF", pdf);
@@ -160,7 +144,7 @@ namespace BackEnd.Tests
         [Fact]
         public void PublishesUrlsOfDocumentsAndFiles_AndThePdfOfTheAcknowledgementOrRendered()
         {
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             AssertFixedXml(Get(delivery.DeliverFileUrl(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes)));
             Assert.Equal("%PDF-acuse", Get(delivery.ViewFileExplorer(_session, _pdf)));
             Assert.Contains("Estatus=\"Aceptado\"", Get(delivery.ViewFileExplorer(_session, _xml)));
@@ -176,7 +160,7 @@ namespace BackEnd.Tests
         [Fact]
         public void ExportsDocumentsAndTheirAcknowledgements_AsOneZip()
         {
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             var client = new WebClient();
             Assert.Equal(Names(_invoice + ".xml", _xml + ".xml"), Entries(client.DownloadData(delivery.ExportDocuments(_session, new List<string> { _invoice, _xml }))));
             var expected = new[]
@@ -196,7 +180,7 @@ namespace BackEnd.Tests
         [Fact]
         public void DocStyle_DeliversTheSameThroughTheXmlSerializer()
         {
-            var delivery = Channel<IDeliveryDocStyle>("DeliveryDocStyle");
+            var delivery = Hosts.Channel<IDeliveryDocStyle>("DeliveryDocStyle");
             AssertFixedXml(Text(delivery.DeliverFile(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes)));
             Assert.Equal(new[] { "factura.pdf", "factura.xml" }, delivery.DeliverFiles(_session, _invoice, new[] { DocumentType.PDF, DocumentType.Xml }, _template, _fixes, 0).Select(f => f.FileName));
             var stream = new MemoryStream();
@@ -210,15 +194,15 @@ namespace BackEnd.Tests
         [Fact]
         public void UnknownSessionsAndSessionsWithoutCompany_AreRefused()
         {
-            var delivery = Channel<IDelivery>("Delivery");
+            var delivery = Hosts.Channel<IDelivery>("Delivery");
             string refused = DSLErrorHandler.DSLErrorConvert("12401").SaciMessage;
             var error = Assert.ThrowsAny<FaultException>(() => delivery.DeliverFile(Guid.NewGuid().ToString(), _invoice, new[] { DocumentType.Xml }, _template, _fixes));
             Assert.StartsWith(refused, error.Message);
-            Session other = Channel<ISessionServices>("SessionServices").SetSession(new Session { aplication = new Aplication { type = SaciEntities.Sessions.Type.viewer } });
+            Session other = Hosts.Channel<ISessionServices>("SessionServices").SetSession(new Session { aplication = new Aplication { type = SaciEntities.Sessions.Type.viewer } });
             Assert.StartsWith(refused, Assert.ThrowsAny<FaultException>(() => delivery.GetPDF(other.guid, _invoice)).Message);
             Assert.StartsWith(refused, Assert.ThrowsAny<FaultException>(() =>
                 delivery.DeliverFTP(Guid.NewGuid().ToString(), _invoice, new[] { DocumentType.Xml }, _template, _fixes, new SellaRix.ConnectionSettings())).Message);
-            Assert.StartsWith(refused, Assert.ThrowsAny<FaultException>(() => Channel<IDeliveryDocStyle>("DeliveryDocStyle").GetPDF("", _invoice)).Message);
+            Assert.StartsWith(refused, Assert.ThrowsAny<FaultException>(() => Hosts.Channel<IDeliveryDocStyle>("DeliveryDocStyle").GetPDF("", _invoice)).Message);
         }
     }
 }

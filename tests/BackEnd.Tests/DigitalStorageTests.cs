@@ -37,9 +37,9 @@ namespace BackEnd.Tests
 
         public DigitalStorageTests()
         {
-            Place(_invoice, MetadataType.RootV3, DocumentType.Xml, Body,
+            Place(Root, _company, _invoice, MetadataType.RootV3, DocumentType.Xml, Body,
                 "<status>Cancelado</status><AdditionalDoctoDigital FileName=\"factura.xml\" PdfAcknowledgmentGuid=\"" + _acuse + "\" />");
-            Place(_acuse, MetadataType.Other, DocumentType.PDF, "<string>JVBERi0xLjQ=</string>",
+            Place(Root, _company, _acuse, MetadataType.Other, DocumentType.PDF, "<string>JVBERi0xLjQ=</string>",
                 "<DocumentRef><Guid>" + _invoice + "</Guid><Comment>Declaracion PDF</Comment></DocumentRef>");
         }
 
@@ -48,7 +48,8 @@ namespace BackEnd.Tests
             Directory.Delete(Path.Combine(Root, _company), true);
         }
 
-        private void Place(string guid, MetadataType type, DocumentType documentType, string body, string app)
+        /// <summary>Places a document in a company's folder of the store, as the README says.</summary>
+        internal static void Place(string root, string company, string guid, MetadataType type, DocumentType documentType, string body, string app)
         {
             var metadata = new Metadata
             {
@@ -57,8 +58,8 @@ namespace BackEnd.Tests
                 Document = new Document { Type = documentType, Body = Serializer.GetXMLElement(body) },
                 MetadataApp = new MetadataMetadataApp { Any = Serializer.GetXMLElement("<app>" + app + "</app>").ChildNodes.Cast<XmlElement>().ToArray() }
             };
-            Directory.CreateDirectory(Path.Combine(Root, _company));
-            File.WriteAllText(Path.Combine(Root, _company, guid + ".xml"), Serializer.SerializeObject(metadata));
+            Directory.CreateDirectory(Path.Combine(root, company));
+            File.WriteAllText(Path.Combine(root, company, guid + ".xml"), Serializer.SerializeObject(metadata));
         }
 
         /// <summary>A session of the company, as the session service keeps it after a login.</summary>

@@ -27,5 +27,12 @@ namespace BackEnd.Tests
                         Opened[service] = host;
                     }
         }
+
+        /// <summary>A client of one of the opened services, on its own contract.</summary>
+        public static T Channel<T>(string service)
+        {
+            return new ChannelFactory<T>(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue, TransferMode = service.EndsWith("Stream") ? TransferMode.Streamed : TransferMode.Buffered },
+                                         "http://localhost:8733/saci/" + service).CreateChannel();
+        }
     }
 }

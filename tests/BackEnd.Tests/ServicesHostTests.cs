@@ -38,12 +38,6 @@ namespace BackEnd.Tests
             Hosts.Open(ServicesHost.Program.Services);
         }
 
-        private static T Channel<T>(string service)
-        {
-            return new ChannelFactory<T>(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue, TransferMode = service.EndsWith("Stream") ? TransferMode.Streamed : TransferMode.Buffered },
-                                         "http://localhost:8733/saci/" + service).CreateChannel();
-        }
-
         [Fact]
         public void Configuration_ReadsChangesAndSavesAComponent()
         {
@@ -52,7 +46,7 @@ namespace BackEnd.Tests
             File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings><add key=\"temporally\" value=\"/tmp/saci\" /></appSettings></configuration>");
 
             Assert.Equal("/tmp/saci", new ConfigurationClient().GetValue(component, "AppSettings", "temporally"));
-            var service = Channel<SellaRix.IConfiguration>("Configuration");
+            var service = Hosts.Channel<SellaRix.IConfiguration>("Configuration");
             Dictionary<string, SellaRix.entry> values = service.GetValues(component, "AppSettings");
             values["temporally"].Value = "/tmp/other";
             service.SetValues(component, "AppSettings", values);
@@ -66,7 +60,7 @@ namespace BackEnd.Tests
         [Fact]
         public void Sessions_StoreReadListAndRelease_WithTheirValues()
         {
-            var sessions = Channel<ISessionServices>("SessionServices");
+            var sessions = Hosts.Channel<ISessionServices>("SessionServices");
             Session session = sessions.SetSession(new Session { user = new User { name = "ana" }, aplication = new Aplication { type = SaciEntities.Sessions.Type.viewer } });
             Assert.False(string.IsNullOrEmpty(session.guid));
 
@@ -133,14 +127,14 @@ namespace BackEnd.Tests
             Assert.ThrowsAny<FaultException>(() => security.Login(new Session { user = new User { name = "supervisor", password = "x" }, aplication = new Aplication { type = SaciEntities.Sessions.Type.add } }));
             Assert.ThrowsAny<FaultException>(() => security.Login(new Session { user = new User { name = "application_user", password = "x" }, aplication = new Aplication { type = SaciEntities.Sessions.Type.service } }));
 
-            Channel<ISecurityRelease>("SecurityServices").Release(session);
+            Hosts.Channel<ISecurityRelease>("SecurityServices").Release(session);
             Assert.DoesNotContain(GlobalSession.getSessions(), s => s.guid == session.guid);
         }
 
         [Fact]
         public void Core_VersionProductsAndFiles()
         {
-            ISaciServices core = Channel<ISaciServices>("SaciServices");
+            ISaciServices core = Hosts.Channel<ISaciServices>("SaciServices");
             Assert.Equal("1.0.0", core.GetApplicationInfo().version);
             var loader = new SaciEntities.Saci.ServiceLoader();
             loader.Services.Add(new SaciEntities.Saci.Service { name = "SessionServices", url = "http://localhost:8733/saci/SessionServices" });
@@ -149,7 +143,7 @@ namespace BackEnd.Tests
             new SessionDAO().SetValue(service, "serviceLoader", SaciServices.Implement.SerializationExtensions.Serialize(loader), false);
             Assert.Equal("SessionServices", core.GetProducts().services.Single().name);
 
-            ISaciServicesStream stream = Channel<ISaciServicesStream>("SaciServicesStream");
+            ISaciServicesStream stream = Hosts.Channel<ISaciServicesStream>("SaciServicesStream");
             string name = stream.UploadStream(new MemoryStream(new byte[] { 1, 2, 3 }));
             using (var reader = new MemoryStream())
             {
