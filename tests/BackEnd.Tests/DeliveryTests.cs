@@ -45,8 +45,10 @@ namespace BackEnd.Tests
             }
             // the ASMX proxy of the reporting service turns Mono's configuration to System.Web's, which reads the entry
             // assembly's <name>.config beside the test assembly
-            File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                Path.GetFileName(System.Reflection.Assembly.GetEntryAssembly().Location) + ".config"), true);
+            string entryConfig = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(System.Reflection.Assembly.GetEntryAssembly().Location) + ".config");
+            File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, entryConfig, true);
+            // the copy and the store go when the test domain unloads
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => { File.Delete(entryConfig); if (Directory.Exists(root)) Directory.Delete(root, true); };
             Hosts.Open(ServicesHost.Program.Services);
             Settings(root);
             ServicesHost.TemporallyServer.Start();
@@ -75,14 +77,14 @@ namespace BackEnd.Tests
         public DeliveryTests()
         {
             Settings(Root);
-            DigitalStorageTests.Place(Root, _company, _invoice, MetadataType.RootV3, DocumentType.Xml,
+            Store.Place(Root, _company, _invoice, MetadataType.RootV3, DocumentType.Xml,
                 "<cfdi:Comprobante xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\" Version=\"3.3\" Folio=\"7\" Sello=\"SELLO1\" Certificado=\"CER\"><cfdi:Emisor Rfc=\"AAA010101AAA\" />" +
                 "<cfdi:Complemento><tfd:TimbreFiscalDigital xmlns:tfd=\"http://www.sat.gob.mx/TimbreFiscalDigital\" UUID=\"UUID-1\" /></cfdi:Complemento>" +
                 "<cfdi:Addenda><Extra sello=\"%DIGITAL_SIGNATURE%\" uuid=\"%OBTENER_UUID%\" cadena=\"%ORIGINAL_STRING%\" /></cfdi:Addenda></cfdi:Comprobante>",
                 "<AdditionalDoctoDigital FileName=\"f.xml\" XmlAcknowledgmentGuid=\"" + _xml + "\" PdfAcknowledgmentGuid=\"" + _pdf + "\" />");
-            DigitalStorageTests.Place(Root, _company, _pdf, MetadataType.Other, DocumentType.PDF, "<string>" + Convert.ToBase64String(Encoding.ASCII.GetBytes("%PDF-acuse")) + "</string>",
+            Store.Place(Root, _company, _pdf, MetadataType.Other, DocumentType.PDF, "<string>" + Convert.ToBase64String(Encoding.ASCII.GetBytes("%PDF-acuse")) + "</string>",
                 "<DocumentRef><Guid>" + _invoice + "</Guid><Comment>Declaracion PDF</Comment></DocumentRef>");
-            DigitalStorageTests.Place(Root, _company, _xml, MetadataType.Other, DocumentType.Xml, "<Acuse Estatus=\"Aceptado\" />", "<status>Recibido</status>");
+            Store.Place(Root, _company, _xml, MetadataType.Other, DocumentType.Xml, "<Acuse Estatus=\"Aceptado\" />", "<status>Recibido</status>");
 
             var sessions = Hosts.Channel<ISessionServices>("SessionServices");
             Session session = sessions.SetSession(new Session { aplication = new Aplication { type = SaciEntities.Sessions.Type.viewer } });

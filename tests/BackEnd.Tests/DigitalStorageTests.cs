@@ -32,34 +32,21 @@ namespace BackEnd.Tests
             File.WriteAllText(Path.Combine(EntryHost.Dir, "DigitalStorage.config"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings>" +
                 "<add key=\"indexLocationPath\" value=\"" + root + "\" /><add key=\"storageName\" value=\"Lucene\" /></appSettings></configuration>");
             Hosts.Open(ServicesHost.Program.Services);
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => { if (Directory.Exists(root)) Directory.Delete(root, true); };
             return root;
         }
 
         public DigitalStorageTests()
         {
-            Place(Root, _company, _invoice, MetadataType.RootV3, DocumentType.Xml, Body,
+            Store.Place(Root, _company, _invoice, MetadataType.RootV3, DocumentType.Xml, Body,
                 "<status>Cancelado</status><AdditionalDoctoDigital FileName=\"factura.xml\" PdfAcknowledgmentGuid=\"" + _acuse + "\" />");
-            Place(Root, _company, _acuse, MetadataType.Other, DocumentType.PDF, "<string>JVBERi0xLjQ=</string>",
+            Store.Place(Root, _company, _acuse, MetadataType.Other, DocumentType.PDF, "<string>JVBERi0xLjQ=</string>",
                 "<DocumentRef><Guid>" + _invoice + "</Guid><Comment>Declaracion PDF</Comment></DocumentRef>");
         }
 
         public void Dispose()
         {
             Directory.Delete(Path.Combine(Root, _company), true);
-        }
-
-        /// <summary>Places a document in a company's folder of the store, as the README says.</summary>
-        internal static void Place(string root, string company, string guid, MetadataType type, DocumentType documentType, string body, string app)
-        {
-            var metadata = new Metadata
-            {
-                GuidDocument = guid,
-                Type = type,
-                Document = new Document { Type = documentType, Body = Serializer.GetXMLElement(body) },
-                MetadataApp = new MetadataMetadataApp { Any = Serializer.GetXMLElement("<app>" + app + "</app>").ChildNodes.Cast<XmlElement>().ToArray() }
-            };
-            Directory.CreateDirectory(Path.Combine(root, company));
-            File.WriteAllText(Path.Combine(root, company, guid + ".xml"), Serializer.SerializeObject(metadata));
         }
 
         /// <summary>A session of the company, as the session service keeps it after a login.</summary>
@@ -119,6 +106,26 @@ namespace BackEnd.Tests
             var client = new DigitalStorageClient();
             Assert.Equal(new[] { _invoice + ".xml" }, client.SearchDocument(_company, "\"guid:" + _invoice + "\"").rows);
             Assert.Equal("Cancelado", client.GetMetadataApp(Session(), _invoice, MetadataAppType.status));
+        }
+    }
+
+    /// <summary>
+    /// The store's files, apart from the test classes so that placing a document starts no class's setup.
+    /// </summary>
+    internal static class Store
+    {
+        /// <summary>Places a document in a company's folder of the store, as the README says.</summary>
+        public static void Place(string root, string company, string guid, MetadataType type, DocumentType documentType, string body, string app)
+        {
+            var metadata = new Metadata
+            {
+                GuidDocument = guid,
+                Type = type,
+                Document = new Document { Type = documentType, Body = Serializer.GetXMLElement(body) },
+                MetadataApp = new MetadataMetadataApp { Any = Serializer.GetXMLElement("<app>" + app + "</app>").ChildNodes.Cast<XmlElement>().ToArray() }
+            };
+            Directory.CreateDirectory(Path.Combine(root, company));
+            File.WriteAllText(Path.Combine(root, company, guid + ".xml"), Serializer.SerializeObject(metadata));
         }
     }
 }
