@@ -7,7 +7,7 @@ namespace Examples
 {
     /// <summary>
     /// 003: "unzip &lt;zip&gt; &lt;target&gt; [file ...]" extracts all files or the named ones;
-    /// "rest &lt;uri&gt; &lt;method&gt; [json-string]" calls a JSON REST service; "case &lt;text&gt;" changes the first letter.
+    /// "rest &lt;uri&gt; &lt;method&gt; [text]" calls a JSON REST service with the text as a JSON string; "case &lt;text&gt;" changes the first letter.
     /// </summary>
     public static class Example003
     {

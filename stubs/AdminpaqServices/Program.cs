@@ -13,7 +13,7 @@ namespace AdminpaqServices
                 host.Open();
                 foreach (var endpoint in host.Description.Endpoints)
                     Console.WriteLine(endpoint.Address);
-                Console.ReadLine();
+                System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             }
         }
     }
