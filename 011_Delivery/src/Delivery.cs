@@ -511,7 +511,7 @@ namespace Delivery
                         template.IsCopy = false;
                         template.IsPreview = false;
                         template.Serie = "";
-                        template.TipoDocumento = (int)DocumentTypeCFD.Ingreso;
+                        template.TipoDocumento = DocumentTypeCFD.Ingreso;
                         template.TipoDocumentoFDD = TipoDocumentoFDD.Comprobante;
                         template.OutputFileName = "";
                         template.TemplateFileName = "";

@@ -1,12 +1,10 @@
 namespace DSLCommon
 {
     /// <summary>
-    /// Tipo de comprobante fiscal
+    /// Tipo de comprobante fiscal, como lo guarda TemplateInfo.TipoDocumento
     /// </summary>
-    public enum DocumentTypeCFD
+    public static class DocumentTypeCFD
     {
-        Ingreso,
-        Egreso,
-        Traslado
+        public const int Ingreso = 0;
     }
 }

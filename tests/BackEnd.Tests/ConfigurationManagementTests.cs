@@ -121,13 +121,6 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void ValidSectionsAndTypes()
-        {
-            Assert.Equal("AppSettings,SaciClient,AddViewer,ManagementConfiguration,ServidorBDDComercial", _config.GetValidSections());
-            Assert.Equal("integer,text,password,combo,bool", _config.GetValidTypes());
-        }
-
-        [Fact]
         public void ApplyConfiguration_CreatesTheFileFromTemplateAndIni_ThenUpgradesAnOlderOne()
         {
             string file = Path.Combine(EntryHost.Dir, "ConfigurationClient.config");

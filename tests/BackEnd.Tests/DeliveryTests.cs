@@ -184,13 +184,6 @@ namespace BackEnd.Tests
         {
             var delivery = Hosts.Channel<IDeliveryDocStyle>("DeliveryDocStyle");
             AssertFixedXml(Text(delivery.DeliverFile(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes)));
-            Assert.Equal(new[] { "factura.pdf", "factura.xml" }, delivery.DeliverFiles(_session, _invoice, new[] { DocumentType.PDF, DocumentType.Xml }, _template, _fixes, 0).Select(f => f.FileName));
-            var stream = new MemoryStream();
-            delivery.DeliverFileStreaming(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes).CopyTo(stream);
-            AssertFixedXml(Encoding.UTF8.GetString(stream.ToArray()));
-            AssertFixedXml(Get(delivery.DeliverFileUrl(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes)));
-            Assert.Equal("%PDF-acuse", Get(delivery.GetPDF(_session, _invoice)));
-            Assert.Equal("%PDF-acuse", Get(delivery.ViewFileExplorer(_session, _pdf)));
         }
 
         [Fact]

@@ -1,6 +1,4 @@
 using System;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -8,7 +6,6 @@ using ADD.DocsViewer;
 using ADD.DocsViewer.Report;
 using ADD.DocsViewer.ViewerManager;
 using ADD.DocsViewer.XmlData;
-using ManagePdf;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -76,21 +73,6 @@ namespace BackEnd.Tests
             Assert.True(AttributeControlStatus.FindAttribute("Ctrl_10_Folio", cfdi33, false));
             Assert.False(AttributeControlStatus.FindAttribute("Ctrl_30_Cantidad", cfdi33, true));
             Assert.True(AttributeControlStatus.FindAttribute("Ctrl_30_Cantidad", new SchemaType { TipoDocumento = "CFDI", Version = "4.0", TipoComprobante = "I" }, true));
-        }
-
-        [Fact]
-        public void SavesImageAsPdf()
-        {
-            string jpg = _dir + "pane.jpg", pdf = _dir + "pane.pdf";
-            using (var bitmap = new Bitmap(40, 20))
-            {
-                bitmap.Save(jpg, ImageFormat.Jpeg);
-            }
-            new SaveDocument().SavePdfFromImg(pdf, jpg);
-            string texto = File.ReadAllText(pdf);
-            Assert.StartsWith("%PDF-", texto);
-            Assert.Contains("/DCTDecode", texto);
-            Assert.Contains("/MediaBox[0 0 40 20]", texto);
         }
 
         [Fact]

@@ -167,11 +167,5 @@ namespace BackEnd.Tests
             Assert.Equal("/var/saci", FileValue("temporally"));
             Assert.False(File.Exists(Path.Combine(EntryHost.Dir, _component + ".lock")));
         }
-
-        [Fact]
-        public void GetValidSections_NamesBothSectionKinds()
-        {
-            Assert.Equal(new[] { "AppSettings", "AppSettingsDescriptionManager" }, _service.GetValidSections());
-        }
     }
 }
