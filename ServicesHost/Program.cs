@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Description;
+using System.Threading;
 using ConfigurationManagement;
 using ConfigurationManagement.AddConfigManager;
 using SaciEntities.Saci;
@@ -32,8 +33,15 @@ namespace ServicesHost
             typeof(Reporting.ReportingServices)
         };
 
+        // sets the service loader's session again, before the idle-session sweep (60 minutes) releases it
+        private static Timer _serviceLoaderKeeper;
+
         public static void Main()
         {
+            // the ten services' listeners hold pool threads: without more, the first call waits for the pool to grow
+            ThreadPool.SetMinThreads(64, 64);
+            // the .lock files of components left by a host that stopped during a Write
+            new SellaRix.Configuration(true);
             new ConfigFileManager(AppDomain.CurrentDomain.BaseDirectory, new Config(false)).ApplyConfiguration();
 
             var hosts = new List<ServiceHost>();
@@ -51,9 +59,15 @@ namespace ServicesHost
             }
 
             // the service loader's session, whose "serviceLoader" value the core service's GetProducts reads
-            var session = new Session { guid = "ServiceLoader", isInternal = true };
-            new GlobalSession().setSession(ref session);
-            new SessionDAO().SetValue(session, "serviceLoader", loader.Serialize(), false);
+            string services = loader.Serialize();
+            TimerCallback keep = state =>
+            {
+                var session = new Session { guid = "ServiceLoader", isInternal = true };
+                new GlobalSession().setSession(ref session);
+                new SessionDAO().SetValue(session, "serviceLoader", services, false);
+            };
+            keep(null);
+            _serviceLoaderKeeper = new Timer(keep, null, TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(30));
             // the session clean-up thread starts when its attribute is made
             typeof(ISessionServices).GetCustomAttributes(typeof(SessionGarbage), false);
             // and so does the one of Delivery's temporary folder, whose files are served over HTTP

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
@@ -55,6 +56,39 @@ namespace BackEnd.Tests
             Assert.Contains("value=\"/tmp/other\"", File.ReadAllText(file));
             Assert.Equal("/tmp/other", new ConfigurationClient().GetValue(component, "AppSettings", "temporally"));
             File.Delete(file);
+        }
+
+        [Fact]
+        public void Start_RemovesTheLocksAStoppedHostLeft_SoAWriteSaves()
+        {
+            // ServicesHost.exe in a folder of its own, on ports other than the test domain's services
+            string dir = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory).Where(f => !f.EndsWith("ConfigurationClient.config")))
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            string config = Path.Combine(dir, "ServicesHost.exe.config"), ini = Path.Combine(dir, "ConfigurationClient.ini");
+            File.WriteAllText(config, File.ReadAllText(config).Replace(":8733/", ":8753/"));
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("8735", "8755"));
+            File.WriteAllText(Path.Combine(dir, "Wire.config"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings><add key=\"temporally\" value=\"/tmp/saci\" /></appSettings></configuration>");
+            File.WriteAllText(Path.Combine(dir, "Wire.lock"), "");
+
+            var host = Process.Start(new ProcessStartInfo("mono", "ServicesHost.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            try
+            {
+                while (!host.StandardOutput.ReadLine().EndsWith("/saci/reporting")) { }
+                var service = new ChannelFactory<SellaRix.IConfiguration>(new BasicHttpBinding(), "http://localhost:8753/saci/Configuration").CreateChannel();
+                Dictionary<string, SellaRix.entry> values = service.GetValues("Wire", "AppSettings");
+                values["temporally"].Value = "/tmp/other";
+                service.SetValues("Wire", "AppSettings", values);
+                service.Write("Wire");
+            }
+            finally
+            {
+                host.StandardInput.Close();
+                host.WaitForExit();
+            }
+            Assert.Contains("value=\"/tmp/other\"", File.ReadAllText(Path.Combine(dir, "Wire.config")));
+            Directory.Delete(dir, true);
         }
 
         [Fact]
