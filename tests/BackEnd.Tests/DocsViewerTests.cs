@@ -21,6 +21,10 @@ namespace BackEnd.Tests
             "<cfdi:Concepto ClaveProdServ='01010102' Cantidad='2' Importe='40.00'/></cfdi:Conceptos></cfdi:Comprobante>";
         private const string Balanza = "<BCE:Balanza xmlns:BCE='http://www.sat.gob.mx/esquemas/ContabilidadE/1_3/BalanzaComprobacion' Version='1.3'><BCE:Ctas NumCta='1020' Debe='10'/></BCE:Balanza>";
 
+        private const string Dpiva = "<DD:DoctoDigital xmlns:DD='http://esquemas.clouda.sat.gob.mx/archivos/DoctosDigitales/1' Version='1.0' RFC='AAA010101AAA'><DD:TipoDoctoDigital/></DD:DoctoDigital>";
+        private const string Retenciones = "<retenciones:Retenciones xmlns:retenciones='http://www.sat.gob.mx/esquemas/retencionpago/1' Version='1.0' FechaExp='2015-01-31T10:00:00'>" +
+            "<retenciones:Totales><retenciones:ImpRetenidos Impuesto='01' TipoPagoRet='Pago definitivo'/></retenciones:Totales></retenciones:Retenciones>";
+
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "docsviewer-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
         public DocsViewerTests()
@@ -113,6 +117,29 @@ namespace BackEnd.Tests
                 Assert.NotNull(DocumentManager.GetDocument(Path.GetFileName(balanza)).BalanzaComp);
                 Control seccion = DocumentManager.GetDocumentFirstDocument().DocumentViewer.Controls.Find("ContenedorPanel_1", true).Single();
                 Assert.False(seccion.Visible);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ShowsDpivaAndRetencionesBesideCfdi()
+        {
+            string dpiva = Archivo(Dpiva), retenciones = Archivo(Retenciones);
+            Program.CargarDocumento(Archivo(string.Format(Cfdi, "9")));
+            Program.CargarDocumento(dpiva);
+            Program.CargarDocumento(retenciones);
+
+            using (var form = new FrmViewer())
+            {
+                form.Show();
+                ListView lista = (ListView)form.Controls.Find("lvDocumentos", true).Single();
+                lista.Items.Cast<ListViewItem>().Single(i => i.Text == Path.GetFileName(dpiva)).Selected = true;
+                UCDatos rfc = (UCDatos)DocumentManager.GetDocument(Path.GetFileName(dpiva)).DocumentViewer.Controls.Find("Ctrl_10_RFC", true).Single();
+                Assert.Contains(rfc.Controls.Cast<Control>(), c => c.Text == "AAA010101AAA");
+                lista.Items.Cast<ListViewItem>().Single(i => i.Text == Path.GetFileName(retenciones)).Selected = true;
+                DocViewerElement doc = DocumentManager.GetDocument(Path.GetFileName(retenciones));
+                Assert.True(doc.DocumentViewer.Visible);
+                Assert.Equal("01", ((DataGridView)doc.DocumentViewer.Controls.Find("GridControl20", true).Single()).Rows[0].Cells[0].Value);
                 form.Close();
             }
         }
