@@ -143,5 +143,24 @@ namespace BackEnd.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void KeepsGroupedSubSectionChoiceOverRestart()
+        {
+            Program.CargarDocumento(Archivo(string.Format(Cfdi, "5")));
+            using (var form = new FrmViewer())
+            {
+                form.Show();
+                DocumentManager.GetDocumentFirstDocument().TreeViewer.treeView.Nodes["ContenedorPanel_2"].Checked = false;
+                form.Close();
+            }
+
+            using (var form = new FrmViewer())
+            {
+                TreeNode seccion = DocumentManager.GetDocumentFirstDocument().TreeViewer.treeView.Nodes["ContenedorPanel_2"];
+                Assert.False(seccion.Nodes["ContenedorSubPanelGrid_2_20"].Checked);
+                Assert.False(seccion.Nodes["ContenedorSubPanelGrid_2_21"].Checked);
+            }
+        }
     }
 }

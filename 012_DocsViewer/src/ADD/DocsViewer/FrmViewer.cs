@@ -488,8 +488,9 @@ namespace ADD.DocsViewer
 
                 }
 
-                // Grouped sub-container nodes only cascade the new state to children still in the
-                // old state, which raises this handler for each of them.
+                // Grouped sub-container nodes cascade the new state to children still in the old
+                // state, which raises this handler for each of them, and record it under the node
+                // name here: no control carries that name, so the record above skips them.
                 if (e.Node.Name.Contains("ContenedorSubPanelGrid"))
                 {
                     foreach (TreeNode item in e.Node.Nodes)
@@ -499,6 +500,7 @@ namespace ADD.DocsViewer
                             item.Checked = !e.Node.Checked;
                         }
                     }
+                    AttributeControlStatus.StatusAttribute(e.Node.Name, document.TypeSchema, !e.Node.Checked, gridControl);
                 }
 
             }
@@ -601,15 +603,14 @@ namespace ADD.DocsViewer
                         if (s.PadreID == x.ID)
                         {
                             // A grouping container gets its own sub-node. Its check state is read
-                            // under a ContenedorPanel_ name built from the sub-container's own
-                            // Orden, not under the sub-node's Name.
+                            // under the sub-node's Name, which TreeView_BeforeCheck stores it under.
                             if (s.AgrupaDatos)
                             {
                                 TreeNode nodoHTreeView = new TreeNode()
                                 {
                                     Name = $"ContenedorSubPanelGrid_{x.Orden}_{s.ID}",
                                     Text = $"{s.Titulo}",
-                                    Checked = AttributeControlStatus.FindAttribute($"ContenedorPanel_{s.Orden}", element.TypeSchema, s.Visible)
+                                    Checked = AttributeControlStatus.FindAttribute($"ContenedorSubPanelGrid_{x.Orden}_{s.ID}", element.TypeSchema, s.Visible)
                                 };
                                 nodoTreeView.Nodes.Add(nodoHTreeView);
                                 // All data entries are scanned, and those whose PadreId equals
