@@ -1,7 +1,8 @@
 /*
- * Theme of the viewer's dock panel. The docking library (3.x) shows no pane without a theme and
- * ships none; this one draws plain tabs and captions with the system colours and uses the
- * library's own windows, splitters and drag indicator for the rest.
+ * Stand-in for the docking library's theme packages (DockPanelSuite's themes), which the registry
+ * does not serve: the theme of the viewer's dock panel. The docking library (3.x) shows no pane
+ * without a theme and ships none; this one draws plain tabs and captions with the system colours
+ * and uses the library's own windows, splitters and drag indicator for the rest.
  */
 using System.Drawing;
 using System.Drawing.Drawing2D;
