@@ -104,7 +104,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void ShowsDpivaAndRetencionesBesideCfdi()
+        public void ShowsDpivaAndRetencionesBesideCfdi_EachWithItsOwnChoices()
         {
             string dpiva = Archivo(Dpiva), retenciones = Archivo(Retenciones);
             Program.CargarDocumento(Archivo(string.Format(Cfdi, "9")));
@@ -114,6 +114,8 @@ namespace BackEnd.Tests
             using (var form = new FrmViewer())
             {
                 form.Show();
+                // The CFDI's "Emisor y receptor" has the name of the Retenciones' "Totales".
+                DocumentManager.GetDocumentFirstDocument().TreeViewer.treeView.Nodes["ContenedorPanel_2"].Checked = false;
                 ListView lista = (ListView)form.Controls.Find("lvDocumentos", true).Single();
                 lista.Items.Cast<ListViewItem>().Single(i => i.Text == Path.GetFileName(dpiva)).Selected = true;
                 UCDatos rfc = (UCDatos)DocumentManager.GetDocument(Path.GetFileName(dpiva)).DocumentViewer.Controls.Find("Ctrl_10_RFC", true).Single();
@@ -121,6 +123,7 @@ namespace BackEnd.Tests
                 lista.Items.Cast<ListViewItem>().Single(i => i.Text == Path.GetFileName(retenciones)).Selected = true;
                 DocViewerElement doc = DocumentManager.GetDocument(Path.GetFileName(retenciones));
                 Assert.True(doc.DocumentViewer.Visible);
+                Assert.True(doc.DocumentViewer.Controls.Find("ContenedorPanel_2", true).Single().Visible);
                 Assert.Equal("01", ((DataGridView)doc.DocumentViewer.Controls.Find("GridControl20", true).Single()).Rows[0].Cells[0].Value);
                 form.Close();
             }

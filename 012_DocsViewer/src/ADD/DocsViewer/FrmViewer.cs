@@ -513,12 +513,15 @@ namespace ADD.DocsViewer
         /// containing "Contenedor" sets the found control and all its siblings visible or hidden,
         /// and a UCDatos control gets MostrarEnPantalla. Entries with a grid name set the
         /// visibility of the column with the entry's name. Names that are not found are skipped.
-        /// Applies to the active document's pane, each time a document is shown.
+        /// Applies to the active document's pane, each time a document is shown, and only the
+        /// entries recorded for its TipoDocumento, Version and TipoComprobante.
         /// </summary>
         private void ShowCfgAttribute()
         {
+            SchemaType tipo = DocumentManager.GetDocument(_currentDoc)?.TypeSchema;
             Control raiz = (Control)DocumentManager.GetDocument(_currentDoc)?.DocumentViewer ?? this;
-            List<AttributeControl> listAttr = AttributeControlStatus.GetAttributeList();
+            List<AttributeControl> listAttr = AttributeControlStatus.GetAttributeList().Where(a => tipo != null && a.schemaType.TipoDocumento == tipo.TipoDocumento &&
+                                                                                                   a.schemaType.Version == tipo.Version && a.schemaType.TipoComprobante == tipo.TipoComprobante).ToList();
             foreach (var item in listAttr)
             {
                 if (string.IsNullOrEmpty(item.GridControl.GridName))
