@@ -518,8 +518,9 @@ namespace ADD.DocsViewer
         /// </summary>
         private void ShowCfgAttribute()
         {
-            SchemaType tipo = DocumentManager.GetDocument(_currentDoc)?.TypeSchema;
-            Control raiz = (Control)DocumentManager.GetDocument(_currentDoc)?.DocumentViewer ?? this;
+            DocViewerElement document = DocumentManager.GetDocument(_currentDoc);
+            SchemaType tipo = document?.TypeSchema;
+            Control raiz = (Control)document?.DocumentViewer ?? this;
             List<AttributeControl> listAttr = AttributeControlStatus.GetAttributeList().Where(a => tipo != null && a.schemaType.TipoDocumento == tipo.TipoDocumento &&
                                                                                                    a.schemaType.Version == tipo.Version && a.schemaType.TipoComprobante == tipo.TipoComprobante).ToList();
             foreach (var item in listAttr)
