@@ -137,7 +137,7 @@ namespace RestoreStorage
             var productVersionInDB = providerSql.getProductVersion(connectionStringMasterSql);
             var productVersionDB = extractProduct(productVersion);
             var productVersionRestore = extractProduct(productVersionInDB);
-            if (productVersionDB == 0 || productVersionRestore == 0)
+            if (productVersionDB == new Version() || productVersionRestore == new Version())
             {
                 return true;
             }
@@ -147,17 +147,17 @@ namespace RestoreStorage
             }
         }
         /// <summary>
-        /// Extrae la versión en forma de número para facilitar la compararación
+        /// Extrae la versión (mayor.menor) en forma de Version para facilitar la compararación
         /// </summary>
         /// <param name="productVersion"> Version del Producto</param>
-        private double extractProduct(string productVersion)
+        private Version extractProduct(string productVersion)
         {
             var resultMatch = System.Text.RegularExpressions.Regex.Match(productVersion, @"^[0-9]+\.[0-9]+");
             if (!resultMatch.Success)
             {
-                return 0;
+                return new Version();
             }
-            return Convert.ToDouble(resultMatch.Value);
+            return new Version(resultMatch.Value);
         }
     }
 }

@@ -51,8 +51,8 @@ namespace RestoreStorage
 
 
             dbc.DBDocumentMetadata = getNameTmp(dbName);
-            dbc.DBDocumentContent = getNameTmp(dbName2);
-            dbc.DBOtherMetadata = getNameTmp(dbName3);
+            dbc.DBDocumentContent = getNameTmp(dbName3);
+            dbc.DBOtherMetadata = getNameTmp(dbName2);
             dbc.DBOtherContent = getNameTmp(dbName4);
            
             return dbc;

@@ -134,11 +134,32 @@ namespace BackEnd.Tests
             var version = (VersionSchemaDB)Call("getVersionSchemaBackup", databases);
             Assert.Equal(2.5, version.DocumentMetadata);
             Assert.Equal(3.0, version.Content);
-            Assert.Equal(13.0, Call("extractProduct", "13.0.5026.0"));
-            Assert.Equal(0.0, Call("extractProduct", "Microsoft SQL Server"));
+            Assert.Equal(new Version(13, 0), Call("extractProduct", "13.0.5026.0"));
+            Assert.Equal(new Version(), Call("extractProduct", "Microsoft SQL Server"));
+            Assert.True((dynamic)Call("extractProduct", "13.10.1000.0") > (dynamic)Call("extractProduct", "13.9.1000.0"));
 
             Assert.True(_restore.isValidExtension("x/DocumentsMetadata.bak", ".bak"));
             Assert.False(_restore.isValidExtension("x/DocumentsMetadata.bak.zip", "bak"));
+        }
+
+        [Fact]
+        public void DBNamesFromBackup_PutEachOfTheFourDatabasesInItsOwnSlot()
+        {
+            var control = new JObject(new JProperty("GuidCompany", _old), new JProperty("BackupOptions", new JArray(
+                Option("database", "Metadata", "Documentos", "DocumentsMetadata.bak", "2.5"),
+                Option("database", "Metadata", "Otros", "OthersMetadata.bak", "2.5"),
+                Option("database", "Content", "Documentos", "DocumentsContent.bak", "3.0"),
+                Option("database", "Content", "Otros", "OthersContent.bak", "3.0"))));
+            File.Delete(Path.Combine(Root, "Respaldos", _backup + ".zip"));
+            using (ZipArchive zip = ZipFile.Open(Path.Combine(Root, "Respaldos", _backup + ".zip"), ZipArchiveMode.Create))
+                Add(zip, "controlDocument.json", Encoding.UTF8.GetBytes(control.ToString()));
+
+            var names = (DBCompany)Call("getDBNamesFromBackup", _company, _backup);
+
+            Assert.Equal("documentsmetadata_tmp", names.DBDocumentMetadata);
+            Assert.Equal("documentscontent_tmp", names.DBDocumentContent);
+            Assert.Equal("othersmetadata_tmp", names.DBOtherMetadata);
+            Assert.Equal("otherscontent_tmp", names.DBOtherContent);
         }
 
         [Fact]

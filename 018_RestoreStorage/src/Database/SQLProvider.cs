@@ -40,6 +40,7 @@ namespace RestoreStorage.Database
                     new SqlParameter("@ProcessID", 2)
                 }; 
                 this.executeStoredProc("spDelProcessControl", parameters, connString);
+                return true;
             }
             catch (Exception ex)
             {
