@@ -28,7 +28,7 @@ namespace RestoreStorage
             dbManager.saveProcessProgress(guidDSL, guidProcess, 10, "Restaurando SQL", sqlConnection);
             DBCompany dbCompany = dbManager.getDataCompany(guidDSL, sqlConnection);
 
-            int percentBackup = Convert.ToInt32(Math.Round((double)(percentForFS / listBackup.Count()), MidpointRounding.AwayFromZero));
+            int percentBackup = Convert.ToInt32(Math.Round((double)percentForFS / Math.Max(listBackup.Count(), 1), MidpointRounding.AwayFromZero));
 
             string dbName = string.Empty;
             BackupFile backupFile = null;

@@ -136,6 +136,7 @@ namespace RestoreStorage {
                         // Logging Error
                         LoggerMessage<RestoreSQLStorage>.loggerError(System.Reflection.MethodBase.GetCurrentMethod().Name, "No se puede restaurar una versión mayor en una versión menor", this);
                         this.restoreSemaphore(guidDSL, guidProcess, "No se puede restaurar una versión mayor en una versión menor");
+                        this.deleteFolder(pathTmp);
                         return;
                     }
                 }
