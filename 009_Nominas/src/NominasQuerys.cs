@@ -203,6 +203,9 @@ namespace Nominas {
         }
 
         protected void estableceParametrosBusqueda(string[] llaves) {
+            idEmpleado = idTipoPeriodo = idPeriodoSeleccionado = idDocumento = GUIDDocumentoDSL = fechaInicioPago = fechaFinPago = null;
+            esPeriodoVigente = false;
+            tipoDocumento = Definitions.Definitions.TiposDocumentos.Normal;
             conexion.EjecutaQuery(dameQryParametrosRecibo(llaves));
             if (conexion.hayRegistros()) {
                 try {

@@ -59,7 +59,7 @@ namespace BackEnd.Tests
             var sql = new FilasSql(new Dictionary<string, DataTable>
             {
                 { "nomgenerales", Filas("NOM00nombreempresa,NOM00rfc", new object[] { "Empresa SA", "EMP010101AB1" }) },
-                { "SELECT Top 1", Filas("NOM01idempleado,NOM02idperiodo,NOM02numeroperiodo,NOM23periodotrabajo,NOM02Ejercicio,NOM23ejercicio,NOM43idDocumento,NOM43tipoDocumento",
+                { "codigoempleado=' O''Ne 1 '", Filas("NOM01idempleado,NOM02idperiodo,NOM02numeroperiodo,NOM23periodotrabajo,NOM02Ejercicio,NOM23ejercicio,NOM43idDocumento,NOM43tipoDocumento",
                     new object[] { 5, 7, 3, 3, 2015, 2015, DBNull.Value, 0 }) },
                 { "NOM43UUID", Filas("NOM43UUID,NOM02Ejercicio,T_01Nombre", new object[] { "U-1", 2015, "Ana" }) },
                 { "FULL OUTER JOIN", Filas("T_04PNumeroConcepto,T_08PImporteTotal,T_04DNumeroConcepto,T_08DImporteTotal",
@@ -95,6 +95,11 @@ namespace BackEnd.Tests
             Assert.Equal("100.5", (string)conceptos[0].Element("NOM10008").Attribute("PImporteTotal"));
             Assert.Equal("52", (string)conceptos[0].Element("NOM10004").Attribute("DNumeroConcepto"));
             Assert.Equal("", (string)conceptos[1].Element("NOM10008").Attribute("DImporteTotal"));
+
+            // on the same instance, an employee without a receipt row: nothing of the previous one is queried
+            nomina.QueryGenerico("ejercicio=2015,nombretipoperiodo=Semanal,numeroperiodo=3,codigoempleado=002,fechainicialpago=20150101,fechafinalpago=20150107", "NOM10001.Nombre", 2, "0");
+            Assert.Contains("NOM10001.idempleado =  ''", sql.Consultas.Last(c => c.Contains("NOM43UUID")));
+            Assert.DoesNotContain("'5'", sql.Consultas.Last(c => c.Contains("FULL OUTER JOIN")));
         }
 
         [Fact]
