@@ -38,14 +38,17 @@ namespace UtilsExtensions
         /// <returns>Objeto del tipo T</returns>
         public static T ParseToJson<T>(this string str)
         {
-            T item = (T)Activator.CreateInstance(typeof(T), null);
+            T item = default(T);
             try
             {
                 if (!string.IsNullOrEmpty(str))
                     item = JsonConvert.DeserializeObject<T>(str);
+                else
+                    item = (T)Activator.CreateInstance(typeof(T), null);
             }
             catch (Exception)
             {
+                throw;
             }
 
             return item;

@@ -41,8 +41,10 @@ namespace BackEnd.Tests
 
             Assert.Equal(new[] { "a", "b" }, back.ConvertAll(i => i.Name));
             Assert.Equal(2, back[1].Count);
-            // bad or empty text gives an empty object instead of an error
-            Assert.Empty("not json".ParseToJson<List<Item>>());
+            Assert.Equal("a", "\"a\"".ParseToJson<string>());
+            // bad or mismatched text is an error; empty text gives an empty object
+            Assert.ThrowsAny<Newtonsoft.Json.JsonException>(() => "not json".ParseToJson<List<Item>>());
+            Assert.ThrowsAny<Newtonsoft.Json.JsonException>(() => "{\"Name\":\"a\"}".ParseToJson<List<Item>>());
             Assert.Null("".ParseToJson<Item>().Name);
         }
 
