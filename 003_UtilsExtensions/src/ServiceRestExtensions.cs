@@ -59,9 +59,10 @@ namespace UtilsExtensions
             {
                 byte[] querystring = System.Text.Encoding.UTF8.GetBytes(streamParametrosEntada);
                 client.ContentLength = querystring.Length;
-                Stream myStreamWriter = client.GetRequestStream();
-                myStreamWriter.Write(querystring, 0, querystring.Length);
-                myStreamWriter.Close();
+                using (Stream myStreamWriter = client.GetRequestStream())
+                {
+                    myStreamWriter.Write(querystring, 0, querystring.Length);
+                }
             }
             else
             {
