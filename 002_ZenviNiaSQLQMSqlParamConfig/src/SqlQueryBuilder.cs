@@ -15,7 +15,7 @@ namespace ZenviNia.SQL.QM.SqlParamConfig
         }
 
         [Newtonsoft.Json.JsonProperty("atributo")]
-        public string Atributo { get; set; }
+        public string Atributo { get { return _atributo; } set { _atributo = value; } }
     }
 
     public class QueryOrderByConfig
