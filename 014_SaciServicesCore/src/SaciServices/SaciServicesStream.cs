@@ -39,16 +39,16 @@ namespace SaciServices
             try
             {
                 Logger.Write("Saving to file " + filePath);
-                FileStream fl = System.IO.File.Open(filePath, FileMode.Create, FileAccess.Write);
-
-                byte[] buffer = new byte[4096];
-                int readBytes = 0;
-                while ((readBytes = stream.Read(buffer, 0, 4096)) > 0)
+                using (FileStream fl = System.IO.File.Open(filePath, FileMode.Create, FileAccess.Write))
                 {
-                    Console.Write(".");
-                    fl.Write(buffer, 0, readBytes);
+                    byte[] buffer = new byte[4096];
+                    int readBytes = 0;
+                    while ((readBytes = stream.Read(buffer, 0, 4096)) > 0)
+                    {
+                        Console.Write(".");
+                        fl.Write(buffer, 0, readBytes);
+                    }
                 }
-                fl.Close();
                 stream.Close();
                 Logger.Write("File " + filePath + " saved");
                 return fileName;

@@ -32,8 +32,11 @@ namespace SaciServices.Implement
                 session.aplication.type = SaciEntities.Sessions.Type.Client;
                 // Start a new interprocess connection with the Saci WebService, to Getting the user session for all the connections.
                 session = securityClient.Login(session);
+                securityClient.Close();
                 // Create a new entity and Getting the information of the service loader with a deserialization.
-                serviceLoader = new SessionServicesClient().GetValue(session, "serviceLoader").Deserialize<SaciEntities.Saci.ServiceLoader>();
+                SessionServicesClient sessionClient = new SessionServicesClient();
+                serviceLoader = sessionClient.GetValue(session, "serviceLoader").Deserialize<SaciEntities.Saci.ServiceLoader>();
+                sessionClient.Close();
             }
             catch (Exception ex) // When the Saci Web Services doesn't connect, are showed the loading information of this Web Service.
             {
