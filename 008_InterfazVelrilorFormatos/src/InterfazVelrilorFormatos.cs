@@ -105,7 +105,7 @@ namespace InterfazVelrilorFormatos
             }
             catch(Exception ex)
             {
-                return ex.Message;
+                return "ERROR: " + ex.Message;
             }
             
 
