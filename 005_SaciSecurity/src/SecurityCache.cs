@@ -53,6 +53,8 @@ namespace SaciSecurity
         private static int GARBAGE_SECURITY_COLLECTOR_MAXLIMIT_MINUTES = 2;
         private static int EXPIRATION_SECURITY_CACHE_MINUTES = -5;
         private static Dictionary<String, SecurityCache> cache;
+        // un solo candado para el cache y los permisos de cada sesion: lo usan los servicios y el hilo de limpieza a la vez
+        private static readonly object cacheLock = new object();
 
         private Dictionary<String, SecurityValue> featureAuthorization = new Dictionary<String, SecurityValue>();
         public SecurityCache()
@@ -67,6 +69,7 @@ namespace SaciSecurity
         {
             cache = new Dictionary<string, SecurityCache>();
             Thread bGarbage = new Thread(new GarbageSecurity().Init);
+            bGarbage.IsBackground = true;
             bGarbage.Start();
 
         }
@@ -79,20 +82,23 @@ namespace SaciSecurity
         /// <returns>El valor de autorización en cache para la sesión, o Unknow si no está en cache o ha expirado.</returns>
         public static TypeSecurityValue getfeatureAuthorization(String aSession, string aGuidFeature)
         {
-            if (!cache.ContainsKey(aSession)) return TypeSecurityValue.Unknow;
-            SecurityCache valueCache = cache[aSession];
-
-            if (valueCache.featureAuthorization.ContainsKey(aGuidFeature))
+            lock (cacheLock)
             {
-                SecurityValue value = valueCache.featureAuthorization[aGuidFeature];
-                if (value.TimeStampSecurityValue < DateTime.Now.AddMinutes(EXPIRATION_SECURITY_CACHE_MINUTES))
+                if (!cache.ContainsKey(aSession)) return TypeSecurityValue.Unknow;
+                SecurityCache valueCache = cache[aSession];
+
+                if (valueCache.featureAuthorization.ContainsKey(aGuidFeature))
                 {
-                    valueCache.featureAuthorization.Remove(aGuidFeature);
-                    return TypeSecurityValue.Unknow;
+                    SecurityValue value = valueCache.featureAuthorization[aGuidFeature];
+                    if (value.TimeStampSecurityValue < DateTime.Now.AddMinutes(EXPIRATION_SECURITY_CACHE_MINUTES))
+                    {
+                        valueCache.featureAuthorization.Remove(aGuidFeature);
+                        return TypeSecurityValue.Unknow;
+                    }
+                    return value.Value;
                 }
-                return value.Value;
+                return TypeSecurityValue.Unknow;
             }
-            return TypeSecurityValue.Unknow;
         }
         /// <summary>
         ///     Agrega objeto al cache.
@@ -103,40 +109,49 @@ namespace SaciSecurity
         public static void setfeatureAuthorization(String aSession, string aGuidFeature, TypeSecurityValue aSecurityValue)
         {
 
-            if (cache.ContainsKey(aSession))
+            lock (cacheLock)
             {
-                SecurityCache values = cache[aSession];
-                values.featureAuthorization[aGuidFeature] = new SecurityValue() { Value = aSecurityValue };
-            }
-            else
-            {
-                SecurityCache values = new SecurityCache();
-                values.featureAuthorization[aGuidFeature] = new SecurityValue() { Value = aSecurityValue };
-                cache[aSession] = values;
+                if (cache.ContainsKey(aSession))
+                {
+                    SecurityCache values = cache[aSession];
+                    values.featureAuthorization[aGuidFeature] = new SecurityValue() { Value = aSecurityValue };
+                }
+                else
+                {
+                    SecurityCache values = new SecurityCache();
+                    values.featureAuthorization[aGuidFeature] = new SecurityValue() { Value = aSecurityValue };
+                    cache[aSession] = values;
+                }
             }
 
 
         }
         public static void release(String aSession)
         {
-            cache.Remove(aSession);
+            lock (cacheLock)
+            {
+                cache.Remove(aSession);
+            }
         }
         public static void GarbageRelease()
         {
             try
             {
-                foreach (var entrySecurityCache in cache.ToList())
+                lock (cacheLock)
                 {
-                    foreach (var entryFeature in entrySecurityCache.Value.featureAuthorization.ToList()) // recorrido por features
+                    foreach (var entrySecurityCache in cache.ToList())
                     {
-                        if (entryFeature.Value.TimeStampSecurityValue.AddMinutes(GARBAGE_SECURITY_COLLECTOR_MAXLIMIT_MINUTES) < System.DateTime.Now)
+                        foreach (var entryFeature in entrySecurityCache.Value.featureAuthorization.ToList()) // recorrido por features
                         {
-                            entrySecurityCache.Value.featureAuthorization.Remove(entryFeature.Key);
+                            if (entryFeature.Value.TimeStampSecurityValue.AddMinutes(GARBAGE_SECURITY_COLLECTOR_MAXLIMIT_MINUTES) < System.DateTime.Now)
+                            {
+                                entrySecurityCache.Value.featureAuthorization.Remove(entryFeature.Key);
+                            }
                         }
-                    }
-                    if (entrySecurityCache.Value.featureAuthorization.Count == 0)
-                    {
-                        release(entrySecurityCache.Key);
+                        if (entrySecurityCache.Value.featureAuthorization.Count == 0)
+                        {
+                            release(entrySecurityCache.Key);
+                        }
                     }
                 }
             }

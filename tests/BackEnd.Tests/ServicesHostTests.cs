@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.Threading.Tasks;
 using AdminpaqServices;
 using ConfigurationManagement;
 using ConfigurationManagement.AddConfigManager;
@@ -163,6 +164,18 @@ namespace BackEnd.Tests
 
             Hosts.Channel<ISecurityRelease>("SecurityServices").Release(session);
             Assert.DoesNotContain(GlobalSession.getSessions(), s => s.guid == session.guid);
+
+            // authorizations cached by calls at once, while the clean-up thread walks the cache, are all kept
+            System.Type cache = typeof(SaciSecurity.SecurityServices).Assembly.GetType("SaciSecurity.SecurityCache");
+            object authorized = Enum.ToObject(cache.Assembly.GetType("SaciSecurity.TypeSecurityValue"), 1);
+            Func<string, object[], object> call = (name, args) => cache.GetMethod(name).Invoke(null, args);
+            string[] guids = Enumerable.Range(0, 16000).Select(i => "cache-" + i + "-" + Guid.NewGuid()).ToArray();
+            var calls = Enumerable.Range(0, 8).Select(t => Task.Run(() => { for (int i = t; i < guids.Length; i += 8) call("setfeatureAuthorization", new[] { guids[i], "f", authorized }); })).ToList();
+            calls.Add(Task.Run(() => { for (int i = 0; i < 200; i++) call("GarbageRelease", new object[0]); }));
+            Assert.True(Task.WaitAll(calls.ToArray(), 60000));
+            Assert.All(guids, g => Assert.Equal(authorized, call("getfeatureAuthorization", new object[] { g, "f" })));
+            foreach (string g in guids)
+                call("release", new object[] { g });
         }
 
         [Fact]
