@@ -37,6 +37,7 @@ namespace SaciSecurity
                 authenticatorProvider.Login(ref session);
                 SessionServicesClient conIntegrity = new SessionServicesClient();
                 session = conIntegrity.SetSession(session);
+                conIntegrity.Close();
 
             }
             catch (System.Exception e)
@@ -86,6 +87,7 @@ namespace SaciSecurity
                 try
                 {
                     conIntegrity.Release(session);
+                    conIntegrity.Close();
                 }
                 catch (Exception e)
                 {
@@ -128,6 +130,7 @@ namespace SaciSecurity
                 Session session = new Session() { guid = guidSession };
                 SessionServicesClient conIntegrity = new SessionServicesClient();
                 session = conIntegrity.GetSession(session);
+                conIntegrity.Close();
 
                 IAuthorizationProvider authorizationProvider = new AuthorizationProvider(session);
                 authorizationProvider.validateAuthorization(session, guidFeature.ToString());
