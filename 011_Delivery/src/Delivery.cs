@@ -557,7 +557,7 @@ namespace Delivery
                     guidDocumentTmp = new Guid(guidDocument);
                 }
                 ObSession session = SessionLoad(guidSession, MethodInfo.GetCurrentMethod());
-                if (File.Exists(pathFile))
+                if (File.Exists(pathFile) && Path.GetFullPath(pathFile).StartsWith(Path.GetFullPath(temporally).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     FileInfo fileInfo = new FileInfo(pathFile);
                     string fileName = guidDocumentTmp.ToString() + fileInfo.Extension.ToLower();
@@ -624,7 +624,7 @@ namespace Delivery
                 ObSession session = SessionLoad(guidSession, MethodInfo.GetCurrentMethod());
                 fileDataList.AddRange(getListToDeliver(session.ControlTagSaci.GuidDSL, guidDocuments, option));
 
-                string fileName = DateTime.Now.ToString("yyyyMMdd") + "_DoctosDigitales";
+                string fileName = DateTime.Now.ToString("yyyyMMdd") + "_DoctosDigitales_" + System.Guid.NewGuid().ToString();
                 if (fileDataList.Count() > 0)
                 {
                     Byte[] zipFile = FileService.GetZip(fileDataList);
@@ -703,7 +703,10 @@ namespace Delivery
                                                 {
                                                     guidBusquedad = docRef.Guid;
                                                     idsToSearch.Add(docRef.Guid);
-                                                    fileDataList.Add(createFileData(metaDocument));
+                                                    if (docRef == documentRefs.First(r => r.Comment.Contains("Declaracion PDF")))
+                                                    {
+                                                        fileDataList.Add(createFileData(metaDocument));
+                                                    }
 
                                                 }
                                             }
@@ -771,7 +774,7 @@ namespace Delivery
             if (document != null)
             {
                 string fileName = "";
-                XmlElement metaApp = Array.Find<XmlElement>(metaDocument.MetadataApp.Any, delegate(XmlElement el) { return el.Name == "AdditionalDoctoDigital"; });
+                XmlElement metaApp = metaDocument.MetadataApp != null && metaDocument.MetadataApp.Any != null ? Array.Find<XmlElement>(metaDocument.MetadataApp.Any, delegate(XmlElement el) { return el.Name == "AdditionalDoctoDigital"; }) : null;
                 if (metaDocument.Type != MetadataType.AttachedFile)
                 {
                     fileName = metaDocument.GuidDocument + "." + document.Type.ToString().ToLower();

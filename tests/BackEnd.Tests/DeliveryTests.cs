@@ -150,10 +150,14 @@ namespace BackEnd.Tests
             AssertFixedXml(Get(delivery.DeliverFileUrl(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes)));
             Assert.Equal("%PDF-acuse", Get(delivery.ViewFileExplorer(_session, _pdf)));
             Assert.Contains("Estatus=\"Aceptado\"", Get(delivery.ViewFileExplorer(_session, _xml)));
-            string file = Path.GetTempFileName();
+            // a file of the temporary folder is published under a new name; one outside it is not
+            string file = Path.Combine(Root, "temporally", Guid.NewGuid() + ".txt");
             File.WriteAllText(file, "servidor");
             Assert.Equal("servidor", Get(delivery.SetFileExplorer(_session, "", file)));
             Assert.ThrowsAny<FaultException>(() => delivery.SetFileExplorer(_session, "", file + ".none"));
+            string outside = Path.GetTempFileName();
+            Assert.ThrowsAny<FaultException>(() => delivery.SetFileExplorer(_session, "", outside));
+            File.Delete(outside);
 
             Assert.Equal("%PDF-acuse", Get(delivery.GetPDF(_session, _invoice)));
             Assert.Contains("GUIDDOCUMENTO=" + _xml, Get(delivery.GetPDF(_session, _xml)));
@@ -164,7 +168,10 @@ namespace BackEnd.Tests
         {
             var delivery = Hosts.Channel<IDelivery>("Delivery");
             var client = new WebClient();
-            Assert.Equal(Names(_invoice + ".xml", _xml + ".xml"), Entries(client.DownloadData(delivery.ExportDocuments(_session, new List<string> { _invoice, _xml }))));
+            // a document without application metadata is exported too
+            string note = Guid.NewGuid().ToString();
+            Store.Place(Root, _company, note, MetadataType.Other, DocumentType.Xml, "<Nota />", "");
+            Assert.Equal(Names(_invoice + ".xml", _xml + ".xml", note + ".xml"), Entries(client.DownloadData(delivery.ExportDocuments(_session, new List<string> { _invoice, _xml, note }))));
             var expected = new[]
             {
                 Names(_invoice + ".xml"),
@@ -172,11 +179,14 @@ namespace BackEnd.Tests
                 Names(_invoice + ".xml", _pdf + ".pdf"),
                 Names(_pdf + ".pdf", _xml + ".xml")
             };
+            var urls = new List<string>();
             for (int option = 0; option < 4; option++)
             {
-                byte[] zip = client.DownloadData(delivery.GetDocumentsSelectedDoctosDigitales(_session, new List<string> { _invoice }, option));
-                Assert.Equal(expected[option], Entries(zip));
+                urls.Add(delivery.GetDocumentsSelectedDoctosDigitales(_session, new List<string> { _invoice }, option));
+                Assert.Equal(expected[option], Entries(client.DownloadData(urls[option])));
             }
+            // each export of the day keeps its own file
+            Assert.Equal(expected[0], Entries(client.DownloadData(urls[0])));
         }
 
         [Fact]
