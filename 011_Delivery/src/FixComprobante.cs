@@ -159,11 +159,11 @@ namespace Delivery
                 xDocument = XDocument.Load(new StringReader(_xml));
                 XElement addendaXElement = XElement.Load(new StringReader(_addendaxml));
                 addendaXElement.RemoveAttributes();
-                foreach (XElement xElement in xDocument.Nodes())
+                foreach (XElement xElement in xDocument.Elements())
                 {
                     if (xElement.Nodes() != null)
                     {
-                        foreach (XElement xElementNode in xElement.Nodes())
+                        foreach (XElement xElementNode in xElement.Elements())
                         {
                             if (xElementNode.Name.ToString().Contains("Addenda"))
                             {
@@ -206,13 +206,13 @@ namespace Delivery
             {
                 foreach (var item in addenda)
                 {
-                    xmlAdenda = item.ToString(SaveOptions.DisableFormatting);
+                    xmlAdenda += item.ToString(SaveOptions.DisableFormatting);
                     xmlAdenda = xmlAdenda.Replace(" xmlns:cfd=\"http://www.sat.gob.mx/cfd/2\"", "");
                     xmlAdenda = xmlAdenda.Replace(" xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\"", "");
                     xmlAdenda = xmlAdenda.Replace(" xmlns=\"\"", "");
                 }
             }
-            else
+            else if (addenda.Count() > 0)
             {
                 xmlAdenda = addenda.First().ToString(SaveOptions.DisableFormatting);
                 xmlAdenda = xmlAdenda.Replace(" xmlns:cfd=\"http://www.sat.gob.mx/cfd/2\"", "");
@@ -226,7 +226,7 @@ namespace Delivery
         {           
             XmlDocument xmlDocument = new XmlDocument();            
                 xmlDocument.LoadXml(_xml);
-                var comprobanteXMLOpening = xmlDocument.FirstChild.OuterXml;
+                var comprobanteXMLOpening = xmlDocument.FirstChild is XmlDeclaration ? xmlDocument.FirstChild.OuterXml : "";
                 int indexNamespaces = 100;
                 XDocument xDocument = XDocument.Load(new StringReader(_xml));
                 var comprobante = xDocument.Descendants().Where(el => el.Name.LocalName.ToLower() == "comprobante");

@@ -7,6 +7,7 @@ using System.Net;
 using System.ServiceModel;
 using System.Text;
 using System.Xml;
+using System.Xml.Linq;
 using ConfigurationManagement;
 using ConfigurationManagement.AddConfigManager;
 using Delivery;
@@ -187,6 +188,22 @@ namespace BackEnd.Tests
             }
             // each export of the day keeps its own file
             Assert.Equal(expected[0], Entries(client.DownloadData(urls[0])));
+        }
+
+        [Fact]
+        public void FixComprobante_OrdersTheNamespaces_AndReplacesTheAddenda_OfDocumentsWithoutDeclarationOrAddenda()
+        {
+            const string cfdi = "<cfdi:Comprobante xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\" Version=\"3.3\" Folio=\"7\">{0}</cfdi:Comprobante>";
+            // a document without XML declaration keeps its one root
+            var fix = new FixComprobante(string.Format(cfdi, ""));
+            XElement ordered = XElement.Parse(fix.OrderNamespaces(fix.GetOrderedNamespaces(
+                "[II|xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"][I|xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\"]", "[II]http://www.sat.gob.mx/cfd/3 cfdv33.xsd")));
+            Assert.Equal(new[] { "xsi", "schemaLocation", "cfdi", "Version", "Folio" }, ordered.Attributes().Select(a => a.Name.LocalName));
+            // a comment before the root, and a document without addenda
+            var dictionary = new List<DictionaryFixesDictionary> { new DictionaryFixesDictionary { value = "%FOLIO%", valueToReplace = "7" } };
+            string replaced = new FixComprobante("<!-- emitido -->" + string.Format(cfdi, "<cfdi:Addenda><Extra folio=\"%FOLIO%\" /></cfdi:Addenda>")).ReplaceAddendaNode(dictionary);
+            Assert.Contains("<Extra folio=\"7\" />", replaced);
+            Assert.Equal("", fix.replaceNodeValues(dictionary, XDocument.Parse(string.Format(cfdi, ""))));
         }
 
         [Fact]
