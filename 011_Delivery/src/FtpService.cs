@@ -52,9 +52,11 @@ namespace Delivery
                     request.Method = "STOR";
                     var buffer = file.FileContent;
                     request.ContentLength = buffer.Length;
-                    var ftpStream = request.GetRequestStream();
-                    ftpStream.Write(buffer, 0, buffer.Length);
-                    ftpStream.Close();
+                    using (var ftpStream = request.GetRequestStream())
+                    {
+                        ftpStream.Write(buffer, 0, buffer.Length);
+                        ftpStream.Close();
+                    }
                     var response = (FtpWebResponse)request.GetResponse();
                     response.Close();
                 }
@@ -92,7 +94,7 @@ namespace Delivery
                 request.UseBinary = true;
                 request.KeepAlive = true;
                 request.UsePassive = true;
-                request.Method = "NLST";
+                request.Method = WebRequestMethods.Ftp.ListDirectoryDetails;
                 using (FtpWebResponse response = request.GetResponse() as FtpWebResponse)
                 {
                     StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.ASCII);

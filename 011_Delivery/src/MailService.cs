@@ -187,10 +187,17 @@ namespace Delivery
 
 						Task MesageTask = new Task(() =>
 						{
-							System.Web.Mail.SmtpMail.Send(oMsg);
-							foreach (var file in attachFiles)
+							try
 							{
-								File.Delete(file);
+								System.Web.Mail.SmtpMail.Send(oMsg);
+							}
+							finally
+							{
+								foreach (var file in attachFiles)
+								{
+									File.Delete(file);
+									Directory.Delete(Path.GetDirectoryName(file));
+								}
 							}
 						});
 						
@@ -252,7 +259,8 @@ namespace Delivery
 
 		private static string GetAttachmentPath(string fileName)
 		{
-			string baseDirectory = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
+			// cada adjunto en su propia carpeta, para que su nombre no choque con los archivos de la aplicacion ni con otros envios
+			string baseDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Guid.NewGuid().ToString()));
 			if (!baseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
 				baseDirectory += Path.DirectorySeparatorChar;
@@ -262,6 +270,7 @@ namespace Delivery
 			{
 				throw new ArgumentException("Invalid attachment file name.", "fileName");
 			}
+			Directory.CreateDirectory(baseDirectory);
 			return fullPath;
 		}
 	}

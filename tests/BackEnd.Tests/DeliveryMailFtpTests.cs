@@ -157,6 +157,15 @@ namespace BackEnd.Tests
             prepared.Atachments.Add(new Atachment { FileName = "nota.txt", FileContentB64 = Convert.ToBase64String(Encoding.UTF8.GetBytes("hola")) });
             delivery.DeliverMailBase(_session, prepared);
             Assert.Equal("hola", Encoding.UTF8.GetString(Attachments(Received(tls, "cuatro"))["nota.txt"]));
+
+            // the implicit SSL path writes the attachments to files first: one named as a file of the application leaves it be
+            string appFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EmailProviders.xml"), appText = File.ReadAllText(appFile);
+            prepared.Title = "cinco";
+            prepared.MailConfig = new MailConfigsMailConfig { mailService = MailConfigsMailConfigMailService.NA, smtp = "localhost", port = plainPort, implicitSSL = true, username = "usuario@local", password = "clave" };
+            prepared.Atachments[0].FileName = "EmailProviders.xml";
+            delivery.DeliverMailBase(_session, prepared);
+            Assert.Equal("hola", Encoding.UTF8.GetString(Attachments(Received(plain, "cinco"))["EmailProviders.xml"]));
+            Assert.Equal(appText, File.ReadAllText(appFile));
         }
 
         [Fact]
@@ -169,17 +178,27 @@ namespace BackEnd.Tests
             Assert.Equal(Refusal("12310"), Assert.ThrowsAny<FaultException>(() => delivery.DeliverMailBase(_session, Letter("x", "Local", "yo", ""))).Message);
         }
 
+        // pyftpdlib answering 550 to the name list of an empty folder, as many FTP servers do
+        private const string Ftp = "import os,sys;from pyftpdlib.handlers import FTPHandler;from pyftpdlib.servers import FTPServer;" +
+            "from pyftpdlib.authorizers import DummyAuthorizer;a=DummyAuthorizer();a.add_user('entrega','clave',sys.argv[2],perm='elradfmw');" +
+            "H=type('H',(FTPHandler,),dict(authorizer=a,ftp_NLST=lambda s,p:s.respond('550 No files found.') if os.path.isdir(p) and not os.listdir(p) else FTPHandler.ftp_NLST(s,p)));" +
+            "FTPServer(('127.0.0.1',int(sys.argv[1])),H).serve_forever()";
+
         [Fact]
         public void UploadsTheDocumentToFtp_CreatingTheFolderWhenMissing()
         {
             string root = Temp();
-            int port = Server("-m pyftpdlib -i 127.0.0.1 -p {0} -w -d " + root + " -u entrega -P clave");
+            int port = Server("-c \"" + Ftp + "\" {0} " + root);
             var ftp = new ConnectionSettings { Server = "localhost:" + port, FolderName = "facturas", User = "entrega", Password = "clave" };
             var delivery = Hosts.Channel<IDelivery>("Delivery");
             delivery.DeliverFTP(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes, ftp);
             AssertFixedXml(File.ReadAllText(Path.Combine(root, "facturas", "factura.xml")));
             delivery.DeliverFTP(_session, _invoice, new[] { DocumentType.PDF }, _template, _fixes, ftp);
             Assert.StartsWith("%PDF", File.ReadAllText(Path.Combine(root, "facturas", "factura.pdf")));
+            // a folder that is there but empty
+            ftp.FolderName = Directory.CreateDirectory(Path.Combine(root, "vacia")).Name;
+            delivery.DeliverFTP(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes, ftp);
+            Assert.True(File.Exists(Path.Combine(root, "vacia", "factura.xml")));
 
             ftp.FolderName = "sin/carpeta";   // one folder level is made, not two
             Assert.Equal(Refusal("12308"), Assert.ThrowsAny<FaultException>(() => delivery.DeliverFTP(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes, ftp)).Message);
