@@ -53,8 +53,8 @@ namespace Delivery.Utilities
 
                             var cred = new System.Net.NetworkCredential();
 
-                            if (mailConfig.username.Trim().Length < 7 ||
-                                mailConfig.password.Length < 1)
+                            if (mailConfig.username == null || mailConfig.username.Trim().Length < 7 ||
+                                string.IsNullOrEmpty(mailConfig.password))
                             {
                                 cred = new System.Net.NetworkCredential(emailProvider.username.Trim(), emailProvider.password);
                             }
@@ -168,7 +168,7 @@ namespace Delivery.Utilities
         {
             try
             {
-                MailConfigs mailConfis = Serializer.DeserializeObject<MailConfigs>(File.ReadAllText(_pathMailList));
+                MailConfigs mailConfis = Serializer.DeserializeObject<MailConfigs>(File.ReadAllText(_pathMailList)) ?? new MailConfigs();
 
                 var llista = mailConfis != null && mailConfis.MailConfig != null ? mailConfis.MailConfig : new MailConfigsMailConfig[] { };
 
