@@ -7,6 +7,7 @@ using System.Net;
 using System.ServiceModel;
 using System.Text;
 using System.Xml;
+using System.Xml.Linq;
 using ConfigurationManagement;
 using ConfigurationManagement.AddConfigManager;
 using Delivery;
@@ -150,10 +151,14 @@ namespace BackEnd.Tests
             AssertFixedXml(Get(delivery.DeliverFileUrl(_session, _invoice, new[] { DocumentType.Xml }, _template, _fixes)));
             Assert.Equal("%PDF-acuse", Get(delivery.ViewFileExplorer(_session, _pdf)));
             Assert.Contains("Estatus=\"Aceptado\"", Get(delivery.ViewFileExplorer(_session, _xml)));
-            string file = Path.GetTempFileName();
+            // a file of the temporary folder is published under a new name; one outside it is not
+            string file = Path.Combine(Root, "temporally", Guid.NewGuid() + ".txt");
             File.WriteAllText(file, "servidor");
             Assert.Equal("servidor", Get(delivery.SetFileExplorer(_session, "", file)));
             Assert.ThrowsAny<FaultException>(() => delivery.SetFileExplorer(_session, "", file + ".none"));
+            string outside = Path.GetTempFileName();
+            Assert.ThrowsAny<FaultException>(() => delivery.SetFileExplorer(_session, "", outside));
+            File.Delete(outside);
 
             Assert.Equal("%PDF-acuse", Get(delivery.GetPDF(_session, _invoice)));
             Assert.Contains("GUIDDOCUMENTO=" + _xml, Get(delivery.GetPDF(_session, _xml)));
@@ -164,7 +169,10 @@ namespace BackEnd.Tests
         {
             var delivery = Hosts.Channel<IDelivery>("Delivery");
             var client = new WebClient();
-            Assert.Equal(Names(_invoice + ".xml", _xml + ".xml"), Entries(client.DownloadData(delivery.ExportDocuments(_session, new List<string> { _invoice, _xml }))));
+            // a document without application metadata is exported too
+            string note = Guid.NewGuid().ToString();
+            Store.Place(Root, _company, note, MetadataType.Other, DocumentType.Xml, "<Nota />", "");
+            Assert.Equal(Names(_invoice + ".xml", _xml + ".xml", note + ".xml"), Entries(client.DownloadData(delivery.ExportDocuments(_session, new List<string> { _invoice, _xml, note }))));
             var expected = new[]
             {
                 Names(_invoice + ".xml"),
@@ -172,11 +180,30 @@ namespace BackEnd.Tests
                 Names(_invoice + ".xml", _pdf + ".pdf"),
                 Names(_pdf + ".pdf", _xml + ".xml")
             };
+            var urls = new List<string>();
             for (int option = 0; option < 4; option++)
             {
-                byte[] zip = client.DownloadData(delivery.GetDocumentsSelectedDoctosDigitales(_session, new List<string> { _invoice }, option));
-                Assert.Equal(expected[option], Entries(zip));
+                urls.Add(delivery.GetDocumentsSelectedDoctosDigitales(_session, new List<string> { _invoice }, option));
+                Assert.Equal(expected[option], Entries(client.DownloadData(urls[option])));
             }
+            // each export of the day keeps its own file
+            Assert.Equal(expected[0], Entries(client.DownloadData(urls[0])));
+        }
+
+        [Fact]
+        public void FixComprobante_OrdersTheNamespaces_AndReplacesTheAddenda_OfDocumentsWithoutDeclarationOrAddenda()
+        {
+            const string cfdi = "<cfdi:Comprobante xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\" Version=\"3.3\" Folio=\"7\">{0}</cfdi:Comprobante>";
+            // a document without XML declaration keeps its one root
+            var fix = new FixComprobante(string.Format(cfdi, ""));
+            XElement ordered = XElement.Parse(fix.OrderNamespaces(fix.GetOrderedNamespaces(
+                "[II|xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"][I|xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\"]", "[II]http://www.sat.gob.mx/cfd/3 cfdv33.xsd")));
+            Assert.Equal(new[] { "xsi", "schemaLocation", "cfdi", "Version", "Folio" }, ordered.Attributes().Select(a => a.Name.LocalName));
+            // a comment before the root, and a document without addenda
+            var dictionary = new List<DictionaryFixesDictionary> { new DictionaryFixesDictionary { value = "%FOLIO%", valueToReplace = "7" } };
+            string replaced = new FixComprobante("<!-- emitido -->" + string.Format(cfdi, "<cfdi:Addenda><Extra folio=\"%FOLIO%\" /></cfdi:Addenda>")).ReplaceAddendaNode(dictionary);
+            Assert.Contains("<Extra folio=\"7\" />", replaced);
+            Assert.Equal("", fix.replaceNodeValues(dictionary, XDocument.Parse(string.Format(cfdi, ""))));
         }
 
         [Fact]
