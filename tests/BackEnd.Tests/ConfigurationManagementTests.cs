@@ -109,6 +109,23 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void Write_KeepsAnotherWritersLock_AndReportsAFailedWrite()
+        {
+            string lockFile = Path.Combine(EntryHost.Dir, _component + ".lock");
+            File.WriteAllText(lockFile, "locked");
+            _config.SetValue(_component, "SaciClient", "Saci", "other");
+            _config.Write(_component);
+            Assert.True(File.Exists(lockFile));
+            Assert.Equal("localhost", (string)Entry(_file, "Saci").Attribute("value"));
+            File.Delete(lockFile);
+
+            // the file's sections gone since it was read: nothing is saved, and the caller hears of it
+            File.WriteAllText(_file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration />");
+            Assert.ThrowsAny<Exception>(() => _config.Write(_component));
+            Assert.False(File.Exists(lockFile));
+        }
+
+        [Fact]
         public void Reload_DropsUnwrittenChanges()
         {
             _config.SetValue(_component, "SaciClient", "Saci", "other");

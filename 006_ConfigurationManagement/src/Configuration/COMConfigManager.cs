@@ -88,7 +88,7 @@ namespace ConfigurationManagement.Configuration
 
         public void Write()
         {
-
+            bool locked = false;
             try
             {
                 if (LockFiles.ExistLockFile(_configurationManager.Name))
@@ -99,6 +99,7 @@ namespace ConfigurationManagement.Configuration
                 if (!LockFiles.ExistLockFile(_configurationManager.Name))
                 {
                     LockFiles.LockFile(_configurationManager.Name);
+                    locked = true;
 
                     foreach (ISectionManager localSectionManager in _configurationManager.SectionManagers)
                     {
@@ -110,13 +111,13 @@ namespace ConfigurationManagement.Configuration
             }
             catch (Exception er)
             {
-                /*
-             * NONE ACTIONS
-             */
+                throw;
             }
             finally
             {
-                LockFiles.UnlockFile(_configurationManager.Name);
+                // Only the lock this call took: another writer's lock stays until it ends.
+                if (locked)
+                    LockFiles.UnlockFile(_configurationManager.Name);
             }
         }
 
@@ -288,7 +289,7 @@ namespace ConfigurationManagement.Configuration
                 }
                 catch (Exception ex)
                 {
-                    return allSections;
+                    throw;
 
                 }
                 return allSections;
@@ -344,7 +345,7 @@ namespace ConfigurationManagement.Configuration
 
 
 
-                    return allSections;
+                    throw;
 
                 }
                 return allSections;
@@ -370,7 +371,7 @@ namespace ConfigurationManagement.Configuration
                 }
                 catch (Exception ex)
                 {
-
+                    throw;
 
                 }
 
