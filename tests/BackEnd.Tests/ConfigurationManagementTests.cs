@@ -16,6 +16,8 @@ namespace BackEnd.Tests
   <configSections>
     <section name=""SaciClient"" type=""ConfigurationManagement.Configuration.KeyValueSections.SaciClientSection, ConfigurationManagement"" />
     <section name=""AddViewer"" type=""ConfigurationManagement.Configuration.KeyValueSections.AddViewerSection, ConfigurationManagement"" />
+    <section name=""ManagementConfiguration"" type=""ConfigurationManagement.Configuration.KeyValueSections.ManagementConfigurationSection, ConfigurationManagement"" />
+    <section name=""ServidorBDDComercial"" type=""ConfigurationManagement.Configuration.KeyValueSections.ServidorBDDComercialSection, ConfigurationManagement"" />
   </configSections>
   <SaciClient description=""Saci"">
     <SaciClientSection>
@@ -32,6 +34,13 @@ namespace BackEnd.Tests
       <add key=""AddAdminUserPswd_Crypto"" value="""" enabled=""false"" />
     </AddViewerSection>
   </AddViewer>
+  <ManagementConfiguration description=""Instalación""><ManagementConfigurationSection /></ManagementConfiguration>
+  <ServidorBDDComercial description=""Comercial"">
+    <ServidorBDDComercialSection>
+      <add key=""password_Crypto"" value="""" enabled=""false"" />
+      <add key=""password"" value=""SECRET"" enabled=""true"" type=""password"" />
+    </ServidorBDDComercialSection>
+  </ServidorBDDComercial>
   <appSettings>
     <add key=""Mode"" value=""test"" />
   </appSettings>
@@ -70,6 +79,8 @@ namespace BackEnd.Tests
         public void Read_SectionsAndValues_DecryptingCryptoMarkedKeys()
         {
             Assert.Equal("s3cret", _config.GetValueToString(_component, "AddViewer", "AddAdminUserPswd"));
+            // the marker before its key
+            Assert.Equal("s3cret", _config.GetValueToString(_component, "ServidorBDDComercial", "password"));
             Assert.Equal("test", _config.GetValueToString(_component, "AppSettings", "Mode"));
             Assert.Equal("", _config.GetValueToString(_component, "SaciClient", "Absent"));
 
@@ -91,7 +102,16 @@ namespace BackEnd.Tests
                 new SectionKeyObject { key = "Extra", value = "x", enabled = true }));
             _config.SetValues(_component, "AppSettings", Xml(new SectionKeyObject { key = "Mode", value = "live" }));
             _config.SetValue(_component, "AddViewer", "AddAdminUserPswd", "n3w");
+            string[] sections = { "SaciClient", "AddViewer", "ManagementConfiguration", "ServidorBDDComercial" };
+            foreach (string section in sections)
+            {
+                // a key new to the file with its marker: the value read stays plain, the file's is encrypted
+                _config.SetValues(_component, section, Xml(new SectionKeyObject { key = "Clave", value = "k1", enabled = true, type = "", description = "", options = "", mask = "", tooltip = "", show_on = "" },
+                                                           new SectionKeyObject { key = "Clave_Crypto", value = "", enabled = false, type = "", description = "", options = "", mask = "", tooltip = "", show_on = "" }));
+            }
             _config.Write(_component);
+            Assert.All(sections, section => Assert.Equal("k1", _config.GetValueToString(_component, section, "Clave")));
+            Assert.Equal(Enumerable.Repeat("k1", 4), XDocument.Load(_file).Descendants("add").Where(a => (string)a.Attribute("key") == "Clave").Select(a => CryptoProvider.Decrypt((string)a.Attribute("value"))));
 
             Assert.Equal("saci.local", (string)Entry(_file, "Saci").Attribute("value"));
             Assert.Equal("9000", (string)Entry(_file, "SaciPort").Attribute("value"));
@@ -102,6 +122,7 @@ namespace BackEnd.Tests
             Assert.Equal("http://saci.local:9000/saci/", (string)Entry(_file, "SaciEndPoint").Attribute("value"));
             Assert.Equal("https://saci.local:8743/saci/", (string)Entry(_file, "SaciEndPointSSL").Attribute("value"));
             Assert.Equal("n3w", CryptoProvider.Decrypt((string)Entry(_file, "AddAdminUserPswd").Attribute("value")));
+            Assert.Equal("s3cret", CryptoProvider.Decrypt((string)Entry(_file, "password").Attribute("value")));
 
             var reader = new Config(false);
             Assert.Equal("n3w", reader.GetValueToString(_component, "AddViewer", "AddAdminUserPswd"));

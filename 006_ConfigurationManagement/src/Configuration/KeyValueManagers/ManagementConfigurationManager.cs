@@ -42,14 +42,15 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     if (entry.Key.EndsWith(POSFIJO_CRYPTO))
                     {
                         string keyName = entry.Key.Replace(POSFIJO_CRYPTO,"");
-                        KeyValueEntryElement KeyEntry = (KeyValueEntryElement)ConfList[keyName];
-                        if (KeyEntry.Value != "")
+                        // The real key is taken from the section, also when it comes after its marker
+                        KeyValueEntryElement KeyEntry = configurationSection[keyName];
+                        if (KeyEntry != null && KeyEntry.Value != "")
                         {
                             KeyEntry.Value =  CryptoProvider.Decrypt(KeyEntry.Value);
                             ConfList[keyName] = KeyEntry;
                         }
                     }
-                    ConfList.Add(entry.Key, entry); 
+                    ConfList[entry.Key] = entry; 
                 }
             }
             catch (Exception)
@@ -88,7 +89,9 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                         }
                     }
                     
-                    confSectionKeyValueCollection.Add((KeyValueEntryElement)entry.Value);
+                    // A copy is added: the marker encrypts the file's element, not the value kept in ValueList
+                    KeyValueEntryElement element = (KeyValueEntryElement)entry.Value;
+                    confSectionKeyValueCollection.Add(new KeyValueEntryElement { Key = element.Key, Value = element.Value, Enabled = element.Enabled, Type = element.Type, Description = element.Description, ShowOn = element.ShowOn, Options = element.Options, Mask = element.Mask, Tooltip = element.Tooltip });
                 }
                 else // Actualizar
                 {

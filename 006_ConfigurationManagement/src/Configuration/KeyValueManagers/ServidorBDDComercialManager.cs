@@ -46,16 +46,17 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     {
                         String keyRealValue = item.Key.Replace(POSFIJO_CRYPTO, "");
 
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = (KeyValueElement.KeyValueEntryElement)values[keyRealValue];
+                        // The real key is taken from the section, also when it comes after its marker
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = hola[keyRealValue];
 
-                        if (item1.Value != "")
+                        if (item1 != null && item1.Value != "")
                         {
                             item1.Value = CryptoProvider.Decrypt(item1.Value);
                             values[keyRealValue] = item1;
                         }
 
                     }
-                    values.Add(item.Key, item);
+                    values[item.Key] = item;
 
                 }
             }
@@ -99,7 +100,9 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                         }
 
                     }
-                    config1.Add((KeyValueElement.KeyValueEntryElement)pair.Value);
+                    // A copy is added: the marker encrypts the file's element, not the value kept in ValueList
+                    KeyValueElement.KeyValueEntryElement element = (KeyValueElement.KeyValueEntryElement)pair.Value;
+                    config1.Add(new KeyValueElement.KeyValueEntryElement { Key = element.Key, Value = element.Value, Enabled = element.Enabled, Type = element.Type, Description = element.Description, ShowOn = element.ShowOn, Options = element.Options, Mask = element.Mask, Tooltip = element.Tooltip });
 
                 }
                 else
