@@ -181,7 +181,9 @@ namespace ConfigurationManagement.AddConfigManager {
             template configTemplate = null;
             Dictionary<string, templateSectionEntry> sectionEntries = null;
             try {
-                configTemplate = (template)serializer.Deserialize(new StreamReader(Path.Combine(ASSEMBLY_PATH, TEMPLATE_FILENAME)));
+                using(StreamReader reader = new StreamReader(Path.Combine(ASSEMBLY_PATH, TEMPLATE_FILENAME))) {
+                    configTemplate = (template)serializer.Deserialize(reader);
+                }
             }catch(InvalidOperationException e) {
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Error al obtener los datos del template de configuración: " + TEMPLATE_FILENAME +"\n" + e.Message);
                 throw;
