@@ -171,6 +171,8 @@ namespace BackEnd.Tests
             XElement useSsl = newTemplate.Descendants("entry").Single(e => (string)e.Attribute("name") == "UseSSL");
             useSsl.SetAttributeValue("value", "true");
             useSsl.SetAttributeValue("update", "true");
+            useSsl.SetAttributeValue("show_on", "Servidor");
+            newTemplate.Descendants("entry").Single(e => (string)e.Attribute("name") == "SaciHttpSSLPort").SetAttributeValue("show_on", "Terminal");
             newTemplate.Save(template);
 
             new ConfigFileManager(EntryHost.Dir, new Config(false)).ApplyConfiguration();
@@ -200,6 +202,7 @@ namespace BackEnd.Tests
             Assert.Equal("8745", (string)Entry(file, "SaciHttpSSLPort").Attribute("value"));
             Assert.Equal("saci.local", (string)Entry(file, "Saci").Attribute("value"));
             Assert.Equal("true", (string)Entry(file, "UseSSL").Attribute("value"));
+            Assert.Equal(new[] { "Servidor", "Terminal" }, new[] { (string)Entry(file, "UseSSL").Attribute("show_on"), (string)Entry(file, "SaciHttpSSLPort").Attribute("show_on") });
             Assert.Equal(version, (string)Entry(file, "version").Attribute("value"));
             Assert.Equal("text", (string)Entry(file, "version").Attribute("type"));
             Assert.Equal("Conexión con los servicios Saci", (string)XDocument.Load(file).Root.Element("SaciClient").Attribute("description"));
