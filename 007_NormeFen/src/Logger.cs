@@ -13,14 +13,14 @@ namespace NormeFen
         public static void Write(LogEntry logEntry)
         {
             var log = new Microsoft.Practices.EnterpriseLibrary.Logging.LogEntry();
-            log.Message = (string)logEntry.Message;
+            log.Message = Convert.ToString(logEntry.Message);
             if (logEntry.Categories != null)
                 foreach (string cat in logEntry.Categories)
                     log.Categories.Add(cat);
             log.Priority = logEntry.Priority;
-            log.Categories = logEntry.Categories;
+            log.Categories = logEntry.Categories ?? log.Categories;
             log.EventId = logEntry.EventId;
-            log.Title = logEntry.title;
+            log.Title = logEntry.title ?? log.Title;
             log.Severity = (System.Diagnostics.TraceEventType)logEntry.Severity;
             lock (new object())
                 writer.Write(log);

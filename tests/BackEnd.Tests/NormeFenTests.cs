@@ -29,6 +29,8 @@ namespace BackEnd.Tests
             string csv = Logged(() => NormeFen.Logger.Write(new NormeFen.LogEntry("Login ok", "Trace", 1, 1, NormeFen.TraceEventType.Verbose, "SaciSecuryty")));
             string xml = Logged(() => NormeFen.Logger.Write(new NormeFen.LogEntry("Login failed", "Exception", 1, 1, NormeFen.TraceEventType.Information, "SaciSecuryty")));
             string plain = Logged(() => NormeFen.Logger.Write("Saving to file x"));
+            // an entry of the message-only constructor (no categories, no title), its message an exception
+            string exception = Logged(() => NormeFen.Logger.Write(new NormeFen.LogEntry(new InvalidOperationException("disk full"))));
 
             Assert.Matches(@"^\d\d/\d\d/\d{4},\d\d:\d\d:\d\d\.\d{3},Verbose,SaciSecuryty,Login ok$", csv);
             XNamespace ns = "urn:backend:log";
@@ -38,6 +40,7 @@ namespace BackEnd.Tests
             Assert.Equal("Information", (string)entry.Attribute(ns + "Severity"));
             Assert.Equal("Login failed", (string)entry.Element(ns + "Message"));
             Assert.EndsWith(",Verbose,,Saving to file x", plain);
+            Assert.EndsWith(",Verbose,,System.InvalidOperationException: disk full", exception);
         }
     }
 }
