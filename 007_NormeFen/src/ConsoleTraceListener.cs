@@ -25,6 +25,7 @@ namespace NormeFen
                 WriteLine(this.Formatter.Format(this.logEntry));
                 return;
             }
+            logEntry = null;
             WriteLine(data.ToString());
         }
 
@@ -48,6 +49,7 @@ namespace NormeFen
                 }
             }
             Console.WriteLine(message);
+            Console.ResetColor();
         }
     }
 }

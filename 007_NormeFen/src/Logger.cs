@@ -9,6 +9,7 @@ namespace NormeFen
     {
         
         public static LogWriter writer = EnterpriseLibraryContainer.Current.GetInstance<LogWriter>();
+        private static readonly object writeLock = new object();
         
         public static void Write(LogEntry logEntry)
         {
@@ -22,7 +23,7 @@ namespace NormeFen
             log.EventId = logEntry.EventId;
             log.Title = logEntry.title ?? log.Title;
             log.Severity = (System.Diagnostics.TraceEventType)logEntry.Severity;
-            lock (new object())
+            lock (writeLock)
                 writer.Write(log);
         }
 
@@ -31,7 +32,7 @@ namespace NormeFen
             var log = new Microsoft.Practices.EnterpriseLibrary.Logging.LogEntry();
             log.Message = logEntry;
             log.Severity = System.Diagnostics.TraceEventType.Verbose;
-            lock (new object())
+            lock (writeLock)
                 writer.Write(log);
         }
         
@@ -40,7 +41,7 @@ namespace NormeFen
             var log = new Microsoft.Practices.EnterpriseLibrary.Logging.LogEntry();
             log.Message = logEntry;
             log.Severity = severity;
-            lock (new object())
+            lock (writeLock)
                 writer.Write(log);
         }
         public static void Write(string logEntry, TraceEventType severity)
@@ -48,7 +49,7 @@ namespace NormeFen
             var log = new Microsoft.Practices.EnterpriseLibrary.Logging.LogEntry();
             log.Message = logEntry;
             log.Severity = (System.Diagnostics.TraceEventType)severity;
-            lock (new object())
+            lock (writeLock)
                 writer.Write(log);
         }
         public static void WriteError(string message, params object[] args)
