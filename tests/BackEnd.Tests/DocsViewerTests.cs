@@ -28,6 +28,7 @@ namespace BackEnd.Tests
         {
             Directory.CreateDirectory(_dir);
             AttributeControlStatus.SetFilePath(_dir);
+            AttributeControlStatus.GetAttributeList();
         }
 
         public void Dispose()
@@ -80,13 +81,14 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void FormShowsTwoFilesWithStoredChoices()
+        public void FormShowsFilesWithStoredChoices_EachOnItsOwnPane()
         {
             var cfdi33 = new SchemaType { TipoDocumento = "CFDI", Version = "3.3", TipoComprobante = "I" };
             AttributeControlStatus.StatusAttribute("ContenedorPanel_1", cfdi33, false, new AttributeGridControl());
-            string factura = Archivo(string.Format(Cfdi, "7")), balanza = Archivo(Balanza);
+            string factura = Archivo(string.Format(Cfdi, "7")), balanza = Archivo(Balanza), otra = Archivo(string.Format(Cfdi, "8"));
             Program.CargarDocumento(factura);
             Program.CargarDocumento(balanza);
+            Program.CargarDocumento(otra);
 
             using (var form = new FrmViewer())
             {
@@ -99,6 +101,14 @@ namespace BackEnd.Tests
                 Assert.NotNull(DocumentManager.GetDocument(Path.GetFileName(balanza)).BalanzaComp);
                 Control seccion = DocumentManager.GetDocumentFirstDocument().DocumentViewer.Controls.Find("ContenedorPanel_1", true).Single();
                 Assert.False(seccion.Visible);
+
+                // another CFDI, once shown, takes the stored choice too, and a field unticked in its tree is its own
+                ((ListView)form.Controls.Find("lvDocumentos", true).Single()).Items.Cast<ListViewItem>().Single(i => i.Text == Path.GetFileName(otra)).Selected = true;
+                DocViewerElement segunda = DocumentManager.GetDocument(Path.GetFileName(otra));
+                Assert.False(segunda.DocumentViewer.Controls.Find("ContenedorPanel_1", true).Single().Visible);
+                segunda.TreeViewer.treeView.Nodes.Find("Ctrl_20_RFC", true).Single().Checked = false;
+                Assert.True(segunda.DocumentViewer.Controls.Find("ContenedorPanel_2", true).Single().Visible);
+                Assert.False(segunda.DocumentViewer.Controls.Find("Ctrl_20_RFC", true).Single().Visible);
                 form.Close();
             }
         }
