@@ -193,6 +193,7 @@ namespace ADD.DocsViewer
             // it, and its path is passed to the PDF step.
             var tempImagePath = Path.GetTempFileName();
             bitmap.Save(tempImagePath, ImageFormat.Jpeg);
+            bitmap.Dispose();
             try
             {
                 FileInfo fileInfo = new FileInfo(saveFileDialog.FileName);
@@ -205,6 +206,11 @@ namespace ADD.DocsViewer
             catch (Exception)
             {
                 throw;
+            }
+            finally
+            {
+                File.Delete(tempImagePath);
+                saveFileDialog.Dispose();
             }
         }
 

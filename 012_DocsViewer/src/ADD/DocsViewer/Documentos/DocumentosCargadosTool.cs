@@ -31,7 +31,7 @@ namespace ADD.DocsViewer.Documentos
 					var info = new System.Diagnostics.ProcessStartInfo(Application.ExecutablePath);
 					// The quotes keep a path that contains spaces as a single command-line
 					// argument.
-					System.Diagnostics.Process.Start(info.FileName, "\"" + docElement.FileFullPath + "\"");
+					System.Diagnostics.Process.Start(info.FileName, "\"" + docElement.FileFullPath + "\"")?.Dispose();
 				}
 			}
 			else
