@@ -65,5 +65,13 @@ namespace ConfigurationManagement.Configuration.KeyValueElement
             get { return (String)this["tooltip"]; }
             set { this["tooltip"] = value; }
         }
+
+        /// <summary>
+        /// Una copia de la entrada con los mismos atributos
+        /// </summary>
+        public KeyValueEntryElement Copy()
+        {
+            return new KeyValueEntryElement { Key = Key, Value = Value, Enabled = Enabled, Type = Type, Description = Description, ShowOn = ShowOn, Options = Options, Mask = Mask, Tooltip = Tooltip };
+        }
     }
 }

@@ -90,8 +90,7 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     }
                     
                     // A copy is added: the marker encrypts the file's element, not the value kept in ValueList
-                    KeyValueEntryElement element = (KeyValueEntryElement)entry.Value;
-                    confSectionKeyValueCollection.Add(new KeyValueEntryElement { Key = element.Key, Value = element.Value, Enabled = element.Enabled, Type = element.Type, Description = element.Description, ShowOn = element.ShowOn, Options = element.Options, Mask = element.Mask, Tooltip = element.Tooltip });
+                    confSectionKeyValueCollection.Add(((KeyValueEntryElement)entry.Value).Copy());
                 }
                 else // Actualizar
                 {

@@ -101,8 +101,7 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
 
                     }
                     // A copy is added: the marker encrypts the file's element, not the value kept in ValueList
-                    KeyValueElement.KeyValueEntryElement element = (KeyValueElement.KeyValueEntryElement)pair.Value;
-                    config1.Add(new KeyValueElement.KeyValueEntryElement { Key = element.Key, Value = element.Value, Enabled = element.Enabled, Type = element.Type, Description = element.Description, ShowOn = element.ShowOn, Options = element.Options, Mask = element.Mask, Tooltip = element.Tooltip });
+                    config1.Add(((KeyValueElement.KeyValueEntryElement)pair.Value).Copy());
 
                 }
                 else
