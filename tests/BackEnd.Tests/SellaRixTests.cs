@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using SellaRix;
 using UtilsCryptography;
@@ -159,13 +160,42 @@ namespace BackEnd.Tests
             _service.SetValues(_component, "AppSettings", Values("temporally", "/var/saci"));
             File.WriteAllText(Path.Combine(EntryHost.Dir, _component + ".lock"), "locked");
 
-            _service.Write(_component);
+            Assert.ThrowsAny<Exception>(() => _service.Write(_component));
             Assert.Equal(File0, File.ReadAllText(_file));
 
             File.Delete(Path.Combine(EntryHost.Dir, _component + ".lock"));
             _service.Write(_component);
             Assert.Equal("/var/saci", FileValue("temporally"));
             Assert.False(File.Exists(Path.Combine(EntryHost.Dir, _component + ".lock")));
+        }
+
+        [Fact]
+        public void Write_ThatFails_LeavesNoLock_SoTheNextWriteSaves()
+        {
+            // a value marked for encryption whose plain key the file lacks: the section's write throws
+            _service.SetValues(_component, "AppSettings", Values("token_Crypto", ""));
+            Assert.ThrowsAny<Exception>(() => _service.Write(_component));
+
+            _service.Reload(_component);
+            _service.SetValues(_component, "AppSettings", Values("temporally", "/var/saci"));
+            _service.Write(_component);
+            Assert.Equal("/var/saci", FileValue("temporally"));
+        }
+
+        [Fact]
+        public void Load_WhileTheLockFileExists_ReadsTheFileOnceItIsGone()
+        {
+            string lockFile = Path.Combine(EntryHost.Dir, _component + ".lock");
+            File.WriteAllText(lockFile, "locked");
+            // the writer that holds the lock finishes the file and removes its lock after 2.5 s
+            Task writer = Task.Delay(2500).ContinueWith(t =>
+            {
+                File.WriteAllText(_file, File0.Replace("/tmp/saci", "/var/saci"));
+                File.Delete(lockFile);
+            });
+
+            Assert.Equal("/var/saci", _service.GetValueToString(_component, "AppSettings", "temporally"));
+            writer.Wait();
         }
     }
 }

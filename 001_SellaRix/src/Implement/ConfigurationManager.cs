@@ -141,11 +141,21 @@ namespace SellaRix.Implement
             if (!LockConfig.ExistLockFile(_configurationManager.Name))
             {
                 LockConfig.LockFile(_configurationManager.Name);
-                foreach (var sectionManager in _configurationManager.SectionManagers)
+                try
                 {
-                    sectionManager.WriteSectionToFile(_configurationManager.FileLocation);
+                    foreach (var sectionManager in _configurationManager.SectionManagers)
+                    {
+                        sectionManager.WriteSectionToFile(_configurationManager.FileLocation);
+                    }
                 }
-                LockConfig.UnlockFile(_configurationManager.Name);
+                finally
+                {
+                    LockConfig.UnlockFile(_configurationManager.Name);
+                }
+            }
+            else
+            {
+                throw new Exception("No es posible escribir el archivo de configuración. El Archivo ha sido bloqueado.");
             }
         }
 
@@ -231,7 +241,7 @@ namespace SellaRix.Implement
                     _configurationManager = cachedConfiguration;
                     loadFinish = true;
                 }
-                else if (LockConfig.ExistLockFile(_configurationManager.Name))
+                else if (!LockConfig.ExistLockFile(_configurationManager.Name))
                 {
                     LoadConfiguration();
                     loadFinish = true;

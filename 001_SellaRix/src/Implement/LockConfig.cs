@@ -41,6 +41,7 @@ namespace SellaRix.Implement
 
         /// <summary>
         /// Indicar que un archivo está bloqueado generando un archivo nuevo con su mimso nombre y extensón LOCK
+        /// (falla si otro proceso ya lo generó)
         /// </summary>
         /// <param name="name"></param>
         public static void LockFile(string name)
@@ -49,8 +50,8 @@ namespace SellaRix.Implement
             {
                 LoadPath();
                 string path = Path.Combine(_path, name + _ext);
-                if (!File.Exists(path)) 
-                    File.WriteAllText(path, "locked");
+                using (StreamWriter writer = new StreamWriter(new FileStream(path, FileMode.CreateNew)))
+                    writer.Write("locked");
             }
             catch (Exception)
             {
