@@ -7,6 +7,7 @@ using System.Reflection.Emit;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using SellaRix;
+using SellaRix.Implement;
 using UtilsCryptography;
 using Xunit;
 
@@ -196,6 +197,15 @@ namespace BackEnd.Tests
 
             Assert.Equal("/var/saci", _service.GetValueToString(_component, "AppSettings", "temporally"));
             writer.Wait();
+        }
+
+        [Fact]
+        public void Encryption_UnprotectsOnlyAProtectedSection_AndReportsAFailure()
+        {
+            ToggleConfigEncryption.Encryption(_file, "appSettings", false);
+            Assert.Equal(File0, File.ReadAllText(_file));
+
+            Assert.ThrowsAny<Exception>(() => ToggleConfigEncryption.Encryption(_file, "noSuchSection", true));
         }
     }
 }

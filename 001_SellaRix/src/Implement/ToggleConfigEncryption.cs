@@ -23,6 +23,9 @@ namespace SellaRix.Implement
                 System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
                 
                 var section = config.GetSection(sectionName);
+                // desencriptar una sección que no está encriptada: no hay nada que hacer
+                if (!justProtect && !section.SectionInformation.IsProtected)
+                    return;
                 if (!justProtect && section.SectionInformation.IsProtected)
                 {
                     section.SectionInformation.UnprotectSection();
@@ -36,6 +39,7 @@ namespace SellaRix.Implement
             catch (Exception ex)
             {
                Console.WriteLine(ex.Message);
+               throw;
             }
         }
 
