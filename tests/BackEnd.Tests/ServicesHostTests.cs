@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.Threading.Tasks;
 using AdminpaqServices;
 using ConfigurationManagement;
 using ConfigurationManagement.AddConfigManager;
@@ -140,6 +141,23 @@ namespace BackEnd.Tests
                 Assert.Contains("Release " + idle.guid, AdminpaqServices.AdminpaqServices.Closed);
                 Assert.Contains("Destroy " + idle.guid, AdminpaqServices.AdminpaqServices.Closed);
             }
+        }
+
+        [Fact]
+        public void Sessions_ManyClientsAtOnce_AreAllStoredListedAndReleased()
+        {
+            Task[] clients = Enumerable.Range(0, 8).Select(c => Task.Run(() =>
+            {
+                for (int i = 0; i < 20; i++)
+                {
+                    var mine = Enumerable.Range(0, 100).Select(n => new Session()).ToList();
+                    mine.ForEach(session => new GlobalSession().setSession(ref session));
+                    List<string> listed = GlobalSession.getSessions().ConvertAll(s => s.guid);
+                    Assert.All(mine, session => Assert.Contains(session.guid, listed));
+                    mine.ForEach(session => GlobalSession.release(session));
+                }
+            })).ToArray();
+            Assert.True(Task.WaitAll(clients, 60000));
         }
 
         [Fact]

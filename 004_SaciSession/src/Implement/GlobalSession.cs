@@ -12,25 +12,33 @@ namespace SaciSession.Implement
         private static Dictionary<string, Session> sessions = new Dictionary<string, Session>();
 
         /// <summary>
+        /// Bloqueo de las lecturas, escrituras y recorridos de <c>sessions</c> por los clientes concurrentes
+        /// </summary>
+        private static readonly object sessionsLock = new object();
+
+        /// <summary>
         /// Metodo para establecer una session en Memoria
         /// </summary>
         /// <param name="session"></param>
         /// <returns></returns>
         public void setSession(ref SaciEntities.Sessions.Session session)
         {
-            if (exists(session))
+            lock (sessionsLock)
             {
-                session.timeStamp = DateTime.Now;
-                return;
-            }
-            if (session.guid == null)
-                session.guid = Guid.NewGuid().ToString();
-            else if (session.guid.Length == 0)
-                session.guid = Guid.NewGuid().ToString();
+                if (exists(session))
+                {
+                    session.timeStamp = sessions[session.guid].timeStamp = DateTime.Now;
+                    return;
+                }
+                if (session.guid == null)
+                    session.guid = Guid.NewGuid().ToString();
+                else if (session.guid.Length == 0)
+                    session.guid = Guid.NewGuid().ToString();
 
-            session.timeStamp = DateTime.Now;
-            sessions[session.guid] = session;
-            sessions[session.guid]=session;
+                session.timeStamp = DateTime.Now;
+                sessions[session.guid] = session;
+                sessions[session.guid]=session;
+            }
         }
 
 
@@ -67,9 +75,12 @@ namespace SaciSession.Implement
         {
             try
             {
-                session = sessions[session.guid];
-                session.timeStamp = DateTime.Now;
-                sessions[session.guid] = session;
+                lock (sessionsLock)
+                {
+                    session = sessions[session.guid];
+                    session.timeStamp = DateTime.Now;
+                    sessions[session.guid] = session;
+                }
             }
             catch (KeyNotFoundException kne) {
                 session = null;
@@ -78,6 +89,7 @@ namespace SaciSession.Implement
             }
             catch (Exception e)
             {
+                throw e;
             }
         }
         #endregion
@@ -92,17 +104,20 @@ namespace SaciSession.Implement
             List<Session> sessionsReturn = new List<Session>();
             try
             {
-                foreach (KeyValuePair<string,Session> sessionBase in sessions) {
+                lock (sessionsLock)
+                {
+                    foreach (KeyValuePair<string,Session> sessionBase in sessions) {
                 
-                    string key = sessionBase.Key;
-                    Session session = sessionBase.Value;
-                    Session session2 = new Session();
-                    session2.guid = session.guid;
-                    session2.aplication = session.aplication;
-                    session2.timeStamp = session.timeStamp;
-                    session2.ExtensionData = session.ExtensionData;
-                    session2.user = session.user;
-                    sessionsReturn.Add(session2);
+                        string key = sessionBase.Key;
+                        Session session = sessionBase.Value;
+                        Session session2 = new Session();
+                        session2.guid = session.guid;
+                        session2.aplication = session.aplication;
+                        session2.timeStamp = session.timeStamp;
+                        session2.ExtensionData = session.ExtensionData;
+                        session2.user = session.user;
+                        sessionsReturn.Add(session2);
+                    }
                 }
             }
             catch (Exception e)
@@ -125,7 +140,10 @@ namespace SaciSession.Implement
             try
             {
 
-                sessions.Remove(session.guid);
+                lock (sessionsLock)
+                {
+                    sessions.Remove(session.guid);
+                }
                 reStatus = true;
             }
             catch (Exception e)
