@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.Threading;
 using System.Threading.Tasks;
 using AdminpaqServices;
 using ConfigurationManagement;
@@ -127,11 +128,19 @@ namespace BackEnd.Tests
                 adminpaq.AddServiceEndpoint(typeof(SaciReferences.AdminpaqServices.IAdminpaqServices), new BasicHttpBinding(), "http://localhost:8734/adminpaq/AdminpaqServices");
                 adminpaq.AddServiceEndpoint(typeof(SaciReferences.AdminpaqsdkServices.IAdminpaqSDKServices), new BasicHttpBinding(), "http://localhost:8734/adminpaq/AdminpaqSDKServices");
                 adminpaq.Open();
+                // the sweep's thread, started by the first attribute made in this domain, sweeps at once
+                typeof(ISessionServices).GetCustomAttributes(typeof(SessionGarbage), false);
+                Thread.Sleep(1000);
                 var idle = new Session { guid = "idle-" + Guid.NewGuid() };
                 var fresh = new Session();
                 new GlobalSession().setSession(ref idle);
                 new GlobalSession().setSession(ref fresh);
-                idle.timeStamp = DateTime.Now.AddMinutes(-SessionDAO.GARBAGE_COLLECTOR_MAXLIMIT_MINUTES - 1);
+                DateTime idleSince = idle.timeStamp = DateTime.Now.AddMinutes(-SessionDAO.GARBAGE_COLLECTOR_MAXLIMIT_MINUTES - 1);
+                // made again (any reading of the contract's attributes makes one), it starts no second sweep: the idle
+                // session stays untouched (a sweep's release would renew its time at once, then remove it)
+                typeof(ISessionServices).GetCustomAttributes(typeof(SessionGarbage), false);
+                Thread.Sleep(1000);
+                Assert.Contains(GlobalSession.getSessions(), s => s.guid == idle.guid && s.timeStamp == idleSince);
 
                 new SessionDAO().GarbageRelease();
 

@@ -17,12 +17,19 @@ namespace SaciSession.Implement
         AllowMultiple = true)]
     public class SessionGarbage : Attribute
     {
+        // un solo hilo de limpieza por proceso, aunque el atributo se instancie muchas veces
+        private static int started;
+
         public SessionGarbage() {
             Init();
         }
         internal void Init() {
+            if (Interlocked.Exchange(ref started, 1) == 1)
+                return;
             ThreadStart threadStart = new ThreadStart(new Garbage().Init);
             Thread workerThread = new Thread(threadStart);
+            // en segundo plano: no impide que el proceso termine
+            workerThread.IsBackground = true;
             // iniciar la ejecucion para limpiar las sessiones caducas
             workerThread.Start();
         }
