@@ -92,7 +92,9 @@ namespace SaciSession
         {
             SessionDAO sessionDAO = new SessionDAO();
             sessionDAO.SetValue(session, name, value);
-            new SaciReferences.FiscalDocStyleService.StampServiceDocStyleClient().RelateSessionWorker();
+            StampServiceDocStyleClient stampClient = new StampServiceDocStyleClient();
+            stampClient.RelateSessionWorker();
+            stampClient.Close();
         }
 
         ObSession ISessionServices.GetValueObSession(Session session, string name)

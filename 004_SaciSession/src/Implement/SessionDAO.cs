@@ -265,9 +265,10 @@ namespace SaciSession.Implement
                         // que no podiamos identificar con facilidad
                     }
 
+                    AdminpaqSDKServicesClient callAdminpaqSDKServices = null;
                     try
                     {
-                        AdminpaqSDKServicesClient callAdminpaqSDKServices = new AdminpaqSDKServicesClient();
+                        callAdminpaqSDKServices = new AdminpaqSDKServicesClient();
                         Session callSession = new Session();
                         callSession.guid = itGuid;
                         callAdminpaqSDKServices.Release(callSession);
@@ -275,15 +276,18 @@ namespace SaciSession.Implement
                     }
                     catch (Exception e)
                     {
+                        if (callAdminpaqSDKServices != null)
+                            callAdminpaqSDKServices.Abort();
                         // quizá lanzar accion asincorona para la eliminacion del 
                         // sdk por que memoria RAM no esta liberada y puede 
                         // temrinar por generar un problema mayor de hecho debe 
                         // loggearse este tipo de errores
                     }
 
+                    AdminpaqServicesClient callAdminpaqServices = null;
                     try
                     {
-                        AdminpaqServicesClient callAdminpaqServices = new AdminpaqServicesClient();
+                        callAdminpaqServices = new AdminpaqServicesClient();
                         int sistema = 0;
                         callAdminpaqServices.empresaCerrar(itGuid, sistema);
 
@@ -304,6 +308,8 @@ namespace SaciSession.Implement
                     }
                     catch (Exception e)
                     {
+                        if (callAdminpaqServices != null)
+                            callAdminpaqServices.Abort();
                         // Quizá lanzar una accion asincrona para la liberacion del
                         // sdk de administrador de paquetes de microsip
                         // porque en algunos casos la liberacion falla 
