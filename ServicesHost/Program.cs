@@ -77,7 +77,7 @@ namespace ServicesHost
             Console.ReadLine();
             foreach (ServiceHost host in hosts)
                 host.Close();
-            // the clean-up threads never end by themselves
+            // ends at once, without aborting the background threads (clean-ups, the temporary folder's server)
             Environment.Exit(0);
         }
     }

@@ -347,7 +347,14 @@ namespace SaciSession.Implement
                 {
                     if (session.timeStamp.AddMinutes(GARBAGE_COLLECTOR_MAXLIMIT_MINUTES) < DateTime.Now)
                     {
-                        this.Release(session);
+                        try
+                        {
+                            this.Release(session);
+                        }
+                        catch (SoapException)
+                        {
+                            // liberada entretanto por su cliente: la limpieza sigue con las demás
+                        }
                     }
                 }
             }

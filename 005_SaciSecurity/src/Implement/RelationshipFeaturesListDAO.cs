@@ -85,6 +85,9 @@ namespace SaciSecurity.Implement
 
                 ConfigurationSection section = config.GetSection(sectionName);
 
+                // Decrypting a section that is not encrypted: nothing to do.
+                if (!justProtect && !section.SectionInformation.IsProtected)
+                    return;
                 if (!justProtect && section.SectionInformation.IsProtected)
                 {
                     // Remove encryption.
@@ -102,6 +105,7 @@ namespace SaciSecurity.Implement
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 

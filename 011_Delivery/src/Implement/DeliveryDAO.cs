@@ -65,6 +65,9 @@ namespace Delivery.Implement
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Constructor | AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Interface, AllowMultiple = true)]
     public class FileGarbage : Attribute
     {
+        // un solo hilo de limpieza por proceso, aunque el atributo se instancie muchas veces
+        private static int started;
+
         public FileGarbage()
         {
             this.Init();
@@ -72,7 +75,11 @@ namespace Delivery.Implement
 
         internal void Init()
         {
+            if (Interlocked.Exchange(ref started, 1) == 1)
+                return;
             var myThread = new System.Threading.Thread(new ThreadStart(new Garbage().Init));
+            // en segundo plano: no impide que el proceso termine
+            myThread.IsBackground = true;
             myThread.Start();
         }
     }
