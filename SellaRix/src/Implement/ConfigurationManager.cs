@@ -20,7 +20,7 @@ namespace SellaRix.Implement
         /// <summary>
         /// Variable que administra el Cache de Configuraciones
         /// </summary>
-        public static ICacheManager cache = CacheFactory.GetCacheManager("CacheManager");
+        public static ICacheManager cache = CacheFactory.GetCacheManager(Global.CACHE_MANAGER);
         
         /// <summary>
         /// Definición de Variable que contiene las configuraciones
@@ -210,7 +210,7 @@ namespace SellaRix.Implement
         {
             _configurationManager.SectionManagers = new List<ISectionManager>();
             _configurationManager.FileLocation = _configurationManager.Name + ".config";
-            var loadFinish = LoadCacheWidthValidation();
+            var loadFinish = LoadCacheWithValidation();
             int count = 0;
             while (!loadFinish)
             {
@@ -219,7 +219,7 @@ namespace SellaRix.Implement
                     throw new Exception("No es posible leer el archivo de configuración. El Archivo ha sido bloqueado.");
                 }
                 count++;
-                loadFinish = LoadCacheWidthValidation();
+                loadFinish = LoadCacheWithValidation();
             }
 
         }
@@ -228,7 +228,7 @@ namespace SellaRix.Implement
         /// Genera la carga con validación del archivo lock
         /// </summary>
         /// <returns></returns>
-        private bool LoadCacheWidthValidation()
+        private bool LoadCacheWithValidation()
         {
             var loadFinish = false;
             //Verificar si no existe un LOCK que indique que se esta ejecutando una escritura
