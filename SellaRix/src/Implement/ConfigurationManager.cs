@@ -281,7 +281,6 @@ namespace SellaRix.Implement
             Type classType = Type.GetType("SellaRix."
                 + char.ToUpper(sectionName[0]).ToString() + sectionName.Substring(1));
             var sectionManager = new SectionFactory().Create(classType);
-            String keyName = Path.GetFileName(_configurationManager.Name) + "." + sectionName;
           
             sectionManager.LoadSectionFromFile(_configurationManager.FileLocation);
             var managers = _configurationManager.SectionManagers.Where(w => w.GetType().Name == sectionManager.GetType().Name);
