@@ -80,17 +80,17 @@ namespace SellaRix
 
     public object GetValue(string componentName, string sectionName, string keyName)
     {
-      object obj = (object)null;
+      object value = null;
       try
       {
         _config = new global::SellaRix.Implement.ConfigurationManager(Path.Combine(_path, componentName));
-        obj = _config.GetValue(sectionName, keyName);
+        value = _config.GetValue(sectionName, keyName);
       }
       catch (Exception ex)
       {
         throw;
       }
-      return obj;
+      return value;
     }
 
     public void SetValues(string componentName, string sectionName, Dictionary<string, entry> values)
@@ -140,7 +140,7 @@ namespace SellaRix
 
     public entry GetEntryValue(string componentName, string sectionName, string keyName)
     {
-      entry entry = (entry)null;
+      entry entry = null;
       try
       {
         _config = new global::SellaRix.Implement.ConfigurationManager(Path.Combine(_path, componentName));
