@@ -110,7 +110,7 @@ namespace SellaRix.Implement
         {
           if(keyValuePair.Value != null && keyValuePair.Value.GetType().Name == typeof (KeyValueConfigurationElement).Name &&!((KeyValueConfigurationElement)keyValuePair.Value).LockItem)
           {
-            res.Add(((KeyValueConfigurationElement)keyValuePair.Value).Key, (KeyValueConfigurationElement)keyValuePair.Value);
+            res.Add(((KeyValueConfigurationElement)keyValuePair.Value).Key, keyValuePair.Value);
           }
         }
       }
@@ -161,8 +161,7 @@ namespace SellaRix.Implement
     {
       var map = new ExeConfigurationFileMap();
       map.ExeConfigFilename = fileName;
-      ExeConfigurationFileMap fileName1 = map;
-      System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(fileName1, ConfigurationUserLevel.None);
+      System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
       foreach(KeyValuePair<string, object> element in _appSettings.ValueList)
       {
         if(config.AppSettings.Settings[element.Key] == null)
