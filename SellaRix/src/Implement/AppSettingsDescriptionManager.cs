@@ -146,7 +146,7 @@ namespace SellaRix.Implement
                 {
                     if(keyValuePair.Value != null && keyValuePair.Value.GetType().Name == typeof(AppSettingsDescElement).Name &&!((AppSettingsDescElement)keyValuePair.Value).LockItem)
                     {
-                        res.Add(((AppSettingsDescElement)keyValuePair.Value).Key, (AppSettingsDescElement)keyValuePair.Value);
+                        res.Add(((AppSettingsDescElement)keyValuePair.Value).Key, keyValuePair.Value);
                     }
                 }
             }
@@ -173,7 +173,6 @@ namespace SellaRix.Implement
             {
                 var map = new ExeConfigurationFileMap { ExeConfigFilename = fileName };
                 var config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration( map, ConfigurationUserLevel.None);
-                var rawsection = config.Sections[name].SectionInformation.GetRawXml();
                 var objsection = this.ConvertXMLStringToSection(config.Sections[name].SectionInformation.GetRawXml());
                 foreach (var setting in  objsection.AppSettingsDescription)
                 {
@@ -205,24 +204,24 @@ namespace SellaRix.Implement
             map.ExeConfigFilename = fileName;
             var _section = new appSettingsDescriptionManager();
             _section.AppSettingsDescription = new appSettingsDescriptionManagerAdd[_appSettingsManager.ValueList.Count];
-            System.Configuration.Configuration fileName1 = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(map,ConfigurationUserLevel.None);
+            System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(map,ConfigurationUserLevel.None);
             int i = 0;
             foreach (KeyValuePair<string, object> keyValuePair in this._appSettingsManager.ValueList)
             {
                 //Se arma la seccion que se va a insertar
                 var keynro = new decimal();
                 Decimal.TryParse(((AppSettingsDescElement)keyValuePair.Value).Key, out keynro);
-                var valueertf = false;
-                bool.TryParse(((AppSettingsDescElement)keyValuePair.Value).Value, out valueertf);
+                var boolValue = false;
+                bool.TryParse(((AppSettingsDescElement)keyValuePair.Value).Value, out boolValue);
 
-                var setting = new appSettingsDescriptionManagerAdd() { key = keynro, value = valueertf, description =((AppSettingsDescElement)keyValuePair.Value).Description};
+                var setting = new appSettingsDescriptionManagerAdd() { key = keynro, value = boolValue, description =((AppSettingsDescElement)keyValuePair.Value).Description};
                 _section.AppSettingsDescription[i] = setting;
                 i++;
                 
             }
             //Se actualiza la seccion del archivo
-            fileName1.Sections[name].SectionInformation.SetRawXml(ConvertSectionToXMLString(_section));
-            fileName1.Save();
+            config.Sections[name].SectionInformation.SetRawXml(ConvertSectionToXMLString(_section));
+            config.Save();
         }
 
 
@@ -273,11 +272,11 @@ namespace SellaRix.Implement
                 appSettingsElement.AppendChild(add);
             }
             
-                XmlWriterSettings settings1 = new XmlWriterSettings();
-                settings1.OmitXmlDeclaration = true;
-                settings1.Indent = true;
+                XmlWriterSettings settings = new XmlWriterSettings();
+                settings.OmitXmlDeclaration = true;
+                settings.Indent = true;
             using (StringWriter textWriter = new StringWriter())
-            using (XmlWriter xmlWriter = XmlWriter.Create(textWriter, settings1))
+            using (XmlWriter xmlWriter = XmlWriter.Create(textWriter, settings))
             {
                 update_xml.Save(xmlWriter);
                 return textWriter.ToString();
