@@ -15,17 +15,12 @@ namespace NormeFen.Formatters
 
         public string Format(Microsoft.Practices.EnterpriseLibrary.Logging.LogEntry log)
         {
-            var d = "";
-            var t = "";
-            var s = "";
-            var tit = "";
-            var m = "";
-            d = log.TimeStamp.ToLocalTime().ToString("dd/MM/yyyy");
-            t = log.TimeStamp.ToLocalTime().ToString("HH:mm:ss.fff");
-            s = log.Severity.ToString();
-            tit = log.Title.ToString();
-            m  = log.Message.ToString();
-            return  d + "," + t + "," + s + "," + tit + "," +m;
+            var date = log.TimeStamp.ToLocalTime().ToString("dd/MM/yyyy");
+            var time = log.TimeStamp.ToLocalTime().ToString("HH:mm:ss.fff");
+            var severity = log.Severity.ToString();
+            var title = log.Title.ToString();
+            var message = log.Message.ToString();
+            return date + "," + time + "," + severity + "," + title + "," + message;
         }
     }
 }
