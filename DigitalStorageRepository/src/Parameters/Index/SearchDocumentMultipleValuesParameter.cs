@@ -14,11 +14,11 @@ namespace DigitalStorageRepository.Parameters.Index
             set { _multipleValuesReturn = value; }
         }
 
-        private Paging _pagging;
+        private Paging _paging;
         public Paging PagingParam
         {
-            get { return _pagging; }
-            set { _pagging = value; }
+            get { return _paging; }
+            set { _paging = value; }
         }
 
         private SortFieldType _sort;
