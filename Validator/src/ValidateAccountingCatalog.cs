@@ -17,16 +17,16 @@ namespace Validator
         public ValidateXMLResponse ValidaComprobante(Catalogo_1_1 comprobante, string xml, string pathXSD)
         {
             string xsdCatalogAccounting = "";
-            string TargetNameSpaceCatalogAccouting = "";
+            string TargetNameSpaceCatalogAccounting = "";
             if (comprobante.Version == "1.1")
             {
                 xsdCatalogAccounting = "CatalogoCuentas_1_1.xsd";
-                TargetNameSpaceCatalogAccouting = "www.sat.gob.mx/esquemas/ContabilidadE/1_1/CatalogoCuentas";
+                TargetNameSpaceCatalogAccounting = "www.sat.gob.mx/esquemas/ContabilidadE/1_1/CatalogoCuentas";
             }
             else if (comprobante.Version == "1.3")
             {
                 xsdCatalogAccounting = "CatalogoCuentas_1_3.xsd";
-                TargetNameSpaceCatalogAccouting = "http://www.sat.gob.mx/esquemas/ContabilidadE/1_3/CatalogoCuentas";
+                TargetNameSpaceCatalogAccounting = "http://www.sat.gob.mx/esquemas/ContabilidadE/1_3/CatalogoCuentas";
             }
 
             try
@@ -34,9 +34,9 @@ namespace Validator
                 settings.ValidationEventHandler += configDocument_ValidationEventHandler;
                 settings.ValidationType = ValidationType.Schema;
 
-                if (!settings.Schemas.Contains(TargetNameSpaceCatalogAccouting))
+                if (!settings.Schemas.Contains(TargetNameSpaceCatalogAccounting))
                 {
-                    settings.Schemas.Add(TargetNameSpaceCatalogAccouting, Path.Combine(pathXSD, xsdCatalogAccounting));
+                    settings.Schemas.Add(TargetNameSpaceCatalogAccounting, Path.Combine(pathXSD, xsdCatalogAccounting));
                 }
 
                 settings.Schemas.Compile();

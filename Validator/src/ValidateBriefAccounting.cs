@@ -16,19 +16,19 @@ namespace Validator
 
         public ValidateXMLResponse ValidaComprobante(Balanza_1_1 comprobante, string xml, string pathXSD)
         {
-            string xsdBriefAccouting = "";
-            string TargetNameSpaceBriefAccouting = "";
+            string xsdBriefAccounting = "";
+            string TargetNameSpaceBriefAccounting = "";
 
 
             if (comprobante.Version == "1.1")
             {
-                xsdBriefAccouting = "BalanzaComprobacion_1_1.xsd";
-                TargetNameSpaceBriefAccouting = "www.sat.gob.mx/esquemas/ContabilidadE/1_1/BalanzaComprobacion";
+                xsdBriefAccounting = "BalanzaComprobacion_1_1.xsd";
+                TargetNameSpaceBriefAccounting = "www.sat.gob.mx/esquemas/ContabilidadE/1_1/BalanzaComprobacion";
             }
             else if (comprobante.Version == "1.3")
             {
-                xsdBriefAccouting = "BalanzaComprobacion_1_3.xsd";
-                TargetNameSpaceBriefAccouting = "http://www.sat.gob.mx/esquemas/ContabilidadE/1_3/BalanzaComprobacion";
+                xsdBriefAccounting = "BalanzaComprobacion_1_3.xsd";
+                TargetNameSpaceBriefAccounting = "http://www.sat.gob.mx/esquemas/ContabilidadE/1_3/BalanzaComprobacion";
             }
 
             try
@@ -36,9 +36,9 @@ namespace Validator
                 settings.ValidationEventHandler += configDocument_ValidationEventHandler;
                 settings.ValidationType = ValidationType.Schema;
 
-                if (!settings.Schemas.Contains(TargetNameSpaceBriefAccouting))
+                if (!settings.Schemas.Contains(TargetNameSpaceBriefAccounting))
                 {
-                    settings.Schemas.Add(TargetNameSpaceBriefAccouting, Path.Combine(pathXSD, xsdBriefAccouting));
+                    settings.Schemas.Add(TargetNameSpaceBriefAccounting, Path.Combine(pathXSD, xsdBriefAccounting));
                 }
 
                 settings.Schemas.Compile();
