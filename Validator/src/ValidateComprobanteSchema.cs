@@ -68,11 +68,11 @@ namespace Validator
                         if (node != null)
                         {
                             string[] schemaValues = node.Value.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Replace("\t", " ").Split(' ');
-                            foreach (string schemaVale in schemaValues)
+                            foreach (string schemaValue in schemaValues)
                             {
-                                if (schemaVale.EndsWith(".xsd"))
+                                if (schemaValue.EndsWith(".xsd"))
                                 {
-                                    String pathXsd = PathXSD + Regex.Replace(schemaVale, @"(.*[/\\:])", "");
+                                    String pathXsd = PathXSD + Regex.Replace(schemaValue, @"(.*[/\\:])", "");
                                     if (File.Exists(pathXsd))
                                     {
                                         XmlDocument compDoc = new XmlDocument();
