@@ -47,7 +47,7 @@ namespace Validator
                         }
                     }
 
-                    if (!isCertifcateNotFiel(uCert))
+                    if (!isCertificateNotFiel(uCert))
                     {
                         res.AddWarning("12002");
                         if (stampingCerFiel.ToUpper() == "FALSE")
@@ -100,7 +100,7 @@ namespace Validator
                         }
                     }
 
-                    if (!isCertifcateNotFiel(uCert))
+                    if (!isCertificateNotFiel(uCert))
                     {
                         res.AddWarning("12002");
                     }
@@ -148,7 +148,7 @@ namespace Validator
             return res;
         }
 
-        private bool isCertifcateNotFiel(X509Certificate2 certX509)
+        private bool isCertificateNotFiel(X509Certificate2 certX509)
         {
             X509KeyUsageExtension ext;
             bool isFiel = false;
