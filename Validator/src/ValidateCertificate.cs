@@ -160,7 +160,6 @@ namespace Validator
 
                     if (ext != null)
                     {
-                        string usage = ext.KeyUsages.ToString();
                         if (ext.KeyUsages.ToString().Contains("KeyAgreement") || ext.KeyUsages.ToString().Contains("DataEncipherment"))
                         {
                             isFiel = true;

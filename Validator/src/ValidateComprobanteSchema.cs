@@ -53,7 +53,6 @@ namespace Validator
         private void setXSDValidation(XmlDocument docFixed)
         {
             String PathXSD = (String)new ConfigurationClient().GetValue("DigitalStorage", "AppSettings", "PathXSD");
-            XmlNodeList nodeList = docFixed.GetElementsByTagName("Comprobante", "*");
             XmlNodeList nodeListNoFixed = null;
 
             nodeListNoFixed = docFixed.SelectNodes("//@*[local-name()='schemaLocation']");
