@@ -10,7 +10,7 @@ namespace Validator
         {
             BLBaseClass blResult = new BLBaseClass();
             string hash = DSLCommon.Util.GetHashCodeFromString(DSLCommon.Serializer.SerializeObject(DSLCommon.Serializer.DeserializeObject<DSLCommon.Document>(DSLCommon.Serializer.SerializeObject(metaDocument.Document)).Body));
-            if (!metaDocument.Hash.Equals(hash.ToString()))
+            if (!metaDocument.Hash.Equals(hash))
             {
                 blResult.AddError("12011");
             }
