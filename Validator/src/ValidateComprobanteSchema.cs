@@ -53,7 +53,6 @@ namespace Validator
         private void setXSDValidation(XmlDocument docFixed)
         {
             String PathXSD = (String)new ConfigurationClient().GetValue("DigitalStorage", "AppSettings", "PathXSD");
-            XmlNodeList nodeList = docFixed.GetElementsByTagName("Comprobante", "*");
             XmlNodeList nodeListNoFixed = null;
 
             nodeListNoFixed = docFixed.SelectNodes("//@*[local-name()='schemaLocation']");
@@ -68,11 +67,11 @@ namespace Validator
                         if (node != null)
                         {
                             string[] schemaValues = node.Value.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ").Replace("\t", " ").Split(' ');
-                            foreach (string schemaVale in schemaValues)
+                            foreach (string schemaValue in schemaValues)
                             {
-                                if (schemaVale.EndsWith(".xsd"))
+                                if (schemaValue.EndsWith(".xsd"))
                                 {
-                                    String pathXsd = PathXSD + Regex.Replace(schemaVale, @"(.*[/\\:])", "");
+                                    String pathXsd = PathXSD + Regex.Replace(schemaValue, @"(.*[/\\:])", "");
                                     if (File.Exists(pathXsd))
                                     {
                                         XmlDocument compDoc = new XmlDocument();
