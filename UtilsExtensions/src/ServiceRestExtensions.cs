@@ -54,10 +54,10 @@ namespace UtilsExtensions
                     }
                 }
              
-            string streamParametrosEntada = strOutInput.ToString();
-            if (!string.IsNullOrEmpty(streamParametrosEntada))
+            string parametrosEntrada = strOutInput.ToString();
+            if (!string.IsNullOrEmpty(parametrosEntrada))
             {
-                byte[] querystring = System.Text.Encoding.UTF8.GetBytes(streamParametrosEntada);
+                byte[] querystring = System.Text.Encoding.UTF8.GetBytes(parametrosEntrada);
                 client.ContentLength = querystring.Length;
                 using (Stream myStreamWriter = client.GetRequestStream())
                 {
