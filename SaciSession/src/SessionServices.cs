@@ -2,7 +2,6 @@ using SaciSession.Implement;
 using System.Collections.Generic;
 using System.ServiceModel;
 using SaciEntities.Sessions;
-using SaciSession.Implement;
 using SaciReferences.AdminpaqServices;
 using SaciReferences.FiscalDocStyleService;
 using SaciEntities.Sessions.Etc;
@@ -48,7 +47,6 @@ namespace SaciSession
 
         List<Session> ISessionServices.GetSessions()
         {
-            SessionDAO sessionDAO = new SessionDAO();
             return GlobalSession.getSessions();
         }
 

@@ -37,7 +37,6 @@ namespace SaciSession.Implement
 
                 session.timeStamp = DateTime.Now;
                 sessions[session.guid] = session;
-                sessions[session.guid]=session;
             }
         }
 
@@ -108,7 +107,6 @@ namespace SaciSession.Implement
                 {
                     foreach (KeyValuePair<string,Session> sessionBase in sessions) {
                 
-                        string key = sessionBase.Key;
                         Session session = sessionBase.Value;
                         Session session2 = new Session();
                         session2.guid = session.guid;

@@ -177,7 +177,7 @@ namespace SaciSession.Implement
             try
             {
                 GlobalSession.getSession(ref session);
-                value = (object)session.GetValue(name);
+                value = session.GetValue(name);
             }
             catch (Exception e)
             {
