@@ -33,14 +33,14 @@ namespace SaciSession
 
         Session ISessionServices.GetSession(Session session)
         {
-            Session session2 = new Session();
-            session2.guid = session.guid;
-            GlobalSession.getSession(ref session2);
-            session.guid = session2.guid;
-            session.aplication = session2.aplication;
-            session.timeStamp = session2.timeStamp;
-            session.ExtensionData = session2.ExtensionData;
-            session.user = session2.user;
+            Session storedSession = new Session();
+            storedSession.guid = session.guid;
+            GlobalSession.getSession(ref storedSession);
+            session.guid = storedSession.guid;
+            session.aplication = storedSession.aplication;
+            session.timeStamp = storedSession.timeStamp;
+            session.ExtensionData = storedSession.ExtensionData;
+            session.user = storedSession.user;
             
             return session;
         }

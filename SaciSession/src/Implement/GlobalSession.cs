@@ -108,13 +108,13 @@ namespace SaciSession.Implement
                     foreach (KeyValuePair<string,Session> sessionBase in sessions) {
                 
                         Session session = sessionBase.Value;
-                        Session session2 = new Session();
-                        session2.guid = session.guid;
-                        session2.aplication = session.aplication;
-                        session2.timeStamp = session.timeStamp;
-                        session2.ExtensionData = session.ExtensionData;
-                        session2.user = session.user;
-                        sessionsReturn.Add(session2);
+                        Session sessionCopy = new Session();
+                        sessionCopy.guid = session.guid;
+                        sessionCopy.aplication = session.aplication;
+                        sessionCopy.timeStamp = session.timeStamp;
+                        sessionCopy.ExtensionData = session.ExtensionData;
+                        sessionCopy.user = session.user;
+                        sessionsReturn.Add(sessionCopy);
                     }
                 }
             }
