@@ -106,8 +106,8 @@ namespace SaciSecurity
                 XmlDeclaration xmldecl;
                 xmldecl = doc.CreateXmlDeclaration("1.0", null, null);
                 doc.AppendChild(xmldecl);
-                XmlElement element1 = doc.CreateElement("ErrorSession");
-                doc.AppendChild(element1);
+                XmlElement root = doc.CreateElement("ErrorSession");
+                doc.AppendChild(root);
 
                 throw new System.Web.Services.Protocols.SoapException( msgError, //the message inside the exception
                         System.Web.Services.Protocols.Soap12FaultCodes.ReceiverFaultCode, //the faultcode
