@@ -123,9 +123,9 @@ namespace SaciSecurity.Implement
             relationshipFeatureList.RelationshipFeatures = new RelationshipFeature[] { info };
             StringWriter stringWriter = new StringWriter();
 
-            XmlSerializer x = new XmlSerializer(typeof(RelationshipFeaturesList));
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(RelationshipFeaturesList));
 
-            x.Serialize(stringWriter, relationshipFeatureList);
+            xmlSerializer.Serialize(stringWriter, relationshipFeatureList);
             return stringWriter.ToString();
 
 
@@ -133,7 +133,7 @@ namespace SaciSecurity.Implement
    
         RelationshipFeaturesList GetServiceLoaderConfig()
         {
-            RelationshipFeaturesList fieldRelationshipFeaturesList = null;
+            RelationshipFeaturesList featuresList = null;
             try
             {
                 // Cargar los parámetros del SAGI asociados al servicio de Autorización.
@@ -147,7 +147,7 @@ namespace SaciSecurity.Implement
                     throw new Exception("No se encontró el archivo de la configuración de la seguridad " + fileConfigServiceLoader);
                 }
 
-                fieldRelationshipFeaturesList = Serializer.DeserializeObject<RelationshipFeaturesList>(ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap()
+                featuresList = Serializer.DeserializeObject<RelationshipFeaturesList>(ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap()
                 {
                     ExeConfigFilename = fileConfigServiceLoader
                 }, ConfigurationUserLevel.None).GetSection("RelationshipFeaturesList").SectionInformation.GetRawXml());
@@ -156,7 +156,7 @@ namespace SaciSecurity.Implement
             {
                 throw ex;
             }
-            return fieldRelationshipFeaturesList;
+            return featuresList;
         }
 
 
