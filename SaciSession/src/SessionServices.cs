@@ -2,7 +2,6 @@ using SaciSession.Implement;
 using System.Collections.Generic;
 using System.ServiceModel;
 using SaciEntities.Sessions;
-using SaciSession.Implement;
 using SaciReferences.AdminpaqServices;
 using SaciReferences.FiscalDocStyleService;
 using SaciEntities.Sessions.Etc;
@@ -34,21 +33,20 @@ namespace SaciSession
 
         Session ISessionServices.GetSession(Session session)
         {
-            Session session2 = new Session();
-            session2.guid = session.guid;
-            GlobalSession.getSession(ref session2);
-            session.guid = session2.guid;
-            session.aplication = session2.aplication;
-            session.timeStamp = session2.timeStamp;
-            session.ExtensionData = session2.ExtensionData;
-            session.user = session2.user;
+            Session storedSession = new Session();
+            storedSession.guid = session.guid;
+            GlobalSession.getSession(ref storedSession);
+            session.guid = storedSession.guid;
+            session.aplication = storedSession.aplication;
+            session.timeStamp = storedSession.timeStamp;
+            session.ExtensionData = storedSession.ExtensionData;
+            session.user = storedSession.user;
             
             return session;
         }
 
         List<Session> ISessionServices.GetSessions()
         {
-            SessionDAO sessionDAO = new SessionDAO();
             return GlobalSession.getSessions();
         }
 
