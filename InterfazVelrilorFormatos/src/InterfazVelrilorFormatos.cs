@@ -122,7 +122,6 @@ namespace InterfazVelrilorFormatos
         {
             ushort Crypt;
             int Carac;
-            string result;
             Crypt = (ushort)FacturaComercial.Definitions.Definitions.LKey;
             System.Text.StringBuilder sbDecrypt = new System.Text.StringBuilder();
             for (Carac = 0; Carac <= aEntrada.Length - 1; Carac++)
@@ -130,8 +129,7 @@ namespace InterfazVelrilorFormatos
                 sbDecrypt.Append((char)(aEntrada[Carac] ^ (Crypt >> 9)));
                 Crypt = (ushort)(Crypt + (sbyte)aEntrada[Carac]);
             }
-            result = sbDecrypt.ToString();
-            return result;
+            return sbDecrypt.ToString();
         }
 
         private static string desencriptar(string aPass)
