@@ -58,8 +58,6 @@ namespace Nominas {
                 index++;
             }
             if (campos != "") agruparCampos(campo);
-            string strProducto = string.Empty;
-            string strCampo = string.Empty;
             string strQry = string.Empty;
 
             busquedaGUIDDSL = llaves[0].Equals("guid", StringComparison.OrdinalIgnoreCase);
@@ -89,8 +87,6 @@ namespace Nominas {
 		public void mAddParametros() {
 
             string strProducto = string.Empty;
-            string campoAtributoXML = string.Empty;
-            string _Qry = string.Empty;
             string strparam = string.Empty;
             string camposEmpresa = getCamposTabla("NOM10000");
             if (camposEmpresa != "") {
@@ -157,18 +153,13 @@ namespace Nominas {
         public void mAddTotales() { }
 
         public void mAddDetalle(string[] llaves) {
-            string strProducto = "";
-            string campoAtributoXML = "";
             string strQry = "";
-            int conceptoActual = 0;
             
             strQry = dameQryDetalle();
             conexion.EjecutaQuery(strQry);
 
             if (conexion.hayRegistros()) {
                 do {
-                    string sConcepto = "[" + conceptoActual + "]";
-
                     Concepto concepto = new Concepto("", "", "", "", "", "");
                     concepto.Adicional = new AdicionalesNOMDET();
 
@@ -179,7 +170,6 @@ namespace Nominas {
                     }
 
                     documento.AgregarConcepto(concepto);
-                    conceptoActual++;
                 } while (conexion.siguienteFila());
             }
         }
