@@ -366,9 +366,7 @@ namespace Nominas {
 
             camposCompuestos = " SELECT ISNULL(P.NOM04numeroconcepto, 99999) as PNumConcepto, ISNULL(D.NOM04numeroconcepto, 99999) as DNumConcepto, P.*, D.*  FROM (" + filtroPercepciones + ") as P  FULL OUTER JOIN  (" + querySelect + ") as D  ON D.fila = P.fila  ORDER BY PNumConcepto, DNumConcepto ";
 
-            camposCompuestos = procesaCamposCompuestosDetalle(camposCompuestos);
-
-            return camposCompuestos;
+            return procesaCamposCompuestosDetalle(camposCompuestos);
         }
 
         protected string procesaCamposCompuestosMaestro(string aCampos) {
