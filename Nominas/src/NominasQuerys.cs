@@ -455,7 +455,7 @@ namespace Nominas {
                 if (Array.IndexOf(aCamposEmpleado, arregloCamposEmpleado[i]) == -1 && Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i]) == -1) {
                     arregloCamposEmpleado[i] = arregloCamposEmpleado[i].Replace("NOM10001", "NOM10034");
                 } else if (Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i]) != -1) {
-                    arregloCamposEmpleado[i] = arregloCamposEmpleado[i].Replace(arregloCamposEmpleado[i], Definitions.Definitions.QUERYSESPECIALES[Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i])]);
+                    arregloCamposEmpleado[i] = Definitions.Definitions.QUERYSESPECIALES[Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i])];
                 }
             }
             return string.Join(",", arregloCamposEmpleado);
