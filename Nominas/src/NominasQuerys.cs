@@ -26,7 +26,7 @@ namespace Nominas {
 		public override string QueryGenerico(string llave, string campos, int modo, string printvaluecero, string camposRDL = "") {
 
             int i = 0;
-            char coma = '■';
+            char sustitutoComa = '■';
 
             if (printvaluecero == "0") { imprimirConceptosTotalCero = false; } else { imprimirConceptosTotalCero = true; }
 
@@ -39,14 +39,14 @@ namespace Nominas {
             campo = campos.Split(',', '.');
 
             foreach(string s in llaves) {
-                llaves[i] = llaves[i].Replace(coma, ',');
+                llaves[i] = llaves[i].Replace(sustitutoComa, ',');
                 i++;
             }
 
             i = 0;
 
             foreach (string s in campo) {
-                campo[i] = campo[i].Replace(coma, ',');
+                campo[i] = campo[i].Replace(sustitutoComa, ',');
                 i++;
             }
 
