@@ -165,8 +165,8 @@ namespace Nominas {
 
                     foreach (string tabla in Definitions.Definitions.LLAVESDETALLE) {
                         string[] tDeta = new string[] { ",", "as" };
-                        string[] t = getCamposTabla(tabla).Split(tDeta, StringSplitOptions.RemoveEmptyEntries).Where(s => s.Contains("T_")).ToArray();
-                        concepto.Adicional.setAtributos(tabla, getAtributosTabla(t));
+                        string[] alias = getCamposTabla(tabla).Split(tDeta, StringSplitOptions.RemoveEmptyEntries).Where(s => s.Contains("T_")).ToArray();
+                        concepto.Adicional.setAtributos(tabla, getAtributosTabla(alias));
                     }
 
                     documento.AgregarConcepto(concepto);
