@@ -449,8 +449,8 @@ namespace Nominas {
 
         protected string getCamposEmpleado() {
             string[] aCamposEmpleado = { "NOM10001.CodigoEmpleado as T_01CodigoEmpleado", "NOM10001.NombreLargo as T_01NombreLargo", "NOM10001.Nombre as T_01Nombre" , "NOM10001.ApellidoPaterno as T_01ApellidoPaterno", "NOM10001.ApellidoMaterno as T_01ApellidoMaterno", "NOM10001.LugarNacimiento as T_01LugarNacimiento", "NOM10001.Sexo as T_01Sexo", "NOM10001.Curpi as T_01Curpi", "NOM10001.Rfc as T_01Rfc", "NOM10001.FechaNacimiento as T_01FechaNacimiento", "NOM10001.NumeroSeguroSocial as T_01NumeroSeguroSocial", "NOM10001.CorreoElectronico as T_01CorreoElectronico" ,"NOM10001.TipoRegimen as T_01TipoRegimen" }; 
-            string[] camposTablaEmpleado = { "," };
-            string[] arregloCamposEmpleado = getCamposTabla("NOM10001").Split(camposTablaEmpleado, StringSplitOptions.RemoveEmptyEntries);
+            string[] separadores = { "," };
+            string[] arregloCamposEmpleado = getCamposTabla("NOM10001").Split(separadores, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < arregloCamposEmpleado.Length; i++) {
                 if (Array.IndexOf(aCamposEmpleado, arregloCamposEmpleado[i]) == -1 && Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i]) == -1) {
                     arregloCamposEmpleado[i] = arregloCamposEmpleado[i].Replace("NOM10001", "NOM10034");
