@@ -58,7 +58,7 @@ namespace Nominas {
                 index++;
             }
             if (campos != "") agruparCampos(campo);
-            string strQry = string.Empty;
+            string guidDocumento = string.Empty;
 
             busquedaGUIDDSL = llaves[0].Equals("guid", StringComparison.OrdinalIgnoreCase);
 
@@ -66,10 +66,10 @@ namespace Nominas {
                 conexion.EjecutaQuery(dameQryParametrosRecibo(llaves));
                 if (conexion.hayRegistros()) {
                     getAtributosTabla(new string[0]);
-                    strQry = getValorAtributo("NOM43guiddocumentoDSL");
-                    if(strQry == "") strQry = "0";
+                    guidDocumento = getValorAtributo("NOM43guiddocumentoDSL");
+                    if(guidDocumento == "") guidDocumento = "0";
                     conexion.CerrarConexion();
-                    return strQry;
+                    return guidDocumento;
                 }
                 conexion.CerrarConexion();
                 return "0";
