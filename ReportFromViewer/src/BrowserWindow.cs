@@ -224,7 +224,6 @@ namespace ReportFromViewer
         {
             limpiarVariables();
             resolveArgs(reportingArgs);
-            long milisegundos = DateTime.Now.Ticks;
             // The constructor receives only the first item's argument string, from parserArgs(0).
             // The full arrays are handed over later through InitMasive.
             ReportingCloud.Reader.Reader reader = new ReportingCloud.Reader.Reader(mono, parserArgs(0), reportingRDLName, reportingRDLMode, reportingRDLPrev,
@@ -318,7 +317,6 @@ namespace ReportFromViewer
             // Single-user mode is on only when txtM, after trimming, equals exactly "1". An empty
             // or other value turns it off.
             bool mono = txtM.Text != string.Empty ? txtM.Text.Trim() == "1" : false;
-            long milisegundos = DateTime.Now.Ticks;
             // Unlike Viewer_Exec, this passes the user's txtValueZero value through to the reader.
             ReportingCloud.Reader.Reader reader = new ReportingCloud.Reader.Reader(mono, parserArgs(0), rdl, mode, prev, copia, cancel, user, psw, empresa, output, sesion, valueZero);
 
