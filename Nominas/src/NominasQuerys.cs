@@ -26,7 +26,7 @@ namespace Nominas {
 		public override string QueryGenerico(string llave, string campos, int modo, string printvaluecero, string camposRDL = "") {
 
             int i = 0;
-            char coma = '■';
+            char sustitutoComa = '■';
 
             if (printvaluecero == "0") { imprimirConceptosTotalCero = false; } else { imprimirConceptosTotalCero = true; }
 
@@ -39,14 +39,14 @@ namespace Nominas {
             campo = campos.Split(',', '.');
 
             foreach(string s in llaves) {
-                llaves[i] = llaves[i].Replace(coma, ',');
+                llaves[i] = llaves[i].Replace(sustitutoComa, ',');
                 i++;
             }
 
             i = 0;
 
             foreach (string s in campo) {
-                campo[i] = campo[i].Replace(coma, ',');
+                campo[i] = campo[i].Replace(sustitutoComa, ',');
                 i++;
             }
 
@@ -58,9 +58,7 @@ namespace Nominas {
                 index++;
             }
             if (campos != "") agruparCampos(campo);
-            string strProducto = string.Empty;
-            string strCampo = string.Empty;
-            string strQry = string.Empty;
+            string guidDocumento = string.Empty;
 
             busquedaGUIDDSL = llaves[0].Equals("guid", StringComparison.OrdinalIgnoreCase);
 
@@ -68,10 +66,10 @@ namespace Nominas {
                 conexion.EjecutaQuery(dameQryParametrosRecibo(llaves));
                 if (conexion.hayRegistros()) {
                     getAtributosTabla(new string[0]);
-                    strQry = getValorAtributo("NOM43guiddocumentoDSL");
-                    if(strQry == "") strQry = "0";
+                    guidDocumento = getValorAtributo("NOM43guiddocumentoDSL");
+                    if(guidDocumento == "") guidDocumento = "0";
                     conexion.CerrarConexion();
-                    return strQry;
+                    return guidDocumento;
                 }
                 conexion.CerrarConexion();
                 return "0";
@@ -89,8 +87,6 @@ namespace Nominas {
 		public void mAddParametros() {
 
             string strProducto = string.Empty;
-            string campoAtributoXML = string.Empty;
-            string _Qry = string.Empty;
             string strparam = string.Empty;
             string camposEmpresa = getCamposTabla("NOM10000");
             if (camposEmpresa != "") {
@@ -157,29 +153,23 @@ namespace Nominas {
         public void mAddTotales() { }
 
         public void mAddDetalle(string[] llaves) {
-            string strProducto = "";
-            string campoAtributoXML = "";
             string strQry = "";
-            int conceptoActual = 0;
             
             strQry = dameQryDetalle();
             conexion.EjecutaQuery(strQry);
 
             if (conexion.hayRegistros()) {
                 do {
-                    string sConcepto = "[" + conceptoActual + "]";
-
                     Concepto concepto = new Concepto("", "", "", "", "", "");
                     concepto.Adicional = new AdicionalesNOMDET();
 
                     foreach (string tabla in Definitions.Definitions.LLAVESDETALLE) {
                         string[] tDeta = new string[] { ",", "as" };
-                        string[] t = getCamposTabla(tabla).Split(tDeta, StringSplitOptions.RemoveEmptyEntries).Where(s => s.Contains("T_")).ToArray();
-                        concepto.Adicional.setAtributos(tabla, getAtributosTabla(t));
+                        string[] alias = getCamposTabla(tabla).Split(tDeta, StringSplitOptions.RemoveEmptyEntries).Where(s => s.Contains("T_")).ToArray();
+                        concepto.Adicional.setAtributos(tabla, getAtributosTabla(alias));
                     }
 
                     documento.AgregarConcepto(concepto);
-                    conceptoActual++;
                 } while (conexion.siguienteFila());
             }
         }
@@ -376,9 +366,7 @@ namespace Nominas {
 
             camposCompuestos = " SELECT ISNULL(P.NOM04numeroconcepto, 99999) as PNumConcepto, ISNULL(D.NOM04numeroconcepto, 99999) as DNumConcepto, P.*, D.*  FROM (" + filtroPercepciones + ") as P  FULL OUTER JOIN  (" + querySelect + ") as D  ON D.fila = P.fila  ORDER BY PNumConcepto, DNumConcepto ";
 
-            camposCompuestos = procesaCamposCompuestosDetalle(camposCompuestos);
-
-            return camposCompuestos;
+            return procesaCamposCompuestosDetalle(camposCompuestos);
         }
 
         protected string procesaCamposCompuestosMaestro(string aCampos) {
@@ -461,13 +449,13 @@ namespace Nominas {
 
         protected string getCamposEmpleado() {
             string[] aCamposEmpleado = { "NOM10001.CodigoEmpleado as T_01CodigoEmpleado", "NOM10001.NombreLargo as T_01NombreLargo", "NOM10001.Nombre as T_01Nombre" , "NOM10001.ApellidoPaterno as T_01ApellidoPaterno", "NOM10001.ApellidoMaterno as T_01ApellidoMaterno", "NOM10001.LugarNacimiento as T_01LugarNacimiento", "NOM10001.Sexo as T_01Sexo", "NOM10001.Curpi as T_01Curpi", "NOM10001.Rfc as T_01Rfc", "NOM10001.FechaNacimiento as T_01FechaNacimiento", "NOM10001.NumeroSeguroSocial as T_01NumeroSeguroSocial", "NOM10001.CorreoElectronico as T_01CorreoElectronico" ,"NOM10001.TipoRegimen as T_01TipoRegimen" }; 
-            string[] camposTablaEmpleado = { "," };
-            string[] arregloCamposEmpleado = getCamposTabla("NOM10001").Split(camposTablaEmpleado, StringSplitOptions.RemoveEmptyEntries);
+            string[] separadores = { "," };
+            string[] arregloCamposEmpleado = getCamposTabla("NOM10001").Split(separadores, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < arregloCamposEmpleado.Length; i++) {
                 if (Array.IndexOf(aCamposEmpleado, arregloCamposEmpleado[i]) == -1 && Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i]) == -1) {
                     arregloCamposEmpleado[i] = arregloCamposEmpleado[i].Replace("NOM10001", "NOM10034");
                 } else if (Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i]) != -1) {
-                    arregloCamposEmpleado[i] = arregloCamposEmpleado[i].Replace(arregloCamposEmpleado[i], Definitions.Definitions.QUERYSESPECIALES[Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i])]);
+                    arregloCamposEmpleado[i] = Definitions.Definitions.QUERYSESPECIALES[Array.IndexOf(Definitions.Definitions.CAMPOSESPECIALESQUERY, arregloCamposEmpleado[i])];
                 }
             }
             return string.Join(",", arregloCamposEmpleado);
