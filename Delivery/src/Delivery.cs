@@ -249,7 +249,7 @@ namespace Delivery
                 try
                 {
                     string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                    string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                    string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                     string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                     temporallyUri = temporallyUri.Replace("[port]", port);
 
@@ -362,7 +362,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 Guid guidDocumentTmp;
@@ -427,7 +427,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 Guid guidDocumentTmp = DSLCommon.Utilities.GuidHandler.GetGuid(guidDocument);
@@ -544,7 +544,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 Guid guidDocumentTmp;
@@ -586,7 +586,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 List<FileData> fileDataList = new List<FileData>();
@@ -616,7 +616,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 List<FileData> fileDataList = new List<FileData>();
