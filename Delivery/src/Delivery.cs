@@ -34,7 +34,7 @@ namespace Delivery
             _sessionService = new SessionServicesClient();
         }
 
-         #region Interfaz públic1a
+         #region Interfaz pública
         [Feature("E6364B6C-56C2-4B24-8E62-74885E9F4550")]
         public void DeliverFTP(string guidSession, string guidDocument, DSLCommon.DocumentType[] documents, TemplateInfo templateInfo, FixSettings fixSettings, SellaRix.ConnectionSettings connectionSettings)
         {
