@@ -66,15 +66,15 @@ namespace Delivery
             var tmpVersion = string.Empty;
             if (_version == "2.0" || _version == "2.2")
             {
-                tmpVersion = "2.2".Replace(".", "").Trim();
+                tmpVersion = "22";
             }
             else if (_version == "3.2")
             {
-                tmpVersion = "3.2".Replace(".", "").Trim();
+                tmpVersion = "32";
             }
             else if (_version == "3.3")
             {
-                tmpVersion = "3.3".Replace(".", "").Trim();
+                tmpVersion = "33";
             }
 
             _dictionaryFile = Path.Combine(_pathDictionary, "DictionaryFixes" + tmpVersion + ".xml");
