@@ -260,8 +260,8 @@ namespace Delivery
         public Dictionary<int, XAttribute> GetOrderedNamespaces(string namespacesString, string schemaLocation)
         {
             Dictionary<int, XAttribute> namespaces = new Dictionary<int, XAttribute>();
-            List<KeyValuePair<string, string>> listNameSpacesSchema = ThreatString(namespacesString, false);
-            List<KeyValuePair<string, string>> listSchemaLocations = ThreatString(schemaLocation, true);
+            List<KeyValuePair<string, string>> listNameSpacesSchema = TreatString(namespacesString, false);
+            List<KeyValuePair<string, string>> listSchemaLocations = TreatString(schemaLocation, true);
             foreach (var item in listNameSpacesSchema)
             {
                 try
@@ -331,21 +331,21 @@ namespace Delivery
         /// Se encarga de separar el string que se obtiene en schemaLocation o namespaces de cada uno de los datos
         /// que compone el xml del comprobante.
         /// </summary>
-        /// <param name="threatString"></param>
+        /// <param name="treatString"></param>
         /// <returns></returns>
-        private List<KeyValuePair<string, string>> ThreatString(string threatString, bool isSchemaLocation)
+        private List<KeyValuePair<string, string>> TreatString(string treatString, bool isSchemaLocation)
         {
             List<KeyValuePair<string, string>> list = new List<KeyValuePair<string, string>>();
             if (isSchemaLocation)
             {
-                string key = listSchemas.Where(w => threatString.ToLower().StartsWith(w.ToLower())).Count() > 0 ? threatString.Substring(0, 4) : "[II]";
-                threatString = threatString.Replace(key, "").Replace("[", "").Replace("]", "");
-                list.Add(new KeyValuePair<string, string>(key, threatString));
+                string key = listSchemas.Where(w => treatString.ToLower().StartsWith(w.ToLower())).Count() > 0 ? treatString.Substring(0, 4) : "[II]";
+                treatString = treatString.Replace(key, "").Replace("[", "").Replace("]", "");
+                list.Add(new KeyValuePair<string, string>(key, treatString));
             }
             else
             {
-                threatString = threatString.Replace("][", "]@@[");
-                string[] keyValuePairs = Regex.Split(threatString, Regex.Escape("@@"));
+                treatString = treatString.Replace("][", "]@@[");
+                string[] keyValuePairs = Regex.Split(treatString, Regex.Escape("@@"));
                 foreach (string item in keyValuePairs)
                 {
                     string key = "";
