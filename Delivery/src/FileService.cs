@@ -244,7 +244,7 @@ namespace Delivery
             return salida;
         }
 
-        private bool buscarDocumentoComercial(DigitalStorageClient DigitalStorage, ref string aFormatoReporte, ref string lfolder, string searcher, string searcher2)
+        private bool buscarDocumentoComercial(DigitalStorageClient DigitalStorage, ref string aFormatoReporte, ref string lfolder, string searcher, string reportKey)
         {
 
             Dictionary<string, string> reportes = new Dictionary<string, string>{
@@ -255,14 +255,14 @@ namespace Delivery
 
             if (total > 0)
             {
-                aFormatoReporte = reportes[searcher2];
+                aFormatoReporte = reportes[reportKey];
                 lfolder = "Comercial" + "\\";
 
             }
             return total > 0;
         }
 
-        private bool buscarDocumentoBancos(DigitalStorageClient DigitalStorage, ref string aFormatoReporte, ref string lfolder, string searcher, string searcher2)
+        private bool buscarDocumentoBancos(DigitalStorageClient DigitalStorage, ref string aFormatoReporte, ref string lfolder, string searcher, string reportKey)
         {
 
             Dictionary<string, string> reportes = new Dictionary<string, string>{
@@ -273,14 +273,14 @@ namespace Delivery
 
             if (total > 0)
             {
-                aFormatoReporte = reportes[searcher2];
+                aFormatoReporte = reportes[reportKey];
                 lfolder = "Bancos" + "\\";
 
             }
             return total > 0;
         }
 
-        private bool buscarDocumentoContabilidad(DigitalStorageClient DigitalStorage, ref string aFormatoReporte, ref string lfolder, string searcher, string searcher2)
+        private bool buscarDocumentoContabilidad(DigitalStorageClient DigitalStorage, ref string aFormatoReporte, ref string lfolder, string searcher, string reportKey)
         {
 
             Dictionary<string, string> reportes = new Dictionary<string, string>{
@@ -305,7 +305,7 @@ namespace Delivery
 
             if (total > 0)
             {
-                aFormatoReporte = reportes[searcher2];
+                aFormatoReporte = reportes[reportKey];
                 lfolder = "Contabilidad" + "\\";
 
             }
