@@ -682,7 +682,6 @@ namespace Delivery
                                     if (storageName == "Lucene")
                                     {
                                         QueryViewerRows queryRows = storageDS.SearchDocument(guidDSL, "\"guidReference:" + guidID + "\" \"type:Other\"");
-                                        var acuse = new DigitalStorage.DigitalStorage();
                                         if (queryRows.rows.Count() > 0)
                                         {
                                             fileDataList.Add(createFileData(metaDocument));
@@ -696,7 +695,6 @@ namespace Delivery
                                         if (documentRefs.Count > 0)
                                         {
                                             var guidBusquedad = documentRefs[0].Guid.ToString();
-                                            IDigitalStorage storageDSAcuse = new DigitalStorage.DigitalStorage();
                                             foreach (var docRef in documentRefs)
                                             {
                                                 if (docRef.Comment.Contains("Declaracion PDF"))
