@@ -185,7 +185,7 @@ namespace Delivery
 						oMail.Dispose();
 						SmtpMail.Dispose();
 
-						Task MesageTask = new Task(() =>
+						Task messageTask = new Task(() =>
 						{
 							try
 							{
@@ -201,9 +201,9 @@ namespace Delivery
 							}
 						});
 						
-						MesageTask.Start();
+						messageTask.Start();
 						// Handle any exceptions that occured during task execution.
-						MesageTask.ContinueWith(t =>
+						messageTask.ContinueWith(t =>
 						{
 							foreach (Exception e in t.Exception.Flatten().InnerExceptions)
 							{

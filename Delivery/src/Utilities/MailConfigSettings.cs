@@ -168,13 +168,13 @@ namespace Delivery.Utilities
         {
             try
             {
-                MailConfigs mailConfis = Serializer.DeserializeObject<MailConfigs>(File.ReadAllText(_pathMailList)) ?? new MailConfigs();
+                MailConfigs mailConfigs = Serializer.DeserializeObject<MailConfigs>(File.ReadAllText(_pathMailList)) ?? new MailConfigs();
 
-                var llista = mailConfis != null && mailConfis.MailConfig != null ? mailConfis.MailConfig : new MailConfigsMailConfig[] { };
+                var lista = mailConfigs != null && mailConfigs.MailConfig != null ? mailConfigs.MailConfig : new MailConfigsMailConfig[] { };
 
                 string xmlCt = "";
 
-                List<MailConfigsMailConfig> config = llista.ToList<MailConfigsMailConfig>();
+                List<MailConfigsMailConfig> config = lista.ToList<MailConfigsMailConfig>();
 
                 var configList = config.Where(p => p.servername.ToLower() == configProvider.servername.ToLower());
 
@@ -211,9 +211,9 @@ namespace Delivery.Utilities
                     }
                 }
 
-                mailConfis.MailConfig = config.ToArray<MailConfigsMailConfig>();
+                mailConfigs.MailConfig = config.ToArray<MailConfigsMailConfig>();
 
-                xmlCt = Serializer.SerializeObject(mailConfis);
+                xmlCt = Serializer.SerializeObject(mailConfigs);
 
                 File.WriteAllText(_pathMailList, xmlCt);
 
@@ -261,9 +261,9 @@ namespace Delivery.Utilities
         {
             try
             {
-                MailConfigs mailConfis = Serializer.DeserializeObject<MailConfigs>(File.ReadAllText(_pathMailList));
+                MailConfigs mailConfigs = Serializer.DeserializeObject<MailConfigs>(File.ReadAllText(_pathMailList));
 
-                return mailConfis != null && mailConfis.MailConfig != null ? mailConfis.MailConfig : new MailConfigsMailConfig[] { };
+                return mailConfigs != null && mailConfigs.MailConfig != null ? mailConfigs.MailConfig : new MailConfigsMailConfig[] { };
             }
             catch (Exception ex)
             {
