@@ -464,16 +464,16 @@ namespace Delivery
                         var documentRefs = storage.GetDocumentRefs(guidSession, guidDocument);
                         if (documentRefs.Count > 0)
                         {
-                            var guidBusquedad = documentRefs[0].Guid.ToString();
+                            var guidBusqueda = documentRefs[0].Guid.ToString();
                             IDigitalStorage storageDS = new DigitalStorage.DigitalStorage();
                             foreach (var docRef in documentRefs)
                             {
                                 if (docRef.Comment.Contains("Declaracion PDF"))
                                 {
-                                    guidBusquedad = docRef.Guid;
+                                    guidBusqueda = docRef.Guid;
                                 }
                             }
-                            acuse = storageDS.GetMetadata(session.Guid, guidBusquedad.ToString());
+                            acuse = storageDS.GetMetadata(session.Guid, guidBusqueda.ToString());
                         }
                         if (acuse != null)
                         {
@@ -694,12 +694,12 @@ namespace Delivery
                                         var documentRefs = new DigitalStorage.DigitalStorage().GetDocumentRefsWOSession(guidDSL, guidID);
                                         if (documentRefs.Count > 0)
                                         {
-                                            var guidBusquedad = documentRefs[0].Guid.ToString();
+                                            var guidBusqueda = documentRefs[0].Guid.ToString();
                                             foreach (var docRef in documentRefs)
                                             {
                                                 if (docRef.Comment.Contains("Declaracion PDF"))
                                                 {
-                                                    guidBusquedad = docRef.Guid;
+                                                    guidBusqueda = docRef.Guid;
                                                     idsToSearch.Add(docRef.Guid);
                                                     if (docRef == documentRefs.First(r => r.Comment.Contains("Declaracion PDF")))
                                                     {
