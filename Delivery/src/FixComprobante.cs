@@ -266,8 +266,8 @@ namespace Delivery
             {
                 try
                 {
-                    string prefix = item.Value.ToString().Split('=')[0];
-                    string url = item.Value.ToString().Split('=')[1];
+                    string prefix = item.Value.Split('=')[0];
+                    string url = item.Value.Split('=')[1];
                     url = url.Replace("\"", "");
                     var rangeElements = rangeList.Where(w => w.Key == item.Key);
                     Range rango = rangeElements.Count() <= 0 ? new Range() { From = 0, To = 0 } : rangeElements.First().Value;
