@@ -34,7 +34,7 @@ namespace Delivery
             _sessionService = new SessionServicesClient();
         }
 
-         #region Interfaz públic1a
+         #region Interfaz pública
         [Feature("E6364B6C-56C2-4B24-8E62-74885E9F4550")]
         public void DeliverFTP(string guidSession, string guidDocument, DSLCommon.DocumentType[] documents, TemplateInfo templateInfo, FixSettings fixSettings, SellaRix.ConnectionSettings connectionSettings)
         {
@@ -249,7 +249,7 @@ namespace Delivery
                 try
                 {
                     string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                    string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                    string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                     string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                     temporallyUri = temporallyUri.Replace("[port]", port);
 
@@ -362,7 +362,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 Guid guidDocumentTmp;
@@ -427,7 +427,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 Guid guidDocumentTmp = DSLCommon.Utilities.GuidHandler.GetGuid(guidDocument);
@@ -464,16 +464,16 @@ namespace Delivery
                         var documentRefs = storage.GetDocumentRefs(guidSession, guidDocument);
                         if (documentRefs.Count > 0)
                         {
-                            var guidBusquedad = documentRefs[0].Guid.ToString();
+                            var guidBusqueda = documentRefs[0].Guid.ToString();
                             IDigitalStorage storageDS = new DigitalStorage.DigitalStorage();
                             foreach (var docRef in documentRefs)
                             {
                                 if (docRef.Comment.Contains("Declaracion PDF"))
                                 {
-                                    guidBusquedad = docRef.Guid;
+                                    guidBusqueda = docRef.Guid;
                                 }
                             }
-                            acuse = storageDS.GetMetadata(session.Guid, guidBusquedad.ToString());
+                            acuse = storageDS.GetMetadata(session.Guid, guidBusqueda.ToString());
                         }
                         if (acuse != null)
                         {
@@ -544,7 +544,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 Guid guidDocumentTmp;
@@ -586,7 +586,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 List<FileData> fileDataList = new List<FileData>();
@@ -616,7 +616,7 @@ namespace Delivery
             try
             {
                 string temporally = (string)_config.GetValue("Saci", "AppSettings", "temporally");
-                string port = ((IConfigurationManagement)new Config(false)).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
+                string port = new Config(false).GetValueToString("ConfigurationClient", "SaciClient", "SaciHttpPort");
                 string temporallyUri = (string)_config.GetValue("Saci", "AppSettings", "temporallyUri");
                 temporallyUri = temporallyUri.Replace("[port]", port);
                 List<FileData> fileDataList = new List<FileData>();
@@ -682,7 +682,6 @@ namespace Delivery
                                     if (storageName == "Lucene")
                                     {
                                         QueryViewerRows queryRows = storageDS.SearchDocument(guidDSL, "\"guidReference:" + guidID + "\" \"type:Other\"");
-                                        var acuse = new DigitalStorage.DigitalStorage();
                                         if (queryRows.rows.Count() > 0)
                                         {
                                             fileDataList.Add(createFileData(metaDocument));
@@ -695,13 +694,12 @@ namespace Delivery
                                         var documentRefs = new DigitalStorage.DigitalStorage().GetDocumentRefsWOSession(guidDSL, guidID);
                                         if (documentRefs.Count > 0)
                                         {
-                                            var guidBusquedad = documentRefs[0].Guid.ToString();
-                                            IDigitalStorage storageDSAcuse = new DigitalStorage.DigitalStorage();
+                                            var guidBusqueda = documentRefs[0].Guid.ToString();
                                             foreach (var docRef in documentRefs)
                                             {
                                                 if (docRef.Comment.Contains("Declaracion PDF"))
                                                 {
-                                                    guidBusquedad = docRef.Guid;
+                                                    guidBusqueda = docRef.Guid;
                                                     idsToSearch.Add(docRef.Guid);
                                                     if (docRef == documentRefs.First(r => r.Comment.Contains("Declaracion PDF")))
                                                     {
