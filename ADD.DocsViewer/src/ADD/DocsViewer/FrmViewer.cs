@@ -196,8 +196,6 @@ namespace ADD.DocsViewer
             bitmap.Dispose();
             try
             {
-                FileInfo fileInfo = new FileInfo(saveFileDialog.FileName);
-
                 SaveDocument saveDocument = new SaveDocument();
                 saveDocument.SavePdfFromImg(saveFileDialog.FileName, tempImagePath);
 
@@ -263,7 +261,6 @@ namespace ADD.DocsViewer
         /// </summary>
         private void ListDocuments()
         {
-            DocViewerElement doument = DocumentManager.GetDocument(_currentDoc);
             documentos = new DocumentosCargadosTool();
 
             foreach (DocViewerElement doc in DocumentManager.GetDocuments())
@@ -319,10 +316,6 @@ namespace ADD.DocsViewer
             // The data map is looked up by file name, so it must be registered under that same
             // name before this form is built.
             DataMapManager dataMap = DataMapManagerList.GetDataMap(element.FileName);
-            if (element.TypeSchema.TipoDocumento.Equals("CFDI") && element.TypeSchema.Version.Equals("3.3"))
-            {
-                XmlData.Factura33.Conceptos conceptos = FileToTreeDataMap.LConceptos;
-            }
 
             VContainers.ForEach(c =>
             {
@@ -752,9 +745,7 @@ namespace ADD.DocsViewer
                 DocViewerElement document = DocumentManager.GetDocument(listItems[listItems.Count - 1].Text);
                 if (document != null)
                 {
-                    var proceso = new Process();
-                    ProcessStartInfo startInfo = new ProcessStartInfo(Application.ExecutablePath);
-                    Process.Start(startInfo.FileName, "\"" + document.FileFullPath + "\"");
+                    Process.Start(Application.ExecutablePath, "\"" + document.FileFullPath + "\"");
                 }
             }
             else

@@ -27,11 +27,9 @@ namespace ADD.DocsViewer.Documentos
 
 				if (docElement != null)
 				{
-					var app = new System.Diagnostics.Process();
-					var info = new System.Diagnostics.ProcessStartInfo(Application.ExecutablePath);
 					// The quotes keep a path that contains spaces as a single command-line
 					// argument.
-					System.Diagnostics.Process.Start(info.FileName, "\"" + docElement.FileFullPath + "\"")?.Dispose();
+					System.Diagnostics.Process.Start(Application.ExecutablePath, "\"" + docElement.FileFullPath + "\"")?.Dispose();
 				}
 			}
 			else
