@@ -35,8 +35,8 @@ namespace ADD.DocsViewer.XmlData
             {
                 int count;
                 int i;
-                string v;
-                string s;
+                string version;
+                string tipoComprobante;
 
                 textReader = new XmlTextReader(fileName);
                 textReader.XmlResolver = null;
@@ -51,22 +51,22 @@ namespace ADD.DocsViewer.XmlData
                                 sch.TipoDocumento = "CFDI";
 
                                 count = textReader.AttributeCount;
-                                v = string.Empty;
-                                s = string.Empty;
+                                version = string.Empty;
+                                tipoComprobante = string.Empty;
                                 if (count > 0)
                                 {
                                     for (i = 0; i < count; i++)
                                     {
                                         textReader.MoveToAttribute(i);
                                         if (textReader.Name.ToLower().Contains("version"))
-                                            v = textReader.Value;
+                                            version = textReader.Value;
                                         if (textReader.Name.ToLower().Contains("tipodecomprobante"))
-                                            s = textReader.Value;
+                                            tipoComprobante = textReader.Value;
                                     }
                                 }
 
-                                sch.Version = v;
-                                sch.TipoComprobante = s;
+                                sch.Version = version;
+                                sch.TipoComprobante = tipoComprobante;
                                 break;
                             case "BCE:Balanza":
                                 sch.TipoDocumento = "Balanza";
