@@ -66,7 +66,7 @@ namespace ADD.DocsViewer.XmlData
             set { _conceptosDocsXML33 = value; }
         }
         #endregion
-        #region Clean Popeties
+        #region Clean Properties
         /// <summary>
         /// Limpiar los valores que se mapearon del archivo
         /// </summary>
@@ -336,24 +336,24 @@ namespace ADD.DocsViewer.XmlData
 
                     if (nConcepto.Nodes.Count > 0)
                     {
-                        foreach (TreeNode node2 in nConcepto.Nodes)
+                        foreach (TreeNode nImpuestos in nConcepto.Nodes)
                         {
-                            if (node2.Text.Contains("cfdi:Impuestos"))
+                            if (nImpuestos.Text.Contains("cfdi:Impuestos"))
                             {
-                                foreach (TreeNode node3 in node2.Nodes)
+                                foreach (TreeNode nTraslados in nImpuestos.Nodes)
                                 {
-                                    if (node3.Text.Contains("cfdi:Traslados"))
+                                    if (nTraslados.Text.Contains("cfdi:Traslados"))
                                     {
-                                        foreach (TreeNode node4 in node3.Nodes)
+                                        foreach (TreeNode nTraslado in nTraslados.Nodes)
                                         {
-                                            if (node4.Tag != null)
+                                            if (nTraslado.Tag != null)
                                             {
-                                                List<Tuple<string, string>> LTag2 = node4.Tag as List<Tuple<string, string>>;
-                                                var Base = LTag2.Where(l => l.Item1.Equals("Base")).FirstOrDefault();
-                                                var Impuesto = LTag2.Where(l => l.Item1.Equals("Impuesto")).FirstOrDefault();
-                                                var TipoFactor = LTag2.Where(l => l.Item1.Equals("TipoFactor")).FirstOrDefault();
-                                                var TasaOCuota = LTag2.Where(l => l.Item1.Equals("TasaOCuota")).FirstOrDefault();
-                                                var Importe2 = LTag2.Where(l => l.Item1.Equals("Importe")).FirstOrDefault();
+                                                List<Tuple<string, string>> LTagTraslado = nTraslado.Tag as List<Tuple<string, string>>;
+                                                var Base = LTagTraslado.Where(l => l.Item1.Equals("Base")).FirstOrDefault();
+                                                var Impuesto = LTagTraslado.Where(l => l.Item1.Equals("Impuesto")).FirstOrDefault();
+                                                var TipoFactor = LTagTraslado.Where(l => l.Item1.Equals("TipoFactor")).FirstOrDefault();
+                                                var TasaOCuota = LTagTraslado.Where(l => l.Item1.Equals("TasaOCuota")).FirstOrDefault();
+                                                var ImporteTraslado = LTagTraslado.Where(l => l.Item1.Equals("Importe")).FirstOrDefault();
 
 
                                                 Translado xTraslado = new Translado
@@ -362,7 +362,7 @@ namespace ADD.DocsViewer.XmlData
                                                     Impuesto = Impuesto == null ? "" : Impuesto.Item2,
                                                     TipoFactor = TipoFactor == null ? "" : TipoFactor.Item2,
                                                     TasaOCuota = TasaOCuota == null ? "" : TasaOCuota.Item2,
-                                                    Importe = Importe2 == null ? "" : Importe2.Item2
+                                                    Importe = ImporteTraslado == null ? "" : ImporteTraslado.Item2
                                                 };
                                                 xConcepto.LTranslados.Add(xTraslado);
                                             }
