@@ -58,7 +58,7 @@ namespace BackEnd.Tests
             Assert.Equal("EKU9003173C9", mapa.MapResult.Single(m => m.Key == "Comprobante.Emisor.Rfc").Value);
             Assert.Equal(new[] { 1, 2 }, mapa.MapGrids.Single(g => g.Key == "Conceptos.Concepto").Value.Select(v => v.Row).Distinct());
             Assert.Equal(2, mapa.LConceptos.LConceptos.Count);
-            Assert.Equal("9.60", mapa.LConceptos.LConceptos[0].LTranslados.Single().Importe);
+            Assert.Equal("9.60", mapa.LConceptos.LConceptos[0].LTraslados.Single().Importe);
             Assert.Equal("2", DataMapManagerList.GetDataMap(Path.GetFileName(segundo)).MapResult.Single(m => m.Key.EndsWith(".Comprobante.Folio")).Value);
         }
 

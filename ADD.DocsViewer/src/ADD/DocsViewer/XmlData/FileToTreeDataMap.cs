@@ -356,7 +356,7 @@ namespace ADD.DocsViewer.XmlData
                                                 var ImporteTraslado = LTagTraslado.Where(l => l.Item1.Equals("Importe")).FirstOrDefault();
 
 
-                                                Translado xTraslado = new Translado
+                                                Traslado xTraslado = new Traslado
                                                 {
                                                     Base = Base == null ? "" : Base.Item2,
                                                     Impuesto = Impuesto == null ? "" : Impuesto.Item2,
@@ -364,7 +364,7 @@ namespace ADD.DocsViewer.XmlData
                                                     TasaOCuota = TasaOCuota == null ? "" : TasaOCuota.Item2,
                                                     Importe = ImporteTraslado == null ? "" : ImporteTraslado.Item2
                                                 };
-                                                xConcepto.LTranslados.Add(xTraslado);
+                                                xConcepto.LTraslados.Add(xTraslado);
                                             }
                                         }
                                     }

@@ -21,10 +21,10 @@ namespace ADD.DocsViewer.XmlData.Factura33
         public string ValorUnitario { get; set; }
         public string Importe { get; set; }
         public string Descuento { get; set; }
-        public List<Translado> LTranslados { get; set; } = new List<Translado>();
+        public List<Traslado> LTraslados { get; set; } = new List<Traslado>();
     }
 
-    public class Translado
+    public class Traslado
     {
         public string Base { get; set; }
         public string Impuesto { get; set; }
