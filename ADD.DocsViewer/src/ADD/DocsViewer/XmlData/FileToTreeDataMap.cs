@@ -226,28 +226,28 @@ namespace ADD.DocsViewer.XmlData
                     TreeNode childGrid = treeNode.Nodes[0];
                     isGrid = true;
 
-                    int negativeSigno = childGrid.Parent.Text.IndexOf(':');
-                    if (negativeSigno < 0) negativeSigno = 0;
-                    int positiveSigno = childGrid.Parent.Text.Length;
+                    int start = childGrid.Parent.Text.IndexOf(':');
+                    if (start < 0) start = 0;
+                    int end = childGrid.Parent.Text.Length;
 
-                    string parentGridKey1 = childGrid.Parent.Text.Substring(negativeSigno, positiveSigno - negativeSigno);
+                    string parentGridKey = childGrid.Parent.Text.Substring(start, end - start);
 
-                    int childGridSignoNegativo = childGrid.Text.IndexOf(':');
+                    int childGridStart = childGrid.Text.IndexOf(':');
 
 
-                    int childGridSignoPositivo = childGrid.Text.Length;
+                    int childGridEnd = childGrid.Text.Length;
                     string childGridKey = "";
                     try
                     {
-                        if (childGridSignoNegativo < 0) childGridSignoNegativo = 0;
-                        childGridKey = childGrid.Text.Substring(childGridSignoNegativo, childGridSignoPositivo - childGridSignoNegativo);
+                        if (childGridStart < 0) childGridStart = 0;
+                        childGridKey = childGrid.Text.Substring(childGridStart, childGridEnd - childGridStart);
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.Message);
                     }
 
-                    gridKey = Regex.Replace((parentGridKey1), "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(childGridKey, "[^0-9a-zA-Z]+", "");
+                    gridKey = Regex.Replace(parentGridKey, "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(childGridKey, "[^0-9a-zA-Z]+", "");
                 }
 
                 int row = 0;
@@ -257,20 +257,20 @@ namespace ADD.DocsViewer.XmlData
                     List<Tuple<string, string>> tuples = nodeTreeView.Tag as List<Tuple<string, string>>;
                     foreach (Tuple<string, string> t in tuples)
                     {
-                        int negativeSigno = nodeTreeView.Parent.Text.IndexOf(':');
-                        if (negativeSigno < 0) negativeSigno = 0;
-                        int positiveSigno = nodeTreeView.Parent.Text.Length;
+                        int start = nodeTreeView.Parent.Text.IndexOf(':');
+                        if (start < 0) start = 0;
+                        int end = nodeTreeView.Parent.Text.Length;
 
-                        string parentGridKey1 = nodeTreeView.Parent.Text.Substring(negativeSigno, positiveSigno - negativeSigno);
+                        string parentGridKey = nodeTreeView.Parent.Text.Substring(start, end - start);
 
                         // Subnode - variable*
-                        int negativeSignoSubNode = nodeTreeView.Text.IndexOf(':');
-                        if (negativeSignoSubNode < 0) negativeSignoSubNode = 0;
+                        int subNodeStart = nodeTreeView.Text.IndexOf(':');
+                        if (subNodeStart < 0) subNodeStart = 0;
                         //Subnode - nodo
-                        int positiveSignoSubNode = nodeTreeView.Text.Length;
+                        int subNodeEnd = nodeTreeView.Text.Length;
 
-                        string subNode1 = nodeTreeView.Text.Substring(negativeSignoSubNode, positiveSignoSubNode - negativeSignoSubNode);
-                        var result = new KeyValuePair<string, string>(Regex.Replace(parentGridKey1, "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(subNode1, "[^0-9a-zA-Z]+", "") + "." + t.Item1, t.Item2);
+                        string subNodeKey = nodeTreeView.Text.Substring(subNodeStart, subNodeEnd - subNodeStart);
+                        var result = new KeyValuePair<string, string>(Regex.Replace(parentGridKey, "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(subNodeKey, "[^0-9a-zA-Z]+", "") + "." + t.Item1, t.Item2);
 
                         if (isGrid)
                         {
