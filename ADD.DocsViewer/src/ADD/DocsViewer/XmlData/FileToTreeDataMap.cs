@@ -66,7 +66,7 @@ namespace ADD.DocsViewer.XmlData
             set { _conceptosDocsXML33 = value; }
         }
         #endregion
-        #region Clean Popeties
+        #region Clean Properties
         /// <summary>
         /// Limpiar los valores que se mapearon del archivo
         /// </summary>
@@ -226,28 +226,28 @@ namespace ADD.DocsViewer.XmlData
                     TreeNode childGrid = treeNode.Nodes[0];
                     isGrid = true;
 
-                    int negativeSigno = childGrid.Parent.Text.IndexOf(':');
-                    if (negativeSigno < 0) negativeSigno = 0;
-                    int positiveSigno = childGrid.Parent.Text.Length;
+                    int start = childGrid.Parent.Text.IndexOf(':');
+                    if (start < 0) start = 0;
+                    int end = childGrid.Parent.Text.Length;
 
-                    string parentGridKey1 = childGrid.Parent.Text.Substring(negativeSigno, positiveSigno - negativeSigno);
+                    string parentGridKey = childGrid.Parent.Text.Substring(start, end - start);
 
-                    int childGridSignoNegativo = childGrid.Text.IndexOf(':');
+                    int childGridStart = childGrid.Text.IndexOf(':');
 
 
-                    int childGridSignoPositivo = childGrid.Text.Length;
+                    int childGridEnd = childGrid.Text.Length;
                     string childGridKey = "";
                     try
                     {
-                        if (childGridSignoNegativo < 0) childGridSignoNegativo = 0;
-                        childGridKey = childGrid.Text.Substring(childGridSignoNegativo, childGridSignoPositivo - childGridSignoNegativo);
+                        if (childGridStart < 0) childGridStart = 0;
+                        childGridKey = childGrid.Text.Substring(childGridStart, childGridEnd - childGridStart);
                     }
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.Message);
                     }
 
-                    gridKey = Regex.Replace((parentGridKey1), "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(childGridKey, "[^0-9a-zA-Z]+", "");
+                    gridKey = Regex.Replace(parentGridKey, "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(childGridKey, "[^0-9a-zA-Z]+", "");
                 }
 
                 int row = 0;
@@ -257,20 +257,20 @@ namespace ADD.DocsViewer.XmlData
                     List<Tuple<string, string>> tuples = nodeTreeView.Tag as List<Tuple<string, string>>;
                     foreach (Tuple<string, string> t in tuples)
                     {
-                        int negativeSigno = nodeTreeView.Parent.Text.IndexOf(':');
-                        if (negativeSigno < 0) negativeSigno = 0;
-                        int positiveSigno = nodeTreeView.Parent.Text.Length;
+                        int start = nodeTreeView.Parent.Text.IndexOf(':');
+                        if (start < 0) start = 0;
+                        int end = nodeTreeView.Parent.Text.Length;
 
-                        string parentGridKey1 = nodeTreeView.Parent.Text.Substring(negativeSigno, positiveSigno - negativeSigno);
+                        string parentGridKey = nodeTreeView.Parent.Text.Substring(start, end - start);
 
                         // Subnode - variable*
-                        int negativeSignoSubNode = nodeTreeView.Text.IndexOf(':');
-                        if (negativeSignoSubNode < 0) negativeSignoSubNode = 0;
+                        int subNodeStart = nodeTreeView.Text.IndexOf(':');
+                        if (subNodeStart < 0) subNodeStart = 0;
                         //Subnode - nodo
-                        int positiveSignoSubNode = nodeTreeView.Text.Length;
+                        int subNodeEnd = nodeTreeView.Text.Length;
 
-                        string subNode1 = nodeTreeView.Text.Substring(negativeSignoSubNode, positiveSignoSubNode - negativeSignoSubNode);
-                        var result = new KeyValuePair<string, string>(Regex.Replace(parentGridKey1, "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(subNode1, "[^0-9a-zA-Z]+", "") + "." + t.Item1, t.Item2);
+                        string subNodeKey = nodeTreeView.Text.Substring(subNodeStart, subNodeEnd - subNodeStart);
+                        var result = new KeyValuePair<string, string>(Regex.Replace(parentGridKey, "[^0-9a-zA-Z]+", "") + "." + Regex.Replace(subNodeKey, "[^0-9a-zA-Z]+", "") + "." + t.Item1, t.Item2);
 
                         if (isGrid)
                         {
@@ -336,35 +336,35 @@ namespace ADD.DocsViewer.XmlData
 
                     if (nConcepto.Nodes.Count > 0)
                     {
-                        foreach (TreeNode node2 in nConcepto.Nodes)
+                        foreach (TreeNode nImpuestos in nConcepto.Nodes)
                         {
-                            if (node2.Text.Contains("cfdi:Impuestos"))
+                            if (nImpuestos.Text.Contains("cfdi:Impuestos"))
                             {
-                                foreach (TreeNode node3 in node2.Nodes)
+                                foreach (TreeNode nTraslados in nImpuestos.Nodes)
                                 {
-                                    if (node3.Text.Contains("cfdi:Traslados"))
+                                    if (nTraslados.Text.Contains("cfdi:Traslados"))
                                     {
-                                        foreach (TreeNode node4 in node3.Nodes)
+                                        foreach (TreeNode nTraslado in nTraslados.Nodes)
                                         {
-                                            if (node4.Tag != null)
+                                            if (nTraslado.Tag != null)
                                             {
-                                                List<Tuple<string, string>> LTag2 = node4.Tag as List<Tuple<string, string>>;
-                                                var Base = LTag2.Where(l => l.Item1.Equals("Base")).FirstOrDefault();
-                                                var Impuesto = LTag2.Where(l => l.Item1.Equals("Impuesto")).FirstOrDefault();
-                                                var TipoFactor = LTag2.Where(l => l.Item1.Equals("TipoFactor")).FirstOrDefault();
-                                                var TasaOCuota = LTag2.Where(l => l.Item1.Equals("TasaOCuota")).FirstOrDefault();
-                                                var Importe2 = LTag2.Where(l => l.Item1.Equals("Importe")).FirstOrDefault();
+                                                List<Tuple<string, string>> LTagTraslado = nTraslado.Tag as List<Tuple<string, string>>;
+                                                var Base = LTagTraslado.Where(l => l.Item1.Equals("Base")).FirstOrDefault();
+                                                var Impuesto = LTagTraslado.Where(l => l.Item1.Equals("Impuesto")).FirstOrDefault();
+                                                var TipoFactor = LTagTraslado.Where(l => l.Item1.Equals("TipoFactor")).FirstOrDefault();
+                                                var TasaOCuota = LTagTraslado.Where(l => l.Item1.Equals("TasaOCuota")).FirstOrDefault();
+                                                var ImporteTraslado = LTagTraslado.Where(l => l.Item1.Equals("Importe")).FirstOrDefault();
 
 
-                                                Translado xTraslado = new Translado
+                                                Traslado xTraslado = new Traslado
                                                 {
                                                     Base = Base == null ? "" : Base.Item2,
                                                     Impuesto = Impuesto == null ? "" : Impuesto.Item2,
                                                     TipoFactor = TipoFactor == null ? "" : TipoFactor.Item2,
                                                     TasaOCuota = TasaOCuota == null ? "" : TasaOCuota.Item2,
-                                                    Importe = Importe2 == null ? "" : Importe2.Item2
+                                                    Importe = ImporteTraslado == null ? "" : ImporteTraslado.Item2
                                                 };
-                                                xConcepto.LTranslados.Add(xTraslado);
+                                                xConcepto.LTraslados.Add(xTraslado);
                                             }
                                         }
                                     }
