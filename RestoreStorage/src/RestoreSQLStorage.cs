@@ -65,7 +65,7 @@ namespace RestoreStorage {
             string message = string.Empty;
             string pathTmp = this.createTmpDirectory(guidDSL);
             string pathADD = this.createDirectoryADD(guidDSL);
-            SQLProvider dcdBDCProvider = SQLProvider.Instance;
+            SQLProvider sqlProvider = SQLProvider.Instance;
 
             // Logging Inicio
             LoggerMessage<RestoreSQLStorage>.loggerStart(System.Reflection.MethodBase.GetCurrentMethod().Name, "Inicia el proceso de restore", this);
@@ -82,10 +82,10 @@ namespace RestoreStorage {
                 return;
             }
 
-            dcdBDCProvider.deleteProcessControl(guidDSL, cadena);
+            sqlProvider.deleteProcessControl(guidDSL, cadena);
 
             // Validar si la empresa existe
-            if (!dcdBDCProvider.existDatabaseDirectory(guidDSL, cadena)) {
+            if (!sqlProvider.existDatabaseDirectory(guidDSL, cadena)) {
                 this.restoreSemaphore(guidDSL, guidProcess, "La empresa aún no esta registrada en el directorio de base de datos");
                 // Logging Error
                 LoggerMessage<RestoreSQLStorage>.loggerError(System.Reflection.MethodBase.GetCurrentMethod().Name, "La empresa aún no esta registrada en el directorio de base de datos", this);
@@ -125,7 +125,7 @@ namespace RestoreStorage {
                 IEnumerable<dynamic> entitySQL = this.getBackupInfo(controlDocument.BackupOptions, BackupType.Database);
                 IEnumerable<dynamic> fileSystemInfo = this.getBackupInfo(controlDocument.BackupOptions, BackupType.FileSystem);
 
-                VersionSchemaDB currentVersionDB = dcdBDCProvider.getCurrentVersionDB(cadena);
+                VersionSchemaDB currentVersionDB = sqlProvider.getCurrentVersionDB(cadena);
                 VersionSchemaDB currentBackupVersion = this.getVersionSchemaBackup(entitySQL);
 
                 OutputInitRestore outRestore = null;
@@ -183,7 +183,7 @@ namespace RestoreStorage {
                 // Logging Error
                 LoggerMessage<RestoreSQLStorage>.loggerCritical(System.Reflection.MethodBase.GetCurrentMethod().Name, message, this);
 
-                dcdBDCProvider.saveProcessProgress(guidDSL, guidProcess, 0, "Error al restaurar los datos - " + exp.Message, cadena);
+                sqlProvider.saveProcessProgress(guidDSL, guidProcess, 0, "Error al restaurar los datos - " + exp.Message, cadena);
             }
         }
     }
