@@ -21,10 +21,10 @@ namespace RestoreStorage
         {
             DBCompany dbc = new DBCompany();
 
-            string directoryId = createTmpDirectory(guidCompany);
+            string pathTmp = createTmpDirectory(guidCompany);
 
             //Primero tenemos que extraer los datos del control.json
-            dynamic backupInfo = getControlDocumentJson(backupName, directoryId);
+            dynamic backupInfo = getControlDocumentJson(backupName, pathTmp);
 
             if (backupInfo == null)
             {
@@ -34,26 +34,26 @@ namespace RestoreStorage
 
             IEnumerable<dynamic> databases = getBackupInfo(backupInfo.BackupOptions, BackupType.Database);
 
-            string dbName;
+            string dbDocumentMetadata;
             //Documento metadata
-            dbName = findDB(backupInfo.BackupOptions, StorageType.Metadata.ToString().ToLower(), DataType.Documentos.ToString().ToLower(), BackupType.Database.ToString().ToLower());
+            dbDocumentMetadata = findDB(backupInfo.BackupOptions, StorageType.Metadata.ToString().ToLower(), DataType.Documentos.ToString().ToLower(), BackupType.Database.ToString().ToLower());
             //Otros metadata
-            string dbName2 = findDB(backupInfo.BackupOptions, StorageType.Metadata.ToString().ToLower(), DataType.Otros.ToString().ToLower(), BackupType.Database.ToString().ToLower());
+            string dbOtherMetadata = findDB(backupInfo.BackupOptions, StorageType.Metadata.ToString().ToLower(), DataType.Otros.ToString().ToLower(), BackupType.Database.ToString().ToLower());
             //Documento content
-            string dbName3 = findDB(backupInfo.BackupOptions, StorageType.Content.ToString().ToLower(), DataType.Documentos.ToString().ToLower(), BackupType.Database.ToString().ToLower());
+            string dbDocumentContent = findDB(backupInfo.BackupOptions, StorageType.Content.ToString().ToLower(), DataType.Documentos.ToString().ToLower(), BackupType.Database.ToString().ToLower());
             //Otros content
-            string dbName4 = findDB(backupInfo.BackupOptions, StorageType.Content.ToString().ToLower(), DataType.Otros.ToString().ToLower(), BackupType.Database.ToString().ToLower());
-            if (dbName == null || dbName2 == null || dbName3 == null || dbName4 == null) {
+            string dbOtherContent = findDB(backupInfo.BackupOptions, StorageType.Content.ToString().ToLower(), DataType.Otros.ToString().ToLower(), BackupType.Database.ToString().ToLower());
+            if (dbDocumentMetadata == null || dbOtherMetadata == null || dbDocumentContent == null || dbOtherContent == null) {
                 LoggerMessage<RestoreSQLStorage>.loggerError(MethodBase.GetCurrentMethod().Name, "Error al recuperar los nombres de las base de datos", this);
                 return null;
             }
 
 
 
-            dbc.DBDocumentMetadata = getNameTmp(dbName);
-            dbc.DBDocumentContent = getNameTmp(dbName3);
-            dbc.DBOtherMetadata = getNameTmp(dbName2);
-            dbc.DBOtherContent = getNameTmp(dbName4);
+            dbc.DBDocumentMetadata = getNameTmp(dbDocumentMetadata);
+            dbc.DBDocumentContent = getNameTmp(dbDocumentContent);
+            dbc.DBOtherMetadata = getNameTmp(dbOtherMetadata);
+            dbc.DBOtherContent = getNameTmp(dbOtherContent);
            
             return dbc;
         }
