@@ -55,10 +55,8 @@ namespace RestoreStorage
             string stringConnection = SqlConnector.getConnectionString(dbMaster);
 
             //Restaurana la base de datos
-            bool isOk = false;
             LoggerMessage<RestoreSQLStorage>.loggerInfo(MethodBase.GetCurrentMethod().Name, "Ejecuta el restore en la base de datos", this);
-            isOk = sqlProvider.restoreDatabase(dbName, pathRestore, tmpDB, stringConnection);
-            return isOk;
+            return sqlProvider.restoreDatabase(dbName, pathRestore, tmpDB, stringConnection);
         }
 
         /// <summary>
@@ -72,14 +70,12 @@ namespace RestoreStorage
         private bool restoreFS(string guidDSL, string filename, string pathTmp, string pathADD, string storageType, string guidInternal)
         {
 
-            string driveADD = pathADD;
-
             //Obtiene el nombre del archivo
             string tmpFS = filename.Replace(".zip", "");
             string nameFS = getFileSystemName(guidDSL, tmpFS);
 
             //Unifica el drive en una sola ruta
-            string pathFS = System.IO.Path.Combine(driveADD, nameFS);
+            string pathFS = System.IO.Path.Combine(pathADD, nameFS);
 
             //Obtiene la ruta temporal del archivo
             string pathRestore = System.IO.Path.Combine(pathTmp, filename);
@@ -317,8 +313,7 @@ namespace RestoreStorage
         private string getVersionSchemaDB(IEnumerable<dynamic> listBackup, string dbType)
         {
 
-            string versionSchem = listBackup.Where(x => (x.dataType != null) && (((string)x.dataType).Equals(dbType))).Select(h => (string)h.VersionSchema).FirstOrDefault<string>();
-            return versionSchem;
+            return listBackup.Where(x => (x.dataType != null) && (((string)x.dataType).Equals(dbType))).Select(h => (string)h.VersionSchema).FirstOrDefault<string>();
         }
     }
 }
