@@ -82,8 +82,8 @@ namespace RestoreStorage
 
             NormeFen.Logger.Write(new NormeFen.LogEntry(MethodBase.GetCurrentMethod().Name + "- Inicia la restauración del file system tipo " + storageType, "Trace", 4, 1, NormeFen.TraceEventType.Verbose, "RestoreSQL", null));
 
-            String exeeMsg = "0|0|0|||";
-            ProviderProcess idProccess = storageType.Equals(StorageType.postgresql.ToString().ToLower()) ? ProviderProcess.RestoreProccess_PostgreSQLFileSysteml : ProviderProcess.RestoreProccess_FileSystem;
+            String messageProcess = "0|0|0|||";
+            ProviderProcess idProcess = storageType.Equals(StorageType.postgresql.ToString().ToLower()) ? ProviderProcess.RestoreProccess_PostgreSQLFileSysteml : ProviderProcess.RestoreProccess_FileSystem;
 
             try
             {
@@ -91,7 +91,7 @@ namespace RestoreStorage
                 if (!File.Exists(pathRestore))
                 {
                     NormeFen.Logger.Write(new NormeFen.LogEntry(String.Format("{0}- El archivo zip del file system de {1} no existe en el respaldo", MethodBase.GetCurrentMethod().Name, storageType), "Trace", 1, 1, NormeFen.TraceEventType.Error, "RestoreSQL", null));
-                    ProviderDictionary.setValueDictionaryProcess(guidDSL, exeeMsg, idProccess, guidInternal);
+                    ProviderDictionary.setValueDictionaryProcess(guidDSL, messageProcess, idProcess, guidInternal);
                     return false;
                 }
 
@@ -99,10 +99,10 @@ namespace RestoreStorage
                 deleteFolder(pathFS);
 
                 //Descomprime drive ADD
-                using (ZipArchive newFile = ZipFile.OpenRead(pathRestore))
+                using (ZipArchive archive = ZipFile.OpenRead(pathRestore))
                 {
-                    var archieves = (from p in newFile.Entries where isValidFile(p.FullName) select p);
-                    if (archieves.Count() > 0)
+                    var files = (from p in archive.Entries where isValidFile(p.FullName) select p);
+                    if (files.Count() > 0)
                     {
                         if (!Directory.Exists(pathFS))
                         {
@@ -110,7 +110,7 @@ namespace RestoreStorage
                         }
 
                         NormeFen.Logger.Write(new NormeFen.LogEntry(MethodBase.GetCurrentMethod().Name + "- Inicia la extraccion de archivos ", "Trace", 3, 1, NormeFen.TraceEventType.Information, "RestoreSQL", null));
-                        foreach (ZipArchiveEntry entryFile in archieves)
+                        foreach (ZipArchiveEntry entryFile in files)
                         {
 
                             string folder = getFolderName(entryFile.FullName);
@@ -125,7 +125,7 @@ namespace RestoreStorage
                         }
                     }
                 }
-                ProviderDictionary.setValueDictionaryProcess(guidDSL, exeeMsg, idProccess, guidInternal);
+                ProviderDictionary.setValueDictionaryProcess(guidDSL, messageProcess, idProcess, guidInternal);
                 NormeFen.Logger.Write(new NormeFen.LogEntry(MethodBase.GetCurrentMethod().Name + "- Termina la restauración del file system tipo " + storageType, "Trace", 3, 1, NormeFen.TraceEventType.Information, "RestoreSQL", null));
 
                 return true;
@@ -134,8 +134,8 @@ namespace RestoreStorage
             catch (Exception e)
             {
                 NormeFen.Logger.Write(new NormeFen.LogEntry(MethodBase.GetCurrentMethod().Name + "- Error al restaurar el File System - " + e.Message, "Trace", 0, 1, NormeFen.TraceEventType.Critical, "RestoreSQL", null));
-                exeeMsg += e.Message;
-                ProviderDictionary.setValueDictionaryProcess(guidDSL, exeeMsg, idProccess, guidInternal);
+                messageProcess += e.Message;
+                ProviderDictionary.setValueDictionaryProcess(guidDSL, messageProcess, idProcess, guidInternal);
                 return false;
             }
         }
@@ -237,10 +237,10 @@ namespace RestoreStorage
 
         private void restoreSemaphore(string guidDSL, string guidIntProcess, string errorMsg = "")
         {
-            string exeeMsg = "0|0|0|||" + errorMsg;
-            ProviderDictionary.setValueDictionaryProcess(guidDSL, exeeMsg, ProviderProcess.RestoreProccess_Metadata, guidIntProcess);
-            ProviderDictionary.setValueDictionaryProcess(guidDSL, exeeMsg, ProviderProcess.RestoreProccess_PostgreSQLFileSysteml, guidIntProcess);
-            ProviderDictionary.setValueDictionaryProcess(guidDSL, exeeMsg, ProviderProcess.RestoreProccess_FileSystem, guidIntProcess);
+            string messageProcess = "0|0|0|||" + errorMsg;
+            ProviderDictionary.setValueDictionaryProcess(guidDSL, messageProcess, ProviderProcess.RestoreProccess_Metadata, guidIntProcess);
+            ProviderDictionary.setValueDictionaryProcess(guidDSL, messageProcess, ProviderProcess.RestoreProccess_PostgreSQLFileSysteml, guidIntProcess);
+            ProviderDictionary.setValueDictionaryProcess(guidDSL, messageProcess, ProviderProcess.RestoreProccess_FileSystem, guidIntProcess);
         }
 
         /// <summary>
