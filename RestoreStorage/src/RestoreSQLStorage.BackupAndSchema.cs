@@ -21,15 +21,15 @@ namespace RestoreStorage
     {
         public void restoreFSInBackground(string guidDSL, string guidProcess,string pathTmp,string pathADD, IEnumerable<Object> items, int percentageTotal) {
             var providerSql = SQLProvider.Instance;
-            string connectionStringDB = string.Empty, storageFile = string.Empty;
+            string connectionStringDB = string.Empty;
             try
             {
                 connectionStringDB = SqlConnector.getConnectionString(dbDirectory);
-                var nameSpace = string.Empty;
+                var storageType = string.Empty;
                 foreach (dynamic item in items)
                 {
-                    nameSpace = ((string)item.storageType).ToLower();
-                    restoreFS(guidDSL, (string)item.backup, pathTmp, pathADD, nameSpace, guidProcess);
+                    storageType = ((string)item.storageType).ToLower();
+                    restoreFS(guidDSL, (string)item.backup, pathTmp, pathADD, storageType, guidProcess);
                     percentageTotal += 10;
                     var message = "Restaurando File System";
                     if (percentageTotal >= 100 || percentageTotal >= 98 || items.Count() == 1)
@@ -41,7 +41,7 @@ namespace RestoreStorage
                 }
                 deleteFolder(pathTmp);
                 if (items.Count() == 1) {
-                    var valueProvider = nameSpace.Equals(StorageType.Default.ToString().ToLower()) ? ProviderProcess.SQLStorageFinishActiveRestore : ProviderProcess.SQLStorageFinishRestore;
+                    var valueProvider = storageType.Equals(StorageType.Default.ToString().ToLower()) ? ProviderProcess.SQLStorageFinishActiveRestore : ProviderProcess.SQLStorageFinishRestore;
                     ProviderDictionary.setValueDictionaryProcess(guidDSL, "0|0|0|||", valueProvider, guidProcess);
                     Logger.Write(new LogEntry(String.Format("{0} - {1}", MethodBase.GetCurrentMethod().Name, @"Removiendo el bloqueo para " + valueProvider.ToString()), "Trace", 3, 1, TraceEventType.Information, "RestoreSQL"));
                 }
