@@ -20,35 +20,35 @@ namespace RestoreStorage
                 LoggerMessage<RestoreSQLStorage>.loggerInfo(System.Reflection.MethodBase.GetCurrentMethod().Name, "Inicia la actualización del directorio de empresas", this);
                 Dictionary<string, string> propiedades = new Dictionary<string, string>();
                 propiedades.Add("GuidCompany", guidDSL);
-                if (docControljson.Version != null && !((string)docControljson.Version).ToString().Equals(""))
+                if (docControljson.Version != null && !((string)docControljson.Version).Equals(""))
                 {
                     propiedades.Add("Version", (string)docControljson.Version);
                 }
-                if (docControljson.NombreEmpresa != null && !((string)docControljson.NombreEmpresa).ToString().Equals(""))
+                if (docControljson.NombreEmpresa != null && !((string)docControljson.NombreEmpresa).Equals(""))
                 {
                     propiedades.Add("NombreEmpresa", (string)docControljson.NombreEmpresa);
                 }
-                if (docControljson.Syncronized != null && !((string)docControljson.Syncronized).ToString().Equals(""))
+                if (docControljson.Syncronized != null && !((string)docControljson.Syncronized).Equals(""))
                 {
                     propiedades.Add("Syncronized", (string)docControljson.Syncronized);
                 }
-                if (docControljson.Accesibility != null && !((string)docControljson.Accesibility).ToString().Equals(""))
+                if (docControljson.Accesibility != null && !((string)docControljson.Accesibility).Equals(""))
                 {
                     propiedades.Add("Accesibility", (string)docControljson.Accesibility);
                 }
-                if (docControljson.TimeStamp != null && !((string)docControljson.TimeStamp).ToString().Equals(""))
+                if (docControljson.TimeStamp != null && !((string)docControljson.TimeStamp).Equals(""))
                 {
                     propiedades.Add("TimeStamp", (string)docControljson.TimeStamp);
                 }
-                if (docControljson.Alias != null && !((string)docControljson.Alias).ToString().Equals(""))
+                if (docControljson.Alias != null && !((string)docControljson.Alias).Equals(""))
                 {
                     propiedades.Add("Alias", (string)docControljson.Alias);
                 }
-                if (docControljson.RFC != null && !((string)docControljson.RFC).ToString().Equals(""))
+                if (docControljson.RFC != null && !((string)docControljson.RFC).Equals(""))
                 {
                     propiedades.Add("RFC", (string)docControljson.RFC);
                 }
-                if (docControljson.CompanyPath != null && !((string)docControljson.CompanyPath).ToString().Equals(""))
+                if (docControljson.CompanyPath != null && !((string)docControljson.CompanyPath).Equals(""))
                 {
                     propiedades.Add("CompanyPath", (string)docControljson.CompanyPath);
                 }
