@@ -21,7 +21,7 @@ namespace RestoreStorage
         {
             SQLProvider instance = SQLProvider.Instance;
 
-            var owners = ((IEnumerable)listOwners).Cast<dynamic>().Select(j => j).ToList();
+            var owners = ((IEnumerable)listOwners).Cast<dynamic>().ToList();
 
             if (owners.Count == 0)
             {
