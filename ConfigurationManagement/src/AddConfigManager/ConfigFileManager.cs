@@ -111,7 +111,7 @@ namespace ConfigurationManagement.AddConfigManager {
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Se agrega la entrada " + entry.Key + " para la sección " + sectionName);
             }
             xmlConfigurator.Sections.Add(sectionName, (ConfigurationSection)sectionClass);
-            xmlConfigurator.Sections.Get(sectionName).SectionInformation.Type = sectionClass.GetType().FullName + ",ConfigurationManagement".Insert(1, " ");
+            xmlConfigurator.Sections.Get(sectionName).SectionInformation.Type = sectionClass.GetType().FullName + ", ConfigurationManagement";
             xmlConfigurator.Save();
             LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Se creó la sección " + sectionName);
         }
