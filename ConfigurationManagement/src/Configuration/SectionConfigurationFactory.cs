@@ -8,8 +8,7 @@ namespace ConfigurationManagement.Configuration
     {
         public ISectionManager Create(Type type)
         {
-            ISectionManager retValue;
-            return retValue = (ISectionManager)Activator.CreateInstance(((ISection)Activator.CreateInstance(type)).GetSectionManager());
+            return (ISectionManager)Activator.CreateInstance(((ISection)Activator.CreateInstance(type)).GetSectionManager());
         }
     }
 }
