@@ -168,7 +168,7 @@ namespace ConfigurationManagement.Configuration
 
             _configurationManager.FileLocation = _configurationManager.Name + ".config";
 
-            bool loadSucceed = LoadCacheWidthValidation();
+            bool loadSucceed = LoadCacheWithValidation();
 
 
             int cont = 0;
@@ -180,14 +180,14 @@ namespace ConfigurationManagement.Configuration
                     throw new Exception("No es posible leer el archivo de configuración. El Archivo ha sido bloqueado.");
                 }
                 cont++;
-                loadSucceed = LoadCacheWidthValidation();
+                loadSucceed = LoadCacheWithValidation();
             }
 
 
             
         }
 
-        private bool LoadCacheWidthValidation()
+        private bool LoadCacheWithValidation()
         {
             bool loadSucceed = false;
 
