@@ -235,7 +235,7 @@ namespace ConfigurationManagement.Configuration
             {
                 if (ConfigurationManagement.AddConfigManager.ConfigurationKey.getSectionConfig(sectionName) != "")
                 {
-                    string cadenaViwerColumnsName = ConfigurationManagement.AddConfigManager.ConfigurationKey.getSectionConfig(sectionName);
+                    string sectionConfigName = ConfigurationManagement.AddConfigManager.ConfigurationKey.getSectionConfig(sectionName);
                 }
                 LoadComponentSection(sectionName);
             }
