@@ -68,7 +68,6 @@ namespace ConfigurationManagement.Configuration
 
         public void SetValues(string sectionName, Dictionary<string, object> values)
         {
-            string value = string.Empty;
             IEnumerable<ISectionManager> iSectMgmts = _configurationManager.SectionManagers.Where(w => w.Name == sectionName);
             if (iSectMgmts.Count() > 0)
             {
@@ -78,7 +77,6 @@ namespace ConfigurationManagement.Configuration
 
         public void SetValue(string sectionName, string keyName, string value)
         {
-            string value1 = string.Empty;
             IEnumerable<ISectionManager> iSectMgmts = _configurationManager.SectionManagers.Where(w => w.Name == sectionName);
             if (iSectMgmts.Count() > 0)
             {
@@ -253,7 +251,6 @@ namespace ConfigurationManagement.Configuration
             Type objectType = Type.GetType(ConfigurationManagement.AddConfigManager.ConfigurationKey.getAssemblyFromSection(sectionName));
             SectionConfigurationFactory factory = new SectionConfigurationFactory();
             ISectionManager iSectionMgmt = factory.Create(objectType);
-            var key = _configurationManager.Name + "." + sectionName;
             iSectionMgmt.LoadSectionFromFile(_configurationManager.FileLocation);
 
             var sectionManagerExist = _configurationManager.SectionManagers.Where(w => w.GetType().Name == iSectionMgmt.GetType().Name);
