@@ -250,8 +250,8 @@ namespace ConfigurationManagement.AddConfigManager {
 
         private void ManagementPostConfiguration() {
             if(this.configurator != null) {
-                string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "InstallationType");
-                Section section = Config.ConvertXMLStringToSection(serversAttr);
+                string entryXml = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "InstallationType");
+                Section section = Config.ConvertXMLStringToSection(entryXml);
                 try {
                     section.KeyObject[0].enabled = false;
                 } catch(Exception e) {
@@ -268,8 +268,8 @@ namespace ConfigurationManagement.AddConfigManager {
 
         private void SetVersionConfiguration() {
             if(this.configurator != null) {
-                string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
-                Section section = Config.ConvertXMLStringToSection(serversAttr);
+                string entryXml = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
+                Section section = Config.ConvertXMLStringToSection(entryXml);
                 try {
                     section.KeyObject[0].value = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 }catch(Exception e) {
@@ -292,8 +292,8 @@ namespace ConfigurationManagement.AddConfigManager {
                 this.configurator.SetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "encriptado", "false");
                 this.configurator.SetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "ReadConfiguration", "true");
                 this.ReadBDDComercialFromCacIni();
-                string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "encriptado");
-                Section section = Config.ConvertXMLStringToSection(serversAttr);
+                string entryXml = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "encriptado");
+                Section section = Config.ConvertXMLStringToSection(entryXml);
                 section.KeyObject[0].enabled = false;
                 this.configurator.SetValues(CONFIGURATION_FILE_WE, "ServidorBDDComercial", Config.ConvertSectionToXMLString(section));
                 this.configurator.Write(CONFIGURATION_FILE_WE);
@@ -351,12 +351,12 @@ namespace ConfigurationManagement.AddConfigManager {
         }
 
         private void UpdateConfigurationFile() {
-            string serversAttr = configurator.GetValueToString(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
+            string fileVersion = configurator.GetValueToString(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
             string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             Version currentVersion;
-            bool outdated = Version.TryParse(serversAttr, out currentVersion)
+            bool outdated = Version.TryParse(fileVersion, out currentVersion)
                 ? currentVersion < Assembly.GetExecutingAssembly().GetName().Version
-                : serversAttr.CompareTo(version) < 0;
+                : fileVersion.CompareTo(version) < 0;
             if(outdated) {
                 this.UpdateAll();
                 this.UpdatePostConfiguration();
