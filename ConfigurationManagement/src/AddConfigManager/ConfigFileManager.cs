@@ -411,15 +411,15 @@ namespace ConfigurationManagement.AddConfigManager {
         private void UpdateEntry(string sectionName, templateSectionEntry entry) {
             try {
                 string entryString = this.configurator.GetValue(CONFIGURATION_FILE_WE, sectionName, entry.name);
-                var resultYML = Config.ConvertXMLStringToSection(entryString);
-                resultYML.KeyObject[0].enabled = entry.enabled;
-                resultYML.KeyObject[0].type = entry.type == null?"":entry.type;
-                resultYML.KeyObject[0].description = entry.description == null?"":entry.description;
-                resultYML.KeyObject[0].options = entry.options == null?"":entry.options;
-                resultYML.KeyObject[0].mask = entry.mask == null?"":entry.mask;
-                resultYML.KeyObject[0].tooltip = entry.tooltip == null?"":entry.tooltip;
-                resultYML.KeyObject[0].show_on = entry.show_on == null?"":entry.show_on;
-                this.configurator.SetValues(CONFIGURATION_FILE_WE, sectionName, Config.ConvertSectionToXMLString(resultYML));
+                var entrySection = Config.ConvertXMLStringToSection(entryString);
+                entrySection.KeyObject[0].enabled = entry.enabled;
+                entrySection.KeyObject[0].type = entry.type == null?"":entry.type;
+                entrySection.KeyObject[0].description = entry.description == null?"":entry.description;
+                entrySection.KeyObject[0].options = entry.options == null?"":entry.options;
+                entrySection.KeyObject[0].mask = entry.mask == null?"":entry.mask;
+                entrySection.KeyObject[0].tooltip = entry.tooltip == null?"":entry.tooltip;
+                entrySection.KeyObject[0].show_on = entry.show_on == null?"":entry.show_on;
+                this.configurator.SetValues(CONFIGURATION_FILE_WE, sectionName, Config.ConvertSectionToXMLString(entrySection));
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Se actualiza la entrada " + entry.name);
             }catch(Exception) {
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Error al actualizar la llave " + entry.name);
