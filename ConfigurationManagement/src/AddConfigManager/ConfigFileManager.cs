@@ -1,4 +1,5 @@
 using ConfigurationManagement.Configuration.KeyValueSections;
+using ConfigurationManagement.Configuration.KeyValueElement;
 using Microsoft.Win32;
 using SellaRix.Implement;
 using System;
@@ -97,7 +98,7 @@ namespace ConfigurationManagement.AddConfigManager {
             string desc = this.sectionDescription.Where(w => w.Key == sectionName).First().Value;
             sectionClass.Description = desc;
             foreach(KeyValuePair<string, templateSectionEntry> entry in values) {
-                global::ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement element = new global::ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement();
+                KeyValueEntryElement element = new KeyValueEntryElement();
                 element.Key = entry.Key;
                 element.Value = entry.Value.value;
                 element.Enabled = entry.Value.enabled.ToString().ToLower();
