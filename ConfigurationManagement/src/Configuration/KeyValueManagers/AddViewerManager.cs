@@ -26,14 +26,14 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                 ExeConfigurationFileMap map = new ExeConfigurationFileMap();
                 map.ExeConfigFilename = fileName;
                 System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
-                var hola = ((AddViewerSection)config.GetSection(this.name)).ConfigurationSection;
-                foreach (ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item in hola)
+                var configurationSection = ((AddViewerSection)config.GetSection(this.name)).ConfigurationSection;
+                foreach (ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item in configurationSection)
                 {
                     if (item.Key.EndsWith(POSFIJO_CRYPTO))
                     {
                         string keyRealValue = item.Key.Replace(POSFIJO_CRYPTO, "");
                         // The real key is taken from the section, also when it comes after its marker
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = hola[keyRealValue];
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
                         if (item1 != null && item1.Value != "")
                         {
                             item1.Value = CryptoProvider.Decrypt(item1.Value);

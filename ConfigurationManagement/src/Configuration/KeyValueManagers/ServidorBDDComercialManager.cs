@@ -37,9 +37,9 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                 map.ExeConfigFilename = fileName;
                 System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
 
-                var hola =
+                var configurationSection =
                     ((ServidorBDDComercialSection)config.GetSection(this.name)).ConfigurationSection;
-                foreach (ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item in hola)
+                foreach (ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item in configurationSection)
                 {
 
                     if (item.Key.EndsWith(POSFIJO_CRYPTO))
@@ -47,7 +47,7 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                         String keyRealValue = item.Key.Replace(POSFIJO_CRYPTO, "");
 
                         // The real key is taken from the section, also when it comes after its marker
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = hola[keyRealValue];
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
 
                         if (item1 != null && item1.Value != "")
                         {
