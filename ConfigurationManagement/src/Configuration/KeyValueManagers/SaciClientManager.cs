@@ -14,8 +14,6 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
 {
     public class SaciClientManager : SectionKeyValueManager
     {
-        private new const string POSFIJO_CRYPTO = "_Crypto";
-
         public SaciClientManager()
         {
             this.name = "SaciClient";
