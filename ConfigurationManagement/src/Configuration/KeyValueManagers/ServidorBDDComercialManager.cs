@@ -81,27 +81,27 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
             map, ConfigurationUserLevel.None);
 
 
-            var config1 =
+            var configurationSection =
                 ((ServidorBDDComercialSection)config.GetSection(this.name)).ConfigurationSection;
             foreach (var pair in this._sectionSettings.ValueList)
             {
-                if (config1[pair.Key] == null)
+                if (configurationSection[pair.Key] == null)
                 {
                     if (pair.Key.EndsWith(POSFIJO_CRYPTO))
                     {
                         String keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
 
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = config1[keyRealValue];
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
 
                         if (item1.Value != "")
                         {
                             item1.Value = CryptoProvider.Encrypt(item1.Value);
-                            config1[keyRealValue] = item1;
+                            configurationSection[keyRealValue] = item1;
                         }
 
                     }
                     // A copy is added: the marker encrypts the file's element, not the value kept in ValueList
-                    config1.Add(((KeyValueElement.KeyValueEntryElement)pair.Value).Copy());
+                    configurationSection.Add(((KeyValueElement.KeyValueEntryElement)pair.Value).Copy());
 
                 }
                 else
@@ -111,40 +111,40 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     {
                         String keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
 
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = config1[keyRealValue];
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
 
                         if (item1.Value != "")
                         {
                             item1.Value = CryptoProvider.Encrypt(item1.Value);
-                            config1[keyRealValue] = item1;
+                            configurationSection[keyRealValue] = item1;
                         }
 
                     }
-                    config1[pair.Key].Value = ((KeyValueElement.KeyValueEntryElement)pair.Value).Value;
-                    config1[pair.Key].Enabled = ((KeyValueElement.KeyValueEntryElement)pair.Value).Enabled;
+                    configurationSection[pair.Key].Value = ((KeyValueElement.KeyValueEntryElement)pair.Value).Value;
+                    configurationSection[pair.Key].Enabled = ((KeyValueElement.KeyValueEntryElement)pair.Value).Enabled;
                     if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Type.Equals(""))
                     {
-                        config1[pair.Key].Type = ((KeyValueElement.KeyValueEntryElement)pair.Value).Type;
+                        configurationSection[pair.Key].Type = ((KeyValueElement.KeyValueEntryElement)pair.Value).Type;
                     }
                     if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Description.Equals(""))
                     {
-                        config1[pair.Key].Description = ((KeyValueElement.KeyValueEntryElement)pair.Value).Description;
+                        configurationSection[pair.Key].Description = ((KeyValueElement.KeyValueEntryElement)pair.Value).Description;
                     }
                     if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Options.Equals(""))
                     {
-                        config1[pair.Key].Options = ((KeyValueElement.KeyValueEntryElement)pair.Value).Options;
+                        configurationSection[pair.Key].Options = ((KeyValueElement.KeyValueEntryElement)pair.Value).Options;
                     }
                     if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Mask.Equals(""))
                     {
-                        config1[pair.Key].Mask = ((KeyValueElement.KeyValueEntryElement)pair.Value).Mask;
+                        configurationSection[pair.Key].Mask = ((KeyValueElement.KeyValueEntryElement)pair.Value).Mask;
                     }
                     if (!((KeyValueElement.KeyValueEntryElement)pair.Value).ShowOn.Equals(""))
                     {
-                        config1[pair.Key].ShowOn = ((KeyValueElement.KeyValueEntryElement)pair.Value).ShowOn;
+                        configurationSection[pair.Key].ShowOn = ((KeyValueElement.KeyValueEntryElement)pair.Value).ShowOn;
                     }
                     if (!((KeyValueElement.KeyValueEntryElement)pair.Value).Tooltip.Equals(""))
                     {
-                        config1[pair.Key].Tooltip = ((KeyValueElement.KeyValueEntryElement)pair.Value).Tooltip;
+                        configurationSection[pair.Key].Tooltip = ((KeyValueElement.KeyValueEntryElement)pair.Value).Tooltip;
                     }
 
                 }
