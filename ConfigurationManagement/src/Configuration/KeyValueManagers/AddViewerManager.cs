@@ -33,11 +33,11 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     {
                         string keyRealValue = item.Key.Replace(POSFIJO_CRYPTO, "");
                         // The real key is taken from the section, also when it comes after its marker
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
-                        if (item1 != null && item1.Value != "")
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement realEntry = configurationSection[keyRealValue];
+                        if (realEntry != null && realEntry.Value != "")
                         {
-                            item1.Value = CryptoProvider.Decrypt(item1.Value);
-                            values[keyRealValue] = item1;
+                            realEntry.Value = CryptoProvider.Decrypt(realEntry.Value);
+                            values[keyRealValue] = realEntry;
                         }
                     }
                     values[item.Key] = item;
@@ -65,11 +65,11 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     if (pair.Key.EndsWith(POSFIJO_CRYPTO))
                     {
                         string keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
-                        if (item1.Value != "")
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement realEntry = configurationSection[keyRealValue];
+                        if (realEntry.Value != "")
                         {
-                            item1.Value = CryptoProvider.Encrypt(item1.Value);
-                            configurationSection[keyRealValue] = item1;
+                            realEntry.Value = CryptoProvider.Encrypt(realEntry.Value);
+                            configurationSection[keyRealValue] = realEntry;
                         }
                     }
                     // A copy is added: the marker encrypts the file's element, not the value kept in ValueList
@@ -82,11 +82,11 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     if (pair.Key.EndsWith(POSFIJO_CRYPTO))
                     {
                         string keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
-                        if (item1.Value != "")
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement realEntry = configurationSection[keyRealValue];
+                        if (realEntry.Value != "")
                         {
-                            item1.Value = CryptoProvider.Encrypt(item1.Value);
-                            configurationSection[keyRealValue] = item1;
+                            realEntry.Value = CryptoProvider.Encrypt(realEntry.Value);
+                            configurationSection[keyRealValue] = realEntry;
                         }
                     }
                     configurationSection[pair.Key].Value = ((KeyValueElement.KeyValueEntryElement)pair.Value).Value;

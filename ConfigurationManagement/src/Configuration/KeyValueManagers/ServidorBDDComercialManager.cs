@@ -47,12 +47,12 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                         String keyRealValue = item.Key.Replace(POSFIJO_CRYPTO, "");
 
                         // The real key is taken from the section, also when it comes after its marker
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement realEntry = configurationSection[keyRealValue];
 
-                        if (item1 != null && item1.Value != "")
+                        if (realEntry != null && realEntry.Value != "")
                         {
-                            item1.Value = CryptoProvider.Decrypt(item1.Value);
-                            values[keyRealValue] = item1;
+                            realEntry.Value = CryptoProvider.Decrypt(realEntry.Value);
+                            values[keyRealValue] = realEntry;
                         }
 
                     }
@@ -91,12 +91,12 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     {
                         String keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
 
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement realEntry = configurationSection[keyRealValue];
 
-                        if (item1.Value != "")
+                        if (realEntry.Value != "")
                         {
-                            item1.Value = CryptoProvider.Encrypt(item1.Value);
-                            configurationSection[keyRealValue] = item1;
+                            realEntry.Value = CryptoProvider.Encrypt(realEntry.Value);
+                            configurationSection[keyRealValue] = realEntry;
                         }
 
                     }
@@ -111,12 +111,12 @@ namespace ConfigurationManagement.Configuration.KeyValueManagers
                     {
                         String keyRealValue = pair.Key.Replace(POSFIJO_CRYPTO, "");
 
-                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement item1 = configurationSection[keyRealValue];
+                        ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement realEntry = configurationSection[keyRealValue];
 
-                        if (item1.Value != "")
+                        if (realEntry.Value != "")
                         {
-                            item1.Value = CryptoProvider.Encrypt(item1.Value);
-                            configurationSection[keyRealValue] = item1;
+                            realEntry.Value = CryptoProvider.Encrypt(realEntry.Value);
+                            configurationSection[keyRealValue] = realEntry;
                         }
 
                     }
