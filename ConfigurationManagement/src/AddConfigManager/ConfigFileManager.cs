@@ -1,4 +1,5 @@
 using ConfigurationManagement.Configuration.KeyValueSections;
+using ConfigurationManagement.Configuration.KeyValueElement;
 using Microsoft.Win32;
 using SellaRix.Implement;
 using System;
@@ -97,7 +98,7 @@ namespace ConfigurationManagement.AddConfigManager {
             string desc = this.sectionDescription.Where(w => w.Key == sectionName).First().Value;
             sectionClass.Description = desc;
             foreach(KeyValuePair<string, templateSectionEntry> entry in values) {
-                global::ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement element = new global::ConfigurationManagement.Configuration.KeyValueElement.KeyValueEntryElement();
+                KeyValueEntryElement element = new KeyValueEntryElement();
                 element.Key = entry.Key;
                 element.Value = entry.Value.value;
                 element.Enabled = entry.Value.enabled.ToString().ToLower();
@@ -111,7 +112,7 @@ namespace ConfigurationManagement.AddConfigManager {
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Se agrega la entrada " + entry.Key + " para la sección " + sectionName);
             }
             xmlConfigurator.Sections.Add(sectionName, (ConfigurationSection)sectionClass);
-            xmlConfigurator.Sections.Get(sectionName).SectionInformation.Type = sectionClass.GetType().FullName + ",ConfigurationManagement".Insert(1, " ");
+            xmlConfigurator.Sections.Get(sectionName).SectionInformation.Type = sectionClass.GetType().FullName + ", ConfigurationManagement";
             xmlConfigurator.Save();
             LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Se creó la sección " + sectionName);
         }
@@ -250,8 +251,8 @@ namespace ConfigurationManagement.AddConfigManager {
 
         private void ManagementPostConfiguration() {
             if(this.configurator != null) {
-                string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "InstallationType");
-                Section section = Config.ConvertXMLStringToSection(serversAttr);
+                string entryXml = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "InstallationType");
+                Section section = Config.ConvertXMLStringToSection(entryXml);
                 try {
                     section.KeyObject[0].enabled = false;
                 } catch(Exception e) {
@@ -268,8 +269,8 @@ namespace ConfigurationManagement.AddConfigManager {
 
         private void SetVersionConfiguration() {
             if(this.configurator != null) {
-                string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
-                Section section = Config.ConvertXMLStringToSection(serversAttr);
+                string entryXml = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
+                Section section = Config.ConvertXMLStringToSection(entryXml);
                 try {
                     section.KeyObject[0].value = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 }catch(Exception e) {
@@ -292,8 +293,8 @@ namespace ConfigurationManagement.AddConfigManager {
                 this.configurator.SetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "encriptado", "false");
                 this.configurator.SetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "ReadConfiguration", "true");
                 this.ReadBDDComercialFromCacIni();
-                string serversAttr = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "encriptado");
-                Section section = Config.ConvertXMLStringToSection(serversAttr);
+                string entryXml = this.configurator.GetValue(CONFIGURATION_FILE_WE, "ServidorBDDComercial", "encriptado");
+                Section section = Config.ConvertXMLStringToSection(entryXml);
                 section.KeyObject[0].enabled = false;
                 this.configurator.SetValues(CONFIGURATION_FILE_WE, "ServidorBDDComercial", Config.ConvertSectionToXMLString(section));
                 this.configurator.Write(CONFIGURATION_FILE_WE);
@@ -351,12 +352,12 @@ namespace ConfigurationManagement.AddConfigManager {
         }
 
         private void UpdateConfigurationFile() {
-            string serversAttr = configurator.GetValueToString(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
+            string fileVersion = configurator.GetValueToString(CONFIGURATION_FILE_WE, "ManagementConfiguration", "version");
             string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             Version currentVersion;
-            bool outdated = Version.TryParse(serversAttr, out currentVersion)
+            bool outdated = Version.TryParse(fileVersion, out currentVersion)
                 ? currentVersion < Assembly.GetExecutingAssembly().GetName().Version
-                : serversAttr.CompareTo(version) < 0;
+                : fileVersion.CompareTo(version) < 0;
             if(outdated) {
                 this.UpdateAll();
                 this.UpdatePostConfiguration();
@@ -411,15 +412,15 @@ namespace ConfigurationManagement.AddConfigManager {
         private void UpdateEntry(string sectionName, templateSectionEntry entry) {
             try {
                 string entryString = this.configurator.GetValue(CONFIGURATION_FILE_WE, sectionName, entry.name);
-                var resultYML = Config.ConvertXMLStringToSection(entryString);
-                resultYML.KeyObject[0].enabled = entry.enabled;
-                resultYML.KeyObject[0].type = entry.type == null?"":entry.type;
-                resultYML.KeyObject[0].description = entry.description == null?"":entry.description;
-                resultYML.KeyObject[0].options = entry.options == null?"":entry.options;
-                resultYML.KeyObject[0].mask = entry.mask == null?"":entry.mask;
-                resultYML.KeyObject[0].tooltip = entry.tooltip == null?"":entry.tooltip;
-                resultYML.KeyObject[0].show_on = entry.show_on == null?"":entry.show_on;
-                this.configurator.SetValues(CONFIGURATION_FILE_WE, sectionName, Config.ConvertSectionToXMLString(resultYML));
+                var entrySection = Config.ConvertXMLStringToSection(entryString);
+                entrySection.KeyObject[0].enabled = entry.enabled;
+                entrySection.KeyObject[0].type = entry.type == null?"":entry.type;
+                entrySection.KeyObject[0].description = entry.description == null?"":entry.description;
+                entrySection.KeyObject[0].options = entry.options == null?"":entry.options;
+                entrySection.KeyObject[0].mask = entry.mask == null?"":entry.mask;
+                entrySection.KeyObject[0].tooltip = entry.tooltip == null?"":entry.tooltip;
+                entrySection.KeyObject[0].show_on = entry.show_on == null?"":entry.show_on;
+                this.configurator.SetValues(CONFIGURATION_FILE_WE, sectionName, Config.ConvertSectionToXMLString(entrySection));
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Se actualiza la entrada " + entry.name);
             }catch(Exception) {
                 LogFileManager.WriteIntoLogFile(Path.Combine(ASSEMBLY_PATH, LOG_FILE_NAME), "Error al actualizar la llave " + entry.name);
